@@ -1,0 +1,677 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using ZipUtils;
+
+using JsonFx.Json;
+
+using SaveStructure;
+
+using RestSharpUI;
+using RestSharp;
+
+
+using System.Linq;
+
+using UnityEngine;
+
+public partial class _GameSaveLoad: MonoBehaviour
+{
+    /// <summary>
+    /// Rebuilds the store state for the current PlayerLevel. Each level from 1 up to PlayerLevel
+    /// runs its own case, so the store ends up with everything unlocked so far. Unlock levels: 1
+    /// Cycle, Chinups, Situps, Water, Banana, Burger, Pizza, Chicken; 2 Dumbell, EnergyDrink; 3
+    /// Threadmill, ProteinShake, Steak; 4 Broccoli; 5 ShoulderPress; 7 FatBurnerPills; 9 LegPress,
+    /// MuscleBoosterPills; 11 Squats; 13 BenchPress, PunchBag. At level 0 or below the loop does
+    /// not run, but the fridge button and the store refresh at the end still do.
+    /// </summary>
+    void checkEquipmentsForPlayerLevel()
+    {
+        print("method called -------------------------------------------" + gameManagerRef.PlayerLevel + "  count is " + currentEquipments.Count);
+        // The fridge button shows only while "Fridge" is not in currentEquipments.
+        if (!currentEquipments.Contains("Fridge"))
+        {
+            print("Setting fridge button as true 2");
+            fridgeUseButton.gameObject.SetActive(true);
+        }
+        else
+        {
+            fridgeUseButton.gameObject.SetActive(false);
+        }
+        //for new user
+        for (int temp = 1; temp <= gameManagerRef.PlayerLevel; temp++)
+        {
+            // Each equipment block follows one rule. If the item is in currentEquipments it
+            // becomes "Used", and is added if missing. If not, a missing key is added as
+            // "Available" and a "Used" value goes back to "Available". Any other value, such as
+            // "Locked", is left as it is.
+            switch (temp)
+            {
+                case 1:
+                    if (!currentEquipments.Contains("Cycle"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey("Cycle"))
+                        {
+                            string xyz = (string)gameManagerRef.availableEquipments["Cycle"];
+                            if (xyz.CompareTo("Used") == 0)
+                            {
+                                gameManagerRef.availableEquipments["Cycle"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("Cycle", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Cycle")) {
+                            gameManagerRef.availableEquipments.Add ("Cycle", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Cycle"] = "Used";
+                        }
+                    }
+
+                    if (!currentEquipments.Contains("Chinups"))
+                    {
+                        print("Chinups nt available");
+                        if(gameManagerRef.availableEquipments.ContainsKey("Chinups")){
+                            print("available in list");
+                            string xyz = (string)gameManagerRef.availableEquipments["Chinups"];
+                            if (xyz.CompareTo("Used") == 0)
+                            {
+                                print("Making available");
+                                gameManagerRef.availableEquipments["Chinups"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("Chinups", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Chinups")) {
+                            gameManagerRef.availableEquipments.Add ("Chinups", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Chinups"] = "Used";
+                        }
+                    }
+
+                    // currentEquipments holds "YogaMat" for the store key "Situps", the same
+                    // mapping AddItemToCurrentList applies.
+                    if (!currentEquipments.Contains("YogaMat"))
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Situps")){
+                            string xyz = (string)gameManagerRef.availableEquipments["Situps"];
+                            if (xyz.CompareTo("Used") == 0)
+                            {
+                                gameManagerRef.availableEquipments["Situps"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("Situps", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Situps")) {
+                            gameManagerRef.availableEquipments.Add ("Situps", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Situps"] = "Used";
+                        }
+                    }
+
+                    // Each "PlayerLevel == N" block runs only in the case for the player's own
+                    // level, since the loop stops there. It locks equipment and removes food that
+                    // unlock later. For example, at PlayerLevel 3 only case 3's block runs: it
+                    // locks ShoulderPress, LegPress, Squats, BenchPress and PunchBag and removes
+                    // Broccoli, FatBurnerPills and MuscleBoosterPills. Locking only changes keys
+                    // already present; it never adds a "Locked" entry.
+                    if (gameManagerRef.PlayerLevel == 1)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Dumbell")){
+                            gameManagerRef.availableEquipments["Dumbell"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("Threadmill")){
+                            gameManagerRef.availableEquipments["Threadmill"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("ShoulderPress")){
+                            gameManagerRef.availableEquipments["ShoulderPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("LegPress")){
+                            gameManagerRef.availableEquipments["LegPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("EnergyDrink")){
+                            gameManagerRef.availableFoodItems.Remove("EnergyDrink");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("ProteinShake")){
+                            gameManagerRef.availableFoodItems.Remove("ProteinShake");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("Broccoli")){
+                            gameManagerRef.availableFoodItems.Remove("Broccoli");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills")){
+                            gameManagerRef.availableFoodItems.Remove("FatBurnerPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("Steak")){
+                            gameManagerRef.availableFoodItems.Remove("Steak");
+                        }
+                    }
+                    // Starting food is added only when missing, so a count already stored for the
+                    // key is kept. New entries hold the count as a string.
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Water"))
+                        gameManagerRef.availableFoodItems.Add("Water","0");
+                    //for new user
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Banana"))
+                        gameManagerRef.availableFoodItems.Add("Banana","" + gameManagerRef.bananaCount);
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Burger"))
+                        gameManagerRef.availableFoodItems.Add("Burger","" + gameManagerRef.burgerCount);
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Pizza"))
+                        gameManagerRef.availableFoodItems.Add("Pizza","" + gameManagerRef.pizzaCount);
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Chicken"))
+                        gameManagerRef.availableFoodItems.Add("Chicken","" + gameManagerRef.chickenCount);
+
+                    //for new user
+
+                    break;
+                case 2:
+                    // currentEquipments holds "DumbellRack" for the store key "Dumbell".
+                    if (!currentEquipments.Contains("DumbellRack"))
+                    {
+                        print("currentEquipments don't have dumbell");
+                        if(gameManagerRef.availableEquipments.ContainsKey("Dumbell")){
+                            string xyz = (string)gameManagerRef.availableEquipments["Dumbell"];
+                            if (xyz.CompareTo("Used") == 0)
+                            {
+                                gameManagerRef.availableEquipments["Dumbell"] = "Available";
+                            }
+                        } else {
+                            print("gameManagerRef.availableEquipments adding");
+                            gameManagerRef.availableEquipments.Add ("Dumbell", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Dumbell")) {
+                            gameManagerRef.availableEquipments.Add ("Dumbell", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Dumbell"] = "Used";
+                        }
+                    }
+                    // This runs before EnergyDrink is added below, so at level 2 EnergyDrink,
+                    // removed in case 1, is not removed again here.
+                    if (gameManagerRef.PlayerLevel == 2)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Threadmill")){
+                            gameManagerRef.availableEquipments["Threadmill"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("ShoulderPress")){
+                            gameManagerRef.availableEquipments["ShoulderPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("LegPress")){
+                            gameManagerRef.availableEquipments["LegPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("ProteinShake")){
+                            gameManagerRef.availableFoodItems.Remove("ProteinShake");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("Broccoli")){
+                            gameManagerRef.availableFoodItems.Remove("Broccoli");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills")){
+                            gameManagerRef.availableFoodItems.Remove("FatBurnerPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("Steak")){
+                            gameManagerRef.availableFoodItems.Remove("Steak");
+                        }
+                    }
+                    //for new user
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("EnergyDrink"))
+                        gameManagerRef.availableFoodItems.Add("EnergyDrink",""+gameManagerRef.energyDrinkCount);
+                    //for new user
+                    break;
+                case 3:
+                    if (!currentEquipments.Contains("Threadmill"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey ("Threadmill")) {
+                            string xyz = (string)gameManagerRef.availableEquipments ["Threadmill"];
+                            if (xyz.CompareTo ("Used") == 0) {
+                                gameManagerRef.availableEquipments ["Threadmill"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("Threadmill", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Threadmill")) {
+                            gameManagerRef.availableEquipments.Add ("Threadmill", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Threadmill"] = "Used";
+                        }
+                    }
+                    if (gameManagerRef.PlayerLevel == 3)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("ShoulderPress")){
+                            gameManagerRef.availableEquipments["ShoulderPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("LegPress")){
+                            gameManagerRef.availableEquipments["LegPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("Broccoli")){
+                            gameManagerRef.availableFoodItems.Remove("Broccoli");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills")){
+                            gameManagerRef.availableFoodItems.Remove("FatBurnerPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+                    //for new user
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("ProteinShake"))
+                        gameManagerRef.availableFoodItems.Add("ProteinShake",""+gameManagerRef.proteinShakeCount);
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Steak"))
+                        gameManagerRef.availableFoodItems.Add("Steak",""+gameManagerRef.steakCount);
+                    //for new user
+                    break;
+                case 4:
+                    // Broccoli has no equipment tied to level 4, only this food unlock.
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("Broccoli"))
+                        gameManagerRef.availableFoodItems.Add("Broccoli",""+gameManagerRef.broccoliCount);
+                    if (gameManagerRef.PlayerLevel == 4)
+                    {
+                        if(gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills")){
+                            gameManagerRef.availableFoodItems.Remove("FatBurnerPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+
+                    break;
+                case 5:
+                    if (!currentEquipments.Contains("ShoulderPress"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey ("ShoulderPress")) {
+                            string xyz = (string)gameManagerRef.availableEquipments ["ShoulderPress"];
+                            if (xyz.CompareTo ("Used") == 0) {
+                                gameManagerRef.availableEquipments ["ShoulderPress"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("ShoulderPress", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("ShoulderPress")) {
+                            gameManagerRef.availableEquipments.Add ("ShoulderPress", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["ShoulderPress"] = "Used";
+                        }
+                    }
+
+                    if (gameManagerRef.PlayerLevel == 5)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("LegPress")){
+                            gameManagerRef.availableEquipments["LegPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills")){
+                            gameManagerRef.availableFoodItems.Remove("FatBurnerPills");
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+                    break;
+                // Levels 6 and 8 unlock nothing; their cases only lock what comes later when the
+                // player is exactly at that level.
+                case 6:
+                    if (gameManagerRef.PlayerLevel == 6)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+                    break;
+                case 7:
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("FatBurnerPills"))
+                        gameManagerRef.availableFoodItems.Add("FatBurnerPills",""+gameManagerRef.fatBurnerPillCount);
+                    if (gameManagerRef.PlayerLevel == 7)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+                    break;
+                case 8:
+                    if (gameManagerRef.PlayerLevel == 8)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                        if(gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills")){
+                            gameManagerRef.availableFoodItems.Remove("MuscleBoosterPills");
+                        }
+                    }
+                    break;
+
+                case 9:
+                    if (!currentEquipments.Contains("LegPress"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey ("LegPress")) {
+                            string xyz = (string)gameManagerRef.availableEquipments ["LegPress"];
+                            if (xyz.CompareTo ("Used") == 0) {
+                                gameManagerRef.availableEquipments ["LegPress"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("LegPress", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("LegPress")) {
+                            gameManagerRef.availableEquipments.Add ("LegPress", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["LegPress"] = "Used";
+                        }
+                    }
+                    if (gameManagerRef.PlayerLevel == 9)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("Squats")){
+                            gameManagerRef.availableEquipments["Squats"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                    }
+                    if(!gameManagerRef.availableFoodItems.ContainsKey("MuscleBoosterPills"))
+                        gameManagerRef.availableFoodItems.Add("MuscleBoosterPills",""+gameManagerRef.muscleBoosterPillCount);
+
+
+                    break;
+                // Levels 10, 12 and those above 13 have no case and fall through to default, so
+                // the loop changes nothing for them.
+                case 11:
+                    if (!currentEquipments.Contains("Squats"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey ("Squats")) {
+                            string xyz = (string)gameManagerRef.availableEquipments ["Squats"];
+                            if (xyz.CompareTo ("Used") == 0) {
+                                gameManagerRef.availableEquipments ["Squats"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("Squats", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("Squats")) {
+                            gameManagerRef.availableEquipments.Add ("Squats", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["Squats"] = "Used";
+                        }
+                    }
+                    if (gameManagerRef.PlayerLevel == 9)
+                    {
+                        if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
+                            gameManagerRef.availableEquipments["BenchPress"] = "Locked";
+                        }
+                        if(gameManagerRef.availableEquipments.ContainsKey("PunchBag")){
+                            gameManagerRef.availableEquipments["PunchBag"] = "Locked";
+                        }
+                    }
+
+                    break;
+                case 13:
+                    if (!currentEquipments.Contains("BenchPress"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey ("BenchPress")) {
+                            string xyz = (string)gameManagerRef.availableEquipments ["BenchPress"];
+                            if (xyz.CompareTo ("Used") == 0) {
+                                gameManagerRef.availableEquipments ["BenchPress"] = "Available";
+                            }
+                        } else {
+                            gameManagerRef.availableEquipments.Add ("BenchPress", "Available");
+                        }
+                    } else {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("BenchPress")) {
+                            gameManagerRef.availableEquipments.Add ("BenchPress", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["BenchPress"] = "Used";
+                        }
+                    }
+                    if (!currentEquipments.Contains("PunchBag"))
+                    {
+                        if (gameManagerRef.availableEquipments.ContainsKey("PunchBag"))
+                        {
+                            string xyz = (string)gameManagerRef.availableEquipments["PunchBag"];
+                            if (xyz.CompareTo("Used") == 0)
+                            {
+                                gameManagerRef.availableEquipments["PunchBag"] = "Available";
+                            }
+                        }
+                        else
+                        {
+                            gameManagerRef.availableEquipments.Add("PunchBag", "Available");
+                        }
+                    }	else
+                    {
+                        if (!gameManagerRef.availableEquipments.ContainsKey ("PunchBag")) {
+                            gameManagerRef.availableEquipments.Add ("PunchBag", "Used");
+                        } else {
+                            gameManagerRef.availableEquipments ["PunchBag"] = "Used";
+                        }
+                    }
+                    break;
+                default:
+                    break;
+
+            }
+        }
+
+        // The store and food views are refreshed only after all level cases have set the states.
+        print ("Assigning from here 3");
+        assignStateOfEquipmentsInitiallyOnStore ();
+        activateFoodItem ();
+
+        /// *********************************** Assigning purchased Items
+
+        if (gameManagerRef.energyDrinkCount>0) {
+            // Add throws if the key is already present, so each of these items must be absent from
+            // availableFoodItems by this point. Only positive counts are added, and they are
+            // stored as numbers, not strings.
+            gameManagerRef.availableFoodItems.Add("EnergyDrink",gameManagerRef.energyDrinkCount);
+        }
+        if (gameManagerRef.proteinShakeCount>0) {
+            gameManagerRef.availableFoodItems.Add("ProteinShake",gameManagerRef.proteinShakeCount);
+        }
+        if (gameManagerRef.steakCount>0) {
+            gameManagerRef.availableFoodItems.Add("Steak",gameManagerRef.steakCount);
+        }
+        if (gameManagerRef.broccoliCount>0) {
+            gameManagerRef.availableFoodItems.Add("Broccoli",gameManagerRef.broccoliCount);
+        }
+        if (gameManagerRef.muscleBoosterPillCount>0) {
+            gameManagerRef.availableFoodItems.Add("MuscleBoosterPills",gameManagerRef.muscleBoosterPillCount);
+        }
+        if (gameManagerRef.fatBurnerPillCount>0) {
+            gameManagerRef.availableFoodItems.Add("FatBurnerPills",gameManagerRef.fatBurnerPillCount);
+        }
+
+    }
+
+    /// <summary>
+    /// Records an item as in use under its currentEquipments name. "Situps" is stored as "YogaMat"
+    /// and "Dumbell" as "DumbellRack", matching the checks in checkEquipmentsForPlayerLevel. A null
+    /// name throws on CompareTo.
+    /// </summary>
+    void AddItemToCurrentList(string name)
+    {
+        if (name.CompareTo ("Situps") == 0) {
+            name = "YogaMat";
+        }
+        if (name.CompareTo ("Dumbell") == 0) {
+            name = "DumbellRack";
+        }
+        // An item already listed is not added twice.
+        if (!currentEquipments.Contains(name))
+        {
+            currentEquipments.Add(name);
+        }
+    }
+
+    /// <summary>
+    /// Applies the same name mapping as AddItemToCurrentList, so store keys and currentEquipments
+    /// names stay in step.
+    /// </summary>
+    void removeItemFromCurrentList(string name)
+    {
+        if (name.CompareTo ("Situps") == 0) {
+            name = "YogaMat";
+        }
+        if (name.CompareTo ("Dumbell") == 0) {
+            name = "DumbellRack";
+        }
+        // Removing a name that is not in the list does nothing.
+        currentEquipments.Remove(name);
+    }
+
+
+
+    /// <summary>
+    /// Fills achievementMainDict from the bundled GameDetails/AchievementDetails JSON array.
+    /// Resources.Load returns null if that asset is absent, and reading its text then throws.
+    /// </summary>
+    void createDefaultAchievementForOldUsers(){
+        TextAsset levelTextAsset = (TextAsset) Resources.Load("GameDetails/AchievementDetails", typeof(TextAsset));
+        string jsonString = levelTextAsset.text;
+        IList responseList = (IList)MiniJSON.Json.Deserialize(jsonString);
+        // Each field listed below must be a JSON string. MiniJSON parses numbers as long or
+        // double, so a numeric value fails the string cast. A missing field reads as null through
+        // the non-generic IDictionary indexer.
+        foreach (IDictionary a in responseList)
+        {
+            Dictionary<string,object> achievementSub = new Dictionary<string, object>();
+            achievementSub.Add("AchievementName",(string)a["AchievementName"]);
+            achievementSub.Add("Banana",(string)a["Banana"]);
+            achievementSub.Add("BoxingGymVisit",(string)a["BoxingGymVisit"]);
+            achievementSub.Add("Broccoli",(string)a["Broccoli"]);
+            achievementSub.Add("Burger",(string)a["Burger"]);
+            achievementSub.Add("Chicken",(string)a["Chicken"]);
+            achievementSub.Add("Coin",(string)a["Coin"]);
+            achievementSub.Add("FatBurner",(string)a["FatBurner"]);
+            achievementSub.Add("MuscleBooster",(string)a["MuscleBooster"]);
+            achievementSub.Add("Pizza",(string)a["Pizza"]);
+            achievementSub.Add("Protein",(string)a["Protein"]);
+            achievementSub.Add("Steak",(string)a["Steak"]);
+            achievementSub.Add("SwimmingGymVisit",(string)a["SwimmingGymVisit"]);
+            achievementSub.Add("Xp",(string)a["Xp"]);
+            // "Images" must be present. A null list makes the foreach throw.
+            IList responseImages = (IList)a ["Images"];
+            List<object> imagesSub = new List<object> ();
+            // The images are copied into a new list, so the stored achievement does not share the
+            // parsed list.
+            foreach (object b in responseImages) {
+                imagesSub.Add(b);
+            }
+            achievementSub.Add("Images",imagesSub);
+            //20-03-2015
+            achievementSub.Add("isAchieved","0");
+            // A repeated AchievementName, or one already in achievementMainDict, makes Add throw.
+            achievementMainDict.Add((string)a["AchievementName"],achievementSub);
+        }
+    }
+
+    /// <summary>
+    /// StopCoroutine with a string only stops a coroutine that was started with StartCoroutine
+    /// using that same string name.
+    /// </summary>
+    public void stopSaveDataToServer(){
+        StopCoroutine("CallSaveDataToServer");
+    }
+
+    //26-02-2015
+    public void addCoinData(int count){
+        // A negative count takes coins away. The sum is not checked, so past int.MaxValue it wraps
+        // to a negative value.
+        gameManagerRef.PlayerCoins += count;
+        // The new total is persisted under "PlayerLocalCoins" right away, so the local balance
+        // survives a restart.
+        PlayerPrefs.SetInt("PlayerLocalCoins", gameManagerRef.PlayerCoins);
+    }
+
+    void setCurrentLoginScreenObject(GameObject _object){
+        currentLoginScreen = _object;
+    }
+
+    /// <summary>
+    /// Only on iOS is purchase mode set; on every other platform this does nothing.
+    /// </summary>
+    void setInPurchaseMode(){
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+            setIsInPurchaseMode(1);
+        }
+    }
+
+    //25-03-2015
+    private enum GroupState { kCanCreateGroup = 1, kAlreadyInGroup = 2, kInvited = 3, kNone = 4 };
+}
+
+public class baseShared : MonoBehaviour{
+    internal GameObject[] bodies;
+
+    internal List<SaveStructure.Equipments> _Equipments;
+    internal List<SaveStructure.Player> _Player;
+    internal bool isSaving = false;
+    internal bool isLoading = false;
+}
