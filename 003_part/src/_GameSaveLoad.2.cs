@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using JsonFx.Json;
-using Ionic.Zip;
 
 
 	public partial class _GameSaveLoad : MonoBehaviour  {
@@ -928,4 +926,25 @@ using Ionic.Zip;
 				}
 		}
 	}
+		public void CreateNotEnoughCoinsMsg(int tag){
+		// gap: store
 	}
+	void changeStateOfDecorationOnStore(string key){
+		// gap: store
+	}
+	void callBuyButtonInEquipmentToChangeState(string key){
+		// gap: store
+	}
+	void changeSteteOfCharactersOnStore(){
+		// gap: store
+	}
+	void activateFoodItemOnFridge(string key){
+		// gap: store
+	}
+	void enableShield(int seconds){
+		// gap: store
+	}
+	void activateSecurityGuard(bool isActive){
+		// gap: store
+	}
+}

@@ -2,14 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ZipUtils;
 
-using JsonFx.Json;
 
 using SaveStructure;
 
-using RestSharpUI;
-using RestSharp;
 
 
 using System.Linq;
@@ -664,7 +660,81 @@ public partial class _GameSaveLoad: MonoBehaviour
     }
 
     //25-03-2015
-    private enum GroupState { kCanCreateGroup = 1, kAlreadyInGroup = 2, kInvited = 3, kNone = 4 };
+	void assignStateOfEquipmentsInitiallyOnStore(){
+		// gap: store
+	}
+	void activateFoodItem(){
+		// gap: store
+	}
+	public void saveDataToServer(string data){
+		// gap: gym
+	}
+	public void getAchievementData(){
+		// gap: hud
+	}
+	public void Reloadallscrolls(){
+		// gap: hud
+	}
+	public void loadGymType(int type){
+		// gap: venues
+	}
+	public void returnToOwnGymMethod(){
+		// gap: battle
+	}
+	public void callReturnToOwnGym(){
+		// gap: battle
+	}
+	public void placeChatPopupOutside(){
+		// gap: chat
+	}
+	public void placeChatPopup(Vector3 position){
+		// gap: chat
+	}
+	public void placePlayerPopup(Vector3 position){
+		// gap: chat
+	}
+	public void placeCrewPopup(Vector3 position){
+		// gap: chat
+	}
+	public void sendglobalChat(){
+		// gap: chat
+	}
+	public void sendcrewChat(){
+		// gap: chat
+	}
+	public void Searchforgroups(){
+		// gap: crews
+	}
+	public void Creationofgroups(){
+		// gap: crews
+	}
+	public void Invitefrnds(float groupId){
+		// gap: crews
+	}
+	public void acceptInvitation(int id){
+		// gap: crews
+	}
+	public void rejectInvitation(int id){
+		// gap: crews
+	}
+	public void visitCrew(){
+		// gap: crews
+	}
+	public void destroyCrewDetails(){
+		// gap: crews
+	}
+	public void loadInbox(){
+		// gap: lists
+	}
+	public void loadBattleLog(){
+		// gap: lists
+	}
+	public void getTopCrewLeaderBoard(){
+		// gap: lists
+	}
+	public void getTopPlayerLeaderBoard(){
+		// gap: lists
+	}
 }
 
 public class baseShared : MonoBehaviour{

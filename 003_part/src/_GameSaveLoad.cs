@@ -6,14 +6,14 @@ using System.Security.Cryptography;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using JsonFx.Json;
 
 public partial class _GameSaveLoad : MonoBehaviour
 {
 		enum GroupState
 		{
 			kNone, kProfile, kEdit_profile, kInvite, kBan, kRemove_crew, kRent_gym, kCreate_group,
-			kVisit_a_gym, kLevel_up, kReport_game, kGo_back_to_own_gym, kPlaying_game
+			kVisit_a_gym, kLevel_up, kReport_game, kGo_back_to_own_gym, kPlaying_game,
+			kCanCreateGroup, kAlreadyInGroup, kInvited
 		};
 
 		private GroupState groupState = GroupState.kNone;
@@ -317,6 +317,8 @@ public partial class _GameSaveLoad : MonoBehaviour
 				}else{
 					receiveWritablePath(Application.dataPath);
 				}
+			}else if (this.levelName.CompareTo ("LoadingScene") == 0) {
+				StartCoroutine(LoadALevel(gameManagerRef.nextLevelName));
 			}
 	}
 	void AddAbusiveWords(){
@@ -361,6 +363,17 @@ public partial class _GameSaveLoad : MonoBehaviour
 	IEnumerator LoadALevel(string levelName){
 		async = Application.LoadLevelAsync(levelName);
 		yield return async;
+	}
+	GameObject activityIndicator;
+	void loadActivityIndicator(Vector3 position){
+		stopActivityIndicator();
+		activityIndicator = new GameObject("ActivityIndicator");
+		activityIndicator.transform.position = position;
+		activityIndicator.AddComponent<ActivityIndicator>();
+	}
+	void stopActivityIndicator(){
+		Destroy(activityIndicator);
+		activityIndicator = null;
 	}
 	void checkInternetConnection(){
 		loadActivityIndicator(new Vector3(0,0,-3000.373f));
@@ -477,6 +490,17 @@ public partial class _GameSaveLoad : MonoBehaviour
 		}
 		_isPlayerDetailsTurn = false;
 	}
+	public void changePlayerState(string state){
+		gameManagerRef.PlayerState = int.Parse(state);
+		WaitAndCreatePlayer();
+	}
+	// The select screen's figure is the body the new game starts with: 1 thin, 7 fat.
+	public void ThinCharacter(){
+		gameManagerRef.PlayerState = 1;
+	}
+	public void FatCharacter(){
+		gameManagerRef.PlayerState = 7;
+	}
 	void WaitAndCreatePlayer(){
 		if(gameManagerRef.PlayerState == 0)
 			gameManagerRef.PlayerState = 1;
@@ -580,6 +604,54 @@ public partial class _GameSaveLoad : MonoBehaviour
 					Debug.Log ("WWW Error: "+ www.error);
 				}
 		}
+	public void signingInAsCustomUser(string name, string email, string password, bool register){
+		isLoggingAsCustomUser = true;
+		isSignUpMode = register;
+		userNameStr = name;
+		emailIDStr = email;
+		passwordStr = password;
+		string url = gameManagerRef.baseURL + (register ? "register?" : "login?");
+		url += "name=" + name;
+		url += "&email=" + email;
+		url += "&password=" + password;
+		url += "&androidPushId=" + this.hexToken;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSignIntoServer(www));
+		loadActivityIndicator(new Vector3(0,0,-3000));
+	}
+	IEnumerator resultForSignIntoServer(WWW www){
+		yield return www;
+		stopActivityIndicator();
+		if (www.error != null) {
+			print ("sign in failed: "+www.error);
+			if(!isLoggingAsCustomUser)
+				Instantiate (Resources.Load ("Models/Prefabs/NetworkError"));
+			else if(isSignUpMode)
+				Instantiate (Resources.Load ("Models/Prefabs/RegistrationError"));
+			else
+				Instantiate (Resources.Load ("Models/Prefabs/LoginError"));
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		gameManagerRef.serverUserID = Convert.ToInt32(reply["userId"]);
+		PlayerPrefs.SetString("ServerUserID", gameManagerRef.serverUserID.ToString());
+		gameManagerRef.APIKey = (string)reply["APIKey"];
+		gameManagerRef.isLoggedIntoServer = true;
+		gameManagerRef.userDetailsString = (string)reply["userDetails"];
+		PlayerPrefs.SetInt("isDataAvailableInServer", Convert.ToInt32(reply["isDataAvailable"]));
+		if(isLoggingAsCustomUser){
+			PlayerPrefs.SetString("UserName", userNameStr);
+			PlayerPrefs.SetString("Email", emailIDStr);
+			PlayerPrefs.SetString("Password", passwordStr);
+			PlayerPrefs.SetString("IsGuest", "Custom");
+		}
+		print ("signed in as server user "+gameManagerRef.serverUserID);
+		if(currentLoginScreen){
+			Destroy(currentLoginScreen);
+		}
+		gameManagerRef.nextLevelName = "Gymworld"+gameManagerRef.scenetypeNumber;
+		Application.LoadLevel("LoadingScene");
+	}
 	void signIntoServer(){
 		string url = gameManagerRef.baseURL + "signin?userId=&";
 		url += "facebookId=" + gameManagerRef.playerFBID + "&";
@@ -590,5 +662,26 @@ public partial class _GameSaveLoad : MonoBehaviour
 		print ("Url is "+url);
 		WWW www = new WWW(url);
 		StartCoroutine(resultForSignIntoServer(www));
+	}
+	void prepareEquipments(){
+		// gap: gym
+	}
+	void assignInitialValues(){
+		// gap: gym
+	}
+	void createDefaultAchievementDetails(){
+		// gap: gym
+	}
+	void unlockWorldGyms(){
+		// gap: gym
+	}
+	void LoadXML(){
+		// gap: gym
+	}
+	void saveOpponentConfigurationIntoServerManually(int opponentUserId){
+		// gap: battle
+	}
+	void checkServerForGroupDetails(){
+		// gap: crews
 	}
 }

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+// The scene table: per scene the code loads, the root objects that the scripts look up by name
+// or tag, with the project's components; and the prefabs the code instantiates that carry project
+// scripts. Every other prefab is a blank placeholder. Unassigned public references are filled
+// with a blank object named after the field, as the editor would hold one.
+public static class Scenes
+{
+	public static void Build(string scene)
+	{
+		string kind = scene.TrimEnd('1', '2', '3');
+		if (kind == "ModeSelectionScene") ModeSelection();
+		else if (kind == "LoadingScene") Loading();
+		else if (kind == "Gymworld") Gymworld();
+		else throw new ArgumentException("no scene " + scene);
+		foreach (GameObject root in new List<GameObject>(EngineHost.RootObjects))
+			FillReferences(root);
+	}
+
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+	public static GameObject Prefab(string path)
+	{
+		if (!path.StartsWith("Models/Prefabs/"))
+			return null;
+		if (!prefabs.TryGetValue(path, out GameObject prefab))
+		{
+			prefab = MakePrefab(path.Substring("Models/Prefabs/".Length));
+			FillReferences(prefab);
+			prefabs[path] = prefab;
+		}
+		return prefab;
+	}
+
+	static GameObject MakePrefab(string name)
+	{
+		GameObject prefab = EngineHost.CreatePrefab(name);
+		switch (name)
+		{
+			case "EnterName":
+				Popup(prefab, "nameText");
+				break;
+			case "Login":
+				Popup(prefab, "emailIdText", "passwordTextInput");
+				break;
+			case "Registration":
+			case "Registration1x":
+				Popup(prefab, "nameText", "emailIdText", "passwordTextInput", "reEnterPasswordTextInput");
+				break;
+			case "SigningPage":
+			case "ResetGame":
+			case "LoginError":
+			case "RegistrationError":
+			case "NetworkError":
+			case "CrewError":
+			case "LeavingConfirmation":
+				Popup(prefab);
+				break;
+			case "InboxMessageBox":
+				Popup(prefab, "nameText");
+				break;
+		}
+		return prefab;
+	}
+
+	// A popup carrying DestroyGameObject, whose buttons send it their messages; its text fields
+	// are children named after the fields.
+	static void Popup(GameObject popup, params string[] fields)
+	{
+		DestroyGameObject script = popup.AddComponent<DestroyGameObject>();
+		foreach (string field in fields)
+		{
+			FieldInfo f = typeof(DestroyGameObject).GetField(field);
+			f.SetValue(script, Child(popup, field, f.FieldType).GetComponent(f.FieldType));
+		}
+	}
+
+	static GameObject Obj(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Obj(name, components);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	// A character figure: turns on a swipe, its body (tagged Player) plays animations.
+	static GameObject Figure(string name)
+	{
+		GameObject figure = EngineHost.CreatePrefab(name);
+		figure.AddComponent<ObjectTransition>();
+		Child(figure, "Body", typeof(Animation)).tag = "Player";
+		return figure;
+	}
+
+	static Camera MainCamera(params Type[] components)
+	{
+		GameObject cam = Obj("Main Camera", components);
+		cam.tag = "MainCamera";
+		Camera camera = cam.AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 384;
+		cam.transform.position = new Vector3(0, 0, -3500);
+		return camera;
+	}
+
+	static void ModeSelection()
+	{
+		Camera camera = MainCamera(typeof(SwipeDrag));
+		Obj("AudioSource", typeof(AudioSource));
+		Obj("BaseFloor", typeof(_GameSaveLoad));
+		Obj("FacebookShare", typeof(FacebookShare));
+		// the select screen's UI, hidden (scale 0) until the logo has gone
+		GameObject select = Obj("CharacterSelect");
+		select.transform.localScale = Vector3.zero;
+		StartCode start = Obj("StartCode", typeof(StartCode)).GetComponent<StartCode>();
+		start.camera = camera;
+		start.prefab = select;
+		start.thinButton = Child(select, "ThinButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton)).GetComponent<tk2dUIItem>();
+		start.fatButton = Child(select, "FatButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton)).GetComponent<tk2dUIItem>();
+		start.charactertypeThinMale = Figure("ThinMale");
+		start.charactertypeFatMale = Figure("FatMale");
+		start.charactertypeThinFemale = Figure("ThinFemale");
+		start.charactertypeFatFemale = Figure("FatFemale");
+		start.point = Obj("point");
+	}
+
+	static void Loading()
+	{
+		Obj("AudioSource", typeof(AudioSource));
+		Obj("BaseFloor", typeof(_GameSaveLoad));
+	}
+
+	static void Gymworld()
+	{
+		MainCamera();
+		Obj("AudioSource", typeof(AudioSource));
+		Obj("BaseFloor", typeof(_GameSaveLoad));
+		Obj("FacebookShare", typeof(FacebookShare));
+		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
+		Obj("ECPNManager", typeof(ECPNManager));
+	}
+
+	// Each public reference of a project script that the table left empty gets a blank object
+	// named after the field, a child of the script's object, with the field's component.
+	static void FillReferences(GameObject root)
+	{
+		foreach (Component c in Components(root))
+		{
+			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly)
+				continue;
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.GetValue(c) is UnityEngine.Object o && o)
+					continue;
+				if (f.FieldType == typeof(GameObject))
+					f.SetValue(c, Child(c.gameObject, f.Name));
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != c.GetType().Assembly)
+					f.SetValue(c, f.FieldType == typeof(Transform) ? Child(c.gameObject, f.Name).transform : Child(c.gameObject, f.Name, f.FieldType).GetComponent(f.FieldType));
+			}
+		}
+	}
+
+	// the components of an object and of all its descendants, active or not
+	static IEnumerable<Component> Components(GameObject root)
+	{
+		foreach (Component c in new List<Component>(EngineHost.Components(root)))
+			yield return c;
+		List<Transform> children = new List<Transform>();
+		foreach (Transform child in root.transform)
+			children.Add(child);
+		foreach (Transform child in children)
+			foreach (Component c in Components(child.gameObject))
+				yield return c;
+	}
+}
