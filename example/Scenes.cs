@@ -24,6 +24,16 @@ public static class Scenes
 
 	public static GameObject Prefab(string path)
 	{
+		if (path.StartsWith("Models/Equipments/") && playPoints.ContainsKey(path.Substring(18)))
+		{
+			if (!prefabs.ContainsKey(path))
+			{
+				string tag = path.Substring(18);
+				prefabs[path] = Equipment(tag, tag, playPoints[tag], EngineHost.CreatePrefab(tag));
+				FillReferences(prefabs[path]);
+			}
+			return prefabs[path];
+		}
 		if (!path.StartsWith("Models/Prefabs/"))
 			return null;
 		if (!prefabs.TryGetValue(path, out GameObject prefab))
@@ -58,6 +68,9 @@ public static class Scenes
 			case "CrewError":
 			case "LeavingConfirmation":
 				Popup(prefab);
+				break;
+			case "Tutorial":
+				prefab.AddComponent<Tutorial>();
 				break;
 			case "InboxMessageBox":
 				Popup(prefab, "nameText");
@@ -142,12 +155,98 @@ public static class Scenes
 
 	static void Gymworld()
 	{
-		MainCamera();
+		Camera camera = MainCamera(typeof(PerspectiveCameraController1));
+		camera.orthographic = false;
+		camera.transform.position = new Vector3(0, 30, -40);
+		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
-		Obj("BaseFloor", typeof(_GameSaveLoad));
+		Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
+		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
+		player.tag = "Player";
+		Obj("SecurityGuard", typeof(RandomMovementController));
+		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
+		Obj("greenFireExplosion", typeof(ParticleSystem));
 		Obj("FacebookShare", typeof(FacebookShare));
 		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
 		Obj("ECPNManager", typeof(ECPNManager));
+		Obj("Timer", typeof(Timer));
+
+		// the HUD
+		LBUIManager code = Obj("Code", typeof(LBUIManager)).GetComponent<LBUIManager>();
+		code.camera = camera;
+		Obj("Progress menu");
+		Obj("BottomR");
+		Obj("BottomL");
+		Obj("PopupFoodscreen", typeof(Animation));
+		code.energyBar = Bar("Energy");
+		code.fatBar = Bar("Fat");
+		code.muscleBar = Bar("Muscle");
+		code.xpBar = Bar("Xp");
+		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
+		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
+		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })
+			Obj(toggle, typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
+		GameObject.Find("Global").tag = "Global";
+		foreach (string tag in new[] { "Crewbg", "Globalbg", "CreateCrewBgBtn", "JoinCrewBgBtn", "Crew" })
+			Obj(tag).tag = tag;
+
+		// the shop: a button per item id, in the scroll area of its page
+		Store("EquipScrollableArea", 301, 310);
+		Store("DecoScrollableArea", 101, 111);
+		Store("FoodScrollableArea", 201, 211);
+		Store("ExtraScrollableArea", 501, 505);
+		Store("AvatarMaleScrollableArea", 401, 418);
+		Store("CreditsScrollableArea", 1, 4);
+		Obj("popupScrollableArea", typeof(tk2dUIScrollableArea));
+
+		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
+		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
+		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
+		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+	}
+
+	static tk2dUIProgressBar Bar(string stat)
+	{
+		GameObject bar = Child(Obj(stat), stat + "Bar", typeof(tk2dUIProgressBar), typeof(ProgressMenu));
+		return bar.GetComponent<tk2dUIProgressBar>();
+	}
+
+	static void Store(string area, int firstId, int lastId)
+	{
+		GameObject scroll = Obj(area, typeof(tk2dUIScrollableArea));
+		for (int id = firstId; id <= lastId; id++)
+		{
+			GameObject button = Child(scroll, "Item" + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			button.GetComponent<BuyButtonid>().id = id;
+			Child(button, "Buy");
+			Child(button, "BuyLock").SetActive(false);
+			Child(button, "Use").SetActive(false);
+		}
+	}
+
+	static readonly Dictionary<string, string> playPoints = new Dictionary<string, string>
+	{
+		{ "Dumbell", "DumbellPlayPoint" }, { "BenchPress", "BenchPressPlayPoint" }, { "Squats", "SquatsPlayPoint" },
+		{ "Situps", "SitUpsPlayPoint" }, { "ShoulderPress", "SholderPressPlayPoint" }, { "LegPress", "LegPressPlayPoint" },
+		{ "Chinups", "ChinUpsPlayPoint" }, { "Cycle", "ByCyclePlayPoint" }, { "Threadmill", "ThreadMillPlayPoint" },
+		{ "PunchBag", "PunchBagPlayPoint" },
+	};
+
+	// A piece of equipment: its trigger (EquipmentCollision), the play point where the exercise
+	// starts (CollisionDetector) and the point where a raider hits it (BattlePoint).
+	static GameObject Equipment(string name, string tag, string playPoint, GameObject equipment = null)
+	{
+		equipment = equipment ?? Obj(name);
+		equipment.tag = tag;
+		equipment.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+		equipment.AddComponent<Pathfinding.NavmeshCut>();
+		equipment.AddComponent<EquipmentCollision>();
+		Child(equipment, playPoint, typeof(CollisionDetector), typeof(BoxCollider));
+		if (playPoints.ContainsKey(tag))
+			Child(equipment, "BattlePoint", typeof(BattlePoint), typeof(BoxCollider)).GetComponent<BattlePoint>().equipmentName = tag;
+		if (tag == "Squats")
+			Child(equipment, "Bar");
+		return equipment;
 	}
 
 	// Each public reference of a project script that the table left empty gets a blank object

@@ -663,17 +663,60 @@ public partial class _GameSaveLoad : MonoBehaviour
 		WWW www = new WWW(url);
 		StartCoroutine(resultForSignIntoServer(www));
 	}
+	// What a save keeps of the shared state besides the collections: counts, and each equipment's
+	// health and level.
+	static readonly string[] countValues = {
+		"bananaCount", "broccoliCount", "burgerCount", "chickenCount", "energyDrinkCount", "fatBurnerPillCount",
+		"muscleBoosterPillCount", "pizzaCount", "proteinShakeCount", "steakCount", "cakeCount", "iceCreamCount",
+		"isCakeDropped", "isIceCreamDropped", "DJBooth1Count", "DJBooth2Count", "LightStand1Count", "LightStand2Count",
+		"LightStand3Count", "LightStand4Count", "Speaker1Count", "Speaker2Count", "Speaker3Count", "Statue1Count",
+		"Statue2Count", "worldGymCount", "boxingGymCount", "swimmingPoolCount", "isSecurityGuardPresent", "remainingShieldTime"
+	};
+	static readonly string[] equipmentValues = {
+		"equipmentCycleHealth", "equipmentThreadMillHealth", "equipmentChinupsHealth", "equipmentLegpressHealth",
+		"equipmentPunchBagHealth", "equipmentShoulderPressHealth", "equipmentSitupsHealth", "equipmentSquatHealth",
+		"equipmentBenchPressHealth", "equipmentDumbellHealth", "equipmentDumbellLevel", "equipmentBenchPressLevel",
+		"equipmentSquatLevel", "equipmentSitupsLevel", "equipmentShoulderPressLevel", "equipmentLegpressLevel",
+		"equipmentChinupsLevel", "equipmentCycleLevel", "equipmentThreadMillLevel"
+	};
 	void prepareEquipments(){
 		// gap: gym
 	}
+	// A fresh gym: nothing owned or placed, every count at zero, each equipment at level 1 with full
+	// health, the venues never bought. The player's figure is made, the store set for the level,
+	// and the tutorial starts for a player who has not finished it.
 	void assignInitialValues(){
-		// gap: gym
+		gameManagerRef.availableEquipments.Clear();
+		gameManagerRef.availableFoodItems.Clear();
+		gameManagerRef.availableDecorations.Clear();
+		gameManagerRef.availableCharacters.Clear();
+		gameManagerRef.battleLogList.Clear();
+		currentEquipments.Clear();
+		foreach(string name in countValues)
+			typeof(SingletonClass).GetField(name).SetValue(gameManagerRef, 0);
+		foreach(string name in equipmentValues)
+			typeof(SingletonClass).GetField(name).SetValue(gameManagerRef, name.EndsWith("Level") ? 1 : 100);
+		gameManagerRef.worldGymOpenTime = null;
+		gameManagerRef.boxingGymOpenTime = null;
+		gameManagerRef.swimmingPoolTime = null;
+		gameManagerRef.bananaPurchaseTime = null;
+		WaitAndCreatePlayer();
+		checkEquipmentsForPlayerLevel();
+		startTutorial();
+	}
+	void startTutorial(){
+		if(gameManagerRef.isTutorialOver == 0)
+			Instantiate(Resources.Load("Models/Prefabs/Tutorial"));
 	}
 	void createDefaultAchievementDetails(){
-		// gap: gym
+		achievementMainDict.Clear();
+		createDefaultAchievementForOldUsers();
 	}
+	// The three venues are open to every player: their lock sprites on the HUD go.
 	void unlockWorldGyms(){
-		// gap: gym
+		LBUIManager code = GameObject.Find ("Code").GetComponent<LBUIManager>();
+		for(int id = 1; id <= 3; id++)
+			code.unlockWorldGyms(id);
 	}
 	void LoadXML(){
 		// gap: gym
