@@ -33,13 +33,15 @@ public partial class GameServer : IDisposable
         this.port = port;
         RegisterUsers();
         RegisterBattle();
-        RegisterSocial();
+        RegisterChat();
+        RegisterCrews();
         RegisterLists();
     }
 
     // Each group of requests that later parts of the client send registers its routes in a file of its own.
     partial void RegisterBattle();
-    partial void RegisterSocial();
+    partial void RegisterChat();
+    partial void RegisterCrews();
     partial void RegisterLists();
 
     /// <summary>The listening port (the chosen one once started, when 0 was asked for).</summary>
