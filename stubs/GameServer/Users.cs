@@ -17,6 +17,8 @@ public partial class GameServer
         public string Snapshot = "";
         public string Email = "";
         public string Password = "";
+        // the crew the user belongs to, 0 for none
+        public int CrewId;
     }
 
     private readonly List<User> users = new List<User>();
