@@ -203,6 +203,27 @@ public static class Scenes
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+
+		Venues(code);
+	}
+
+	// The venues: the gym's floor with the three venue materials (1 World Gym, 2 Boxing Gym,
+	// 3 Swimming Pool), the way back and the visit popup hidden, and on the world page each
+	// venue's countdown.
+	static void Venues(LBUIManager code)
+	{
+		_GameSaveLoad gym = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gym.GymBase = Child(gym.gameObject, "GymBase", typeof(Renderer));
+		gym.GymBase.renderer.material = new Material { name = "OwnGymBase" };
+		gym.gymBaseMaterials = new[] { new Material { name = "WorldGymBase" }, new Material { name = "BoxingGymBase" }, new Material { name = "SwimmingPoolBase" } };
+		gym.backFromWorldGymSprite = Child(gym.gameObject, "backFromWorldGymSprite", typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		gym.backFromWorldGymSprite.transform.localScale = Vector3.zero;
+		code.visitPopupScreen = Child(code.gameObject, "visitPopupScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.visitPopupScreen.transform.localScale = Vector3.zero;
+		code.worldBgPage = Child(code.gameObject, "worldBgPage");
+		string[] timers = { "WorldGymTimer", "BoxingGymTimer", "SwimmingPoolTimer" };
+		for (int type = 1; type <= 3; type++)
+			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

@@ -675,11 +675,51 @@ public partial class _GameSaveLoad: MonoBehaviour
 	public void Reloadallscrolls(){
 		// gap: hud
 	}
+	// What a venue puts away of the own gym: the placed equipment, decorations, bed, pool and
+	// fridge, by the tags the code gives them.
+	static readonly string[] ownGymTags = {
+		"Dumbell", "BenchPress", "Squats", "Situps", "ShoulderPress", "LegPress", "Chinups", "Cycle",
+		"Threadmill", "PunchBag", "Bed", "WaterPool", "DecoItem", "Fridge"
+	};
+	List<GameObject> ownGymObjects = new List<GameObject>();
+	Material ownGymBaseMaterial;
+	// A venue (1 World Gym, 2 Boxing Gym, 3 Swimming Pool) is the gym's floor in that venue's
+	// material. Leaving the own gym puts its objects away and keeps its floor and camera view for
+	// the way back; moving on from one venue to another only changes the floor.
 	public void loadGymType(int type){
-		// gap: venues
+		if(!gameManagerRef.isVisitingWorldGym){
+			cameraPosition = Camera.main.transform.position;
+			cameraRotation = Camera.main.transform.rotation;
+			ownGymBaseMaterial = GymBase.renderer.material;
+			ownGymObjects.Clear();
+			foreach(string tag in ownGymTags){
+				foreach(GameObject item in GameObject.FindGameObjectsWithTag(tag)){
+					ownGymObjects.Add(item);
+					item.SetActive(false);
+				}
+			}
+		}
+		gameManagerRef.isVisitingWorldGym = true;
+		GymBase.renderer.material = gymBaseMaterials[type - 1];
+		backFromWorldGymSprite.transform.localScale = Vector3.one;
+		_code.CloseWorldBgPage();
 	}
+	// The way back to the own gym, from a venue (backFromWorldGymSprite) or from a rival's gym.
 	public void returnToOwnGymMethod(){
-		// gap: battle
+		if(gameManagerRef.isVisitingWorldGym){
+			// From a venue: the own gym as it was left.
+			GymBase.renderer.material = ownGymBaseMaterial;
+			foreach(GameObject item in ownGymObjects){
+				item.SetActive(true);
+			}
+			ownGymObjects.Clear();
+			Camera.main.transform.position = cameraPosition;
+			Camera.main.transform.rotation = cameraRotation;
+			backFromWorldGymSprite.transform.localScale = Vector3.zero;
+			gameManagerRef.isVisitingWorldGym = false;
+		}else{
+			// gap: battle
+		}
 	}
 	public void callReturnToOwnGym(){
 		// gap: battle

@@ -244,6 +244,7 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         // Active objects only. A name with '/' is a path from a root: "A/B" is child B of root A.
         public static GameObject Find(string name)

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine API, written for this project: types that only keep
 // state, as there is no renderer or audio (Animation, ParticleSystem, AudioSource, Gizmos,
-// textures), plus Debug and GUI.Button.
+// textures, Renderer's material), plus Debug and GUI.Button.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -142,5 +142,11 @@ namespace UnityEngine
 
     public class Material : Object
     {
+    }
+
+    // Keeps the material it is given.
+    public class Renderer : Component
+    {
+        public Material material { get; set; }
     }
 }
