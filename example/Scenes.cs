@@ -20,7 +20,8 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+	// made once a run of the game, as the player's resources are
+	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
@@ -170,6 +171,7 @@ public static class Scenes
 		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
 		Obj("ECPNManager", typeof(ECPNManager));
 		Obj("Timer", typeof(Timer));
+		Obj("ReloadButton", typeof(DestroyGameObject));
 
 		// the HUD
 		LBUIManager code = Obj("Code", typeof(LBUIManager)).GetComponent<LBUIManager>();

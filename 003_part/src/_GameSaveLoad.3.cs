@@ -666,8 +666,22 @@ public partial class _GameSaveLoad: MonoBehaviour
 	void activateFoodItem(){
 		// gap: store
 	}
+	// The snapshot is taken at once, since callers switch gyms right after; the upload follows.
 	public void saveDataToServer(string data){
-		// gap: gym
+		currentUserConfig = createSnapshot();
+		StopCoroutine("CallSaveDataToServer");
+		StartCoroutine("CallSaveDataToServer", currentUserConfig);
+	}
+	IEnumerator CallSaveDataToServer(string snapshot){
+		string url = gameManagerRef.baseURL + "savedata?APIKey=" + gameManagerRef.APIKey + "&data=" + WWW.EscapeURL(snapshot);
+		WWW www = new WWW(url);
+		yield return www;
+		if (www.error == null) {
+			gameManagerRef.userDetailsString = snapshot;
+			print ("saved to server");
+		} else {
+			print ("save failed: " + www.error);
+		}
 	}
 	public void getAchievementData(){
 		// gap: hud

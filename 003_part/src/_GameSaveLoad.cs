@@ -679,8 +679,89 @@ public partial class _GameSaveLoad : MonoBehaviour
 		"equipmentSquatLevel", "equipmentSitupsLevel", "equipmentShoulderPressLevel", "equipmentLegpressLevel",
 		"equipmentChinupsLevel", "equipmentCycleLevel", "equipmentThreadMillLevel"
 	};
+	// The player's own values a save keeps, besides the counts and the equipment values.
+	static readonly string[] playerValues = {
+		"PlayerCoins", "PlayerEnergy", "PlayerFat", "PlayerMuscle", "PlayerXP", "PlayerHunger", "PlayerHealth",
+		"PlayerLevel", "PlayerMaxLevel", "PlayerState", "PlayerType", "playerGender", "isTutorialOver",
+		"worldGymOpenTime", "boxingGymOpenTime", "swimmingPoolTime", "bananaPurchaseTime"
+	};
+	static readonly string[] equipmentTags = {
+		"Cycle", "Chinups", "Situps", "Dumbell", "Threadmill", "ShoulderPress", "LegPress", "Squats", "BenchPress", "PunchBag"
+	};
+	// Builds the gym from gameManagerRef.userDetailsString, the snapshot saveDataToServer wrote:
+	// first the layout (the equipment placed), then the player's data.
 	void prepareEquipments(){
-		// gap: gym
+		IDictionary details = (IDictionary)MiniJSON.Json.Deserialize(gameManagerRef.userDetailsString);
+		if(!_isPlayerDetailsTurn){
+			currentEquipments.Clear();
+			foreach(IDictionary item in (IList)details["gym"]){
+				string tag = (string)item["tag"];
+				GameObject equipment = (GameObject)Instantiate(Resources.Load("Models/Equipments/"+tag));
+				equipment.transform.position = new Vector3(Convert.ToSingle(item["x"]), Convert.ToSingle(item["y"]), Convert.ToSingle(item["z"]));
+				equipment.transform.localEulerAngles = new Vector3(0, Convert.ToSingle(item["rotation"]), 0);
+				AddItemToCurrentList(tag);
+			}
+			return;
+		}
+		IDictionary values = (IDictionary)details["values"];
+		foreach(string name in values.Keys){
+			System.Reflection.FieldInfo field = typeof(SingletonClass).GetField(name);
+			field.SetValue(gameManagerRef, field.FieldType == typeof(int) ? Convert.ToInt32(values[name]) : values[name]);
+		}
+		copyInto((IDictionary)details["availableEquipments"], gameManagerRef.availableEquipments);
+		copyInto((IDictionary)details["availableFoodItems"], gameManagerRef.availableFoodItems);
+		copyInto((IDictionary)details["availableDecorations"], gameManagerRef.availableDecorations);
+		gameManagerRef.availableCharacters.Clear();
+		foreach(object character in (IList)details["availableCharacters"])
+			gameManagerRef.availableCharacters.Add((string)character);
+		createDefaultAchievementDetails();
+		foreach(object name in (IList)details["achievements"]){
+			if(achievementMainDict.ContainsKey((string)name))
+				((Dictionary<string, object>)achievementMainDict[(string)name])["isAchieved"] = "1";
+		}
+		WaitAndCreatePlayer();
+		assignStateOfEquipmentsInitiallyOnStore();
+		activateFoodItem();
+		startTutorial();
+	}
+	// Whole numbers come back from JSON as long; the game keeps them as int.
+	void copyInto(IDictionary saved, Dictionary<string, object> collection){
+		collection.Clear();
+		foreach(string key in saved.Keys)
+			collection[key] = saved[key] is long ? (object)Convert.ToInt32(saved[key]) : saved[key];
+	}
+	// The snapshot of the player's own state and gym, as prepareEquipments reads it.
+	string createSnapshot(){
+		Dictionary<string, object> values = new Dictionary<string, object>();
+		foreach(string[] names in new string[][] { playerValues, countValues, equipmentValues })
+			foreach(string name in names)
+				values[name] = typeof(SingletonClass).GetField(name).GetValue(gameManagerRef);
+		List<object> achievements = new List<object>();
+		foreach(KeyValuePair<string, object> achievement in achievementMainDict){
+			if((string)((Dictionary<string, object>)achievement.Value)["isAchieved"] == "1")
+				achievements.Add(achievement.Key);
+		}
+		List<object> gym = new List<object>();
+		foreach(string tag in equipmentTags){
+			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
+				Dictionary<string, object> item = new Dictionary<string, object>();
+				item["tag"] = tag;
+				item["x"] = equipment.transform.position.x;
+				item["y"] = equipment.transform.position.y;
+				item["z"] = equipment.transform.position.z;
+				item["rotation"] = equipment.transform.localEulerAngles.y;
+				gym.Add(item);
+			}
+		}
+		Dictionary<string, object> details = new Dictionary<string, object>();
+		details["values"] = values;
+		details["availableEquipments"] = gameManagerRef.availableEquipments;
+		details["availableFoodItems"] = gameManagerRef.availableFoodItems;
+		details["availableDecorations"] = gameManagerRef.availableDecorations;
+		details["availableCharacters"] = gameManagerRef.availableCharacters;
+		details["achievements"] = achievements;
+		details["gym"] = gym;
+		return MiniJSON.Json.Serialize(details);
 	}
 	// A fresh gym: nothing owned or placed, every count at zero, each equipment at level 1 with full
 	// health, the venues never bought. The player's figure is made, the store set for the level,
@@ -719,7 +800,13 @@ public partial class _GameSaveLoad : MonoBehaviour
 			code.unlockWorldGyms(id);
 	}
 	void LoadXML(){
-		// gap: gym
+		if(!System.IO.File.Exists(_FileLocation + _FileName))
+			return;
+		gameManagerRef.userDetailsString = System.IO.File.ReadAllText(_FileLocation + _FileName);
+		_isPlayerDetailsTurn = false;
+		prepareEquipments();
+		_isPlayerDetailsTurn = true;
+		prepareEquipments();
 	}
 	void saveOpponentConfigurationIntoServerManually(int opponentUserId){
 		// gap: battle

@@ -30,6 +30,7 @@ public partial class GameServer
         routes["updateuserdevice"] = UpdateUserDevice;
         routes["register"] = Register;
         routes["login"] = LogIn;
+        routes["savedata"] = SaveData;
     }
 
     /// <summary>The user with this id, or null.</summary>
@@ -174,6 +175,20 @@ public partial class GameServer
         reply["name"] = user.Name;
         reply["isDataAvailable"] = string.IsNullOrEmpty(user.Snapshot) ? 0 : 1;
         reply["userDetails"] = user.Snapshot ?? "";
+        return Reply.Ok(reply);
+    }
+
+    /// <summary>savedata?APIKey=&data= : keeps the user's last saved game, handed back at sign-in.</summary>
+    private Reply SaveData(Dictionary<string, string> parameters)
+    {
+        User user = UserByAPIKey(Parameter(parameters, "APIKey"));
+        if (user == null)
+        {
+            return Reply.Error(403, "invalid APIKey");
+        }
+        user.Snapshot = Parameter(parameters, "data") ?? "";
+        Dictionary<string, object> reply = new Dictionary<string, object>();
+        reply["status"] = "success";
         return Reply.Ok(reply);
     }
 

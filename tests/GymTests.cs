@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+public class GymTests
+{
+	[Fact]
+	public void NewGameStartsWithTheNewGameValues()
+	{
+		using (Play play = new Play())
+		{
+			LoginTests.SignInAsGuest(play);
+			SingletonClass game = Play.Game;
+			Assert.Equal(1, game.PlayerLevel);
+			Assert.Equal(250, game.PlayerCoins);
+			Assert.Equal(20, game.PlayerEnergy);
+			Assert.Equal("Available", game.availableEquipments["Cycle"]);
+			Assert.Equal(1, game.equipmentCycleLevel);
+			Assert.Equal("6", play.Print("BaseFloor _GameSaveLoad achievementMainDict.Count"));
+			Assert.Equal("(0.0, 0.0, 0.0)", play.Print("worldGymLocked GameObject transform.localScale"));
+			Assert.NotNull(Play.Find("Tutorial(Clone)"));
+			Assert.True(game.isInTutorialMode);
+			Assert.True(play.Printed("calling createplayer"));
+		}
+	}
+
+	[Fact]
+	public void SavedGameComesBackOnTheNextStart()
+	{
+		using (Play play = new Play())
+		{
+			LoginTests.SignInAsGuest(play);
+			play.Do("send Code ShowGymshopBgPage", "send Item302 Buyitems");
+			GameObject cycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
+			cycle.transform.position = new Vector3(3, 0, 4);
+			play.Do("send BaseFloor unlockAchievement Use squats", "send BaseFloor saveDataToServer x", "frames 1");
+			int coins = Play.Game.PlayerCoins;
+
+			play.Restart();
+			play.Do("wait 4", "frames 3", "wait 1");
+			Assert.Equal("Gymworld1", Application.loadedLevelName);
+			Assert.Equal(coins, Play.Game.PlayerCoins);
+			Assert.Equal(play.Server.UserById(1).Snapshot, Play.Game.userDetailsString);
+			Assert.Equal("(3.0, 0.0, 4.0)", play.Print("Cycle(Clone) GameObject transform.position"));
+			Assert.Contains("Cycle", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
+		}
+	}
+
+	[Fact]
+	public void MusicSettingIsAppliedAtTheStart()
+	{
+		using (Play play = new Play())
+		{
+			PlayerPrefs.SetInt("musicConfig", 1);
+			play.Restart();
+			Assert.Equal("0", play.Print("AudioSource AudioSource volume"));
+			PlayerPrefs.SetInt("musicConfig", 0);
+			play.Restart();
+			Assert.Equal("1", play.Print("AudioSource AudioSource volume"));
+			Assert.Equal("True", play.Print("AudioSource AudioSource isPlaying"));
+		}
+	}
+
+	[Fact]
+	public void StoreStatesFollowTheLevel()
+	{
+		using (Play play = new Play())
+		{
+			LoginTests.SignInAsGuest(play);
+			SingletonClass game = Play.Game;
+			foreach (string key in new[] { "Dumbell", "Threadmill", "ShoulderPress", "LegPress", "Squats", "BenchPress", "PunchBag" })
+				game.availableEquipments[key] = "Available";
+			game.PlayerLevel = 3;
+			play.Do("send BaseFloor checkEquipmentsForPlayerLevel");
+			Assert.Equal("Available", game.availableEquipments["Threadmill"]);
+			Assert.Equal("Locked", game.availableEquipments["ShoulderPress"]);
+			Assert.Equal("Locked", game.availableEquipments["BenchPress"]);
+
+			game.availableEquipments.Remove("BenchPress");
+			game.PlayerLevel = 14;
+			play.Do("send BaseFloor checkEquipmentsForPlayerLevel");
+			Assert.Equal("Available", game.availableEquipments["BenchPress"]);
+			Assert.Equal("Locked", game.availableEquipments["PunchBag"]);
+		}
+	}
+}
