@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,9 +11,15 @@ public class VenuesTests
 	static Play NewPlayerInGym()
 	{
 		Play play = new Play();
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText Sam", "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
+		LoginTests.SignInAsGuest(play);
 		return play;
 	}
+
+	// a cycle placed in the own gym
+	static GameObject PlaceCycle() => (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
+
+	// the equipment placed in the gym the server holds for the player
+	static int SavedPlaced(Play play) => ((IList)((IDictionary)MiniJSON.Json.Deserialize(play.Server.UserById(1).Snapshot))["gym"]).Count;
 
 	static DateTime OpenTime(string binary) => DateTime.FromBinary(Convert.ToInt64(binary));
 
@@ -58,15 +65,18 @@ public class VenuesTests
 	{
 		using (Play play = NewPlayerInGym())
 		{
+			GameObject cycle = PlaceCycle();
 			play.Do("send Code worldGym", "send Code buyOneVisit", "send Code worldGym");
 			Assert.Equal(0, Play.Game.worldGymCount);
 			Assert.True(Play.Game.isVisitingWorldGym);
 			Assert.Equal("WorldGymBase", play.Print("GymBase Renderer material"));
+			Assert.False(cycle.activeSelf);
 			foreach (string own in new[] { "Bed", "Waterpool", "Fridge" })
 				Assert.False(Play.Find(own).activeSelf);
 			Assert.Equal("(1.0, 1.0, 1.0)", play.Print("backFromWorldGymSprite GameObject transform.localScale"));
 
 			play.Do("wait 1.5");
+			Assert.Equal(1, SavedPlaced(play));
 			Assert.Equal("1000", play.Print("worldBgPage GameObject transform.localPosition.y"));
 			Assert.Equal("01", play.Print("WorldGymTimer WorldGymsTimerScript hoursText.text"));
 			Assert.Equal("59", play.Print("WorldGymTimer WorldGymsTimerScript minsText.text"));
@@ -79,17 +89,21 @@ public class VenuesTests
 	{
 		using (Play play = NewPlayerInGym())
 		{
+			GameObject cycle = PlaceCycle();
 			Vector3 view = Camera.main.transform.position;
-			play.Do("send Code swimmingClub", "send Code buyOneVisit", "send Code swimmingClub");
-			// looking around in the venue, then on to another venue
-			Camera.main.transform.position = view + new Vector3(5, 0, 5);
-			play.Do("send Code worldGym", "send Code buyOneVisit", "send Code worldGym");
+			play.Do("send Code swimmingClub", "send Code buyOneVisit", "send Code swimmingClub", "wait 0.5");
+			// on to another venue: no save of the venue over the own gym
+			play.Do("send Code worldGym", "send Code buyOneVisit", "send Code worldGym", "wait 0.5");
 			Assert.Equal("WorldGymBase", play.Print("GymBase Renderer material"));
 			Assert.False(Play.Find("Bed").activeSelf);
+			Assert.Equal(1, SavedPlaced(play));
+			// looking around in the venue
+			Camera.main.transform.position = view + new Vector3(5, 0, 5);
 
 			play.Do("send BaseFloor returnToOwnGymMethod");
 			Assert.False(Play.Game.isVisitingWorldGym);
 			Assert.Equal("OwnGymBase", play.Print("GymBase Renderer material"));
+			Assert.True(cycle.activeSelf);
 			foreach (string own in new[] { "Bed", "Waterpool", "Fridge" })
 				Assert.True(Play.Find(own).activeSelf);
 			Assert.Equal(view, Camera.main.transform.position);
