@@ -190,6 +190,15 @@ public static class Scenes
 		foreach (string tag in new[] { "Crewbg", "Globalbg", "CreateCrewBgBtn", "JoinCrewBgBtn", "Crew" })
 			Obj(tag).tag = tag;
 
+		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
+		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
+		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
+		save.crewMemberPanel = Row("MemberRow");
+
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);
 		Store("DecoScrollableArea", 101, 111);
@@ -203,6 +212,26 @@ public static class Scenes
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+	}
+
+	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
+	{
+		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
+		button.tag = tag;
+		button.transform.localPosition = localPosition;
+	}
+
+	// A list row prefab: its layout, the project scripts its buttons message, and a text for a
+	// name; an ApplyButton's row (prefabObj) is the row itself.
+	static tk2dUILayout Row(string name, params Type[] components)
+	{
+		GameObject row = EngineHost.CreatePrefab(name);
+		foreach (Type t in components)
+			row.AddComponent(t);
+		Child(row, "Name", typeof(tk2dTextMesh));
+		if (row.GetComponent<ApplyButton>() != null)
+			row.GetComponent<ApplyButton>().prefabObj = row;
+		return row.AddComponent<tk2dUILayout>();
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

@@ -703,25 +703,167 @@ public partial class _GameSaveLoad: MonoBehaviour
 		// gap: chat
 	}
 	public void Searchforgroups(){
-		// gap: crews
+		isSearchingGroup = true;
+		string url = gameManagerRef.baseURL + "crews?APIKey=" + gameManagerRef.APIKey;
+		url += "&name=" + WWW.EscapeURL(searchgroupInput.text);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSearchforgroups(www));
+	}
+	IEnumerator resultForSearchforgroups(WWW www){
+		yield return www;
+		isSearchingGroup = false;
+		if (www.error != null) {
+			print ("crew search failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		searchResultArray = (List<object>)reply["crews"];
+		// the search tab's rows go when Reloadallscrolls clears the lists
+		foreach(GameObject row in listCrews(searchResultArray, Convert.ToInt32(reply["userCrewId"]), _code.searchCrewBackground.transform))
+			destroyArraylist.Add(row);
+	}
+	void getCrewList(){
+		string url = gameManagerRef.baseURL + "crews?APIKey=" + gameManagerRef.APIKey;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForGetCrewList(www));
+	}
+	IEnumerator resultForGetCrewList(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew list failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		groupDetailsArray = (List<object>)reply["crews"];
+		listCrews(groupDetailsArray, Convert.ToInt32(reply["userCrewId"]), scrollableAreaForJoinCrew.transform);
+	}
+	// How far each row of the crew lists stands below the one before.
+	const float crewRowSpacing = 60;
+	// A row from scrollPaneForJoinCrew for each crew, under parent in place of the rows it held, each
+	// below the last, named "Crew"+id: its name, the crew to view (CrewPrefabScript) and its
+	// button (ApplyButton), which leaves the player's own crew (3) and applies to any other (1).
+	List<GameObject> listCrews(List<object> crews, int userCrewId, Transform parent){
+		foreach(CrewPrefabScript old in parent.GetComponentsInChildren<CrewPrefabScript>())
+			Destroy(old.gameObject);
+		List<GameObject> rows = new List<GameObject>();
+		foreach(IDictionary crew in crews){
+			int crewId = Convert.ToInt32(crew["crewId"]);
+			tk2dUILayout row = Instantiate(scrollPaneForJoinCrew) as tk2dUILayout;
+			row.name = "Crew" + crewId;
+			row.transform.parent = parent;
+			row.transform.localPosition = new Vector3(0, -crewRowSpacing * rows.Count, 0);
+			row.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)crew["name"];
+			row.GetComponent<CrewPrefabScript>().crewID = crewId.ToString();
+			ApplyButton button = row.GetComponent<ApplyButton>();
+			button.id = crewId;
+			button.setJoinButtonState(crewId == userCrewId ? 3 : 1);
+			rows.Add(row.gameObject);
+		}
+		return rows;
 	}
 	public void Creationofgroups(){
-		// gap: crews
+		if(string.IsNullOrEmpty(groupinput.text))
+			return;
+		string url = gameManagerRef.baseURL + "createcrew?APIKey=" + gameManagerRef.APIKey;
+		url += "&name=" + WWW.EscapeURL(groupinput.text);
+		url += "&description=" + WWW.EscapeURL(groupDescriptionInput.text);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForCreationofgroups(www));
+	}
+	IEnumerator resultForCreationofgroups(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew not created: "+www.error);
+			yield break;
+		}
+		gameManagerRef.amIGroupOwner = true;
+		groupState = GroupState.kAlreadyInGroup;
+		print ("crew created");
 	}
 	public void Invitefrnds(float groupId){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "applytocrew?APIKey=" + gameManagerRef.APIKey;
+		url += "&crewId=" + (int)groupId;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForInvitefrnds(www));
+	}
+	IEnumerator resultForInvitefrnds(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("application failed: "+www.error);
+			yield break;
+		}
+		groupState = GroupState.kInvited;
+		print ("applied to the crew");
 	}
 	public void acceptInvitation(int id){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "acceptapplicant?APIKey=" + gameManagerRef.APIKey;
+		url += "&userId=" + id;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForAnswer(www, "application accepted"));
 	}
+	// With the player's own id (leaveGroup) the player leaves the crew.
 	public void rejectInvitation(int id){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "rejectapplicant?APIKey=" + gameManagerRef.APIKey;
+		url += "&userId=" + id;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForAnswer(www, id == gameManagerRef.serverUserID ? "left the crew" : "application rejected"));
+	}
+	IEnumerator resultForAnswer(WWW www, string answer){
+		yield return www;
+		if (www.error != null) {
+			print ("crew answer failed: "+www.error);
+			yield break;
+		}
+		print (answer);
+		if(answer == "left the crew"){
+			gameManagerRef.amIGroupOwner = false;
+			groupState = GroupState.kCanCreateGroup;
+			_code.loadLeaveFromCrewWindow();
+		}
 	}
 	public void visitCrew(){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "crew?APIKey=" + gameManagerRef.APIKey;
+		url += "&crewId=" + chatCrewID;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForVisitCrew(www));
+	}
+	IEnumerator resultForVisitCrew(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew not read: "+www.error);
+			yield break;
+		}
+		destroyCrewDetails();
+		crewMemberDetails = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		List<object> members = (List<object>)crewMemberDetails["members"];
+		crewName.text = (string)crewMemberDetails["name"];
+		crewMemberCount.text = members.Count.ToString();
+		crewDescriptionText.text = (string)crewMemberDetails["description"];
+		// a member row from crewMemberPanel for each member, named "Member"+id, each below the last
+		for(int i = 0; i < members.Count; i++){
+			IDictionary member = (IDictionary)members[i];
+			tk2dUILayout row = Instantiate(crewMemberPanel) as tk2dUILayout;
+			row.name = "Member" + member["userId"];
+			row.transform.parent = scrollableAreaForViewCrew.transform;
+			row.transform.localPosition = new Vector3(0, -crewRowSpacing * i, 0);
+			row.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)member["name"];
+		}
+		// the message control is this crew's owner's only
+		bool isOwner = Convert.ToInt32(crewMemberDetails["ownerId"]) == gameManagerRef.serverUserID;
+		_code.messageObject.transform.localScale = isOwner ? Vector3.one : Vector3.zero;
+		_code.showCrewDetailsPage();
 	}
 	public void destroyCrewDetails(){
-		// gap: crews
+		crewMemberDetails = null;
+		if(scrollableAreaForViewCrew)
+			foreach(tk2dUILayout row in scrollableAreaForViewCrew.GetComponentsInChildren<tk2dUILayout>())
+				Destroy(row.gameObject);
+		if(crewName)
+			crewName.text = "";
+		if(crewMemberCount)
+			crewMemberCount.text = "";
+		if(crewDescriptionText)
+			crewDescriptionText.text = "";
 	}
 	public void loadInbox(){
 		// gap: lists

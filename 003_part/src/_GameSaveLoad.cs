@@ -725,6 +725,37 @@ public partial class _GameSaveLoad : MonoBehaviour
 		// gap: battle
 	}
 	void checkServerForGroupDetails(){
-		// gap: crews
+		WWW www = new WWW(gameManagerRef.baseURL + "crewstatus?APIKey=" + gameManagerRef.APIKey);
+		StartCoroutine(resultForGroupDetails(www));
+	}
+	// The player's crew state; for an owner, a row from scrollpaneforgroup for each application
+	// waiting, named "Applicant"+id, each below the last, whose ApplyButton accepts or rejects it.
+	IEnumerator resultForGroupDetails(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew state not read: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		gameManagerRef.amIGroupOwner = (bool)reply["isOwner"];
+		if(Convert.ToInt32(reply["crewId"]) != 0)
+			groupState = GroupState.kAlreadyInGroup;
+		else if(Convert.ToInt32(reply["appliedCrewId"]) != 0)
+			groupState = GroupState.kInvited;
+		else
+			groupState = GroupState.kCanCreateGroup;
+		isCheckedOnGroups = true;
+		foreach(ApplyButton old in autoScrollableAreajoingrp.GetComponentsInChildren<ApplyButton>())
+			Destroy(old.prefabObj);
+		List<object> applicants = (List<object>)reply["applications"];
+		for(int i = 0; i < applicants.Count; i++){
+			IDictionary applicant = (IDictionary)applicants[i];
+			tk2dUILayout row = Instantiate(scrollpaneforgroup) as tk2dUILayout;
+			row.name = "Applicant" + applicant["userId"];
+			row.transform.parent = autoScrollableAreajoingrp.transform;
+			row.transform.localPosition = new Vector3(0, -crewRowSpacing * i, 0);
+			row.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)applicant["name"];
+			row.GetComponent<ApplyButton>().id = Convert.ToInt32(applicant["userId"]);
+		}
 	}
 }
