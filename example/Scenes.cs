@@ -203,6 +203,25 @@ public static class Scenes
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+
+		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
+		// the HUD's raycast finds by tag, just in front of the camera
+		_GameSaveLoad gameSaveLoad = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gameSaveLoad.autoScrollableArea = Child(gameSaveLoad.gameObject, "autoScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		gameSaveLoad.autoScrollableArea.contentContainer = Child(gameSaveLoad.autoScrollableArea.gameObject, "Content");
+		GameObject chatRow = EngineHost.CreatePrefab("ChatRow");
+		chatRow.AddComponent<ChatPrefabScript>();
+		gameSaveLoad.scrollpane = chatRow.AddComponent<tk2dUILayout>();
+		gameSaveLoad.scrollpane.bMin = new Vector3(0, -40, 0);
+		gameSaveLoad.scrollpane.bMax = new Vector3(400, 0, 0);
+		Child(chatRow, "Name", typeof(tk2dTextMesh));
+		Child(chatRow, "Message", typeof(tk2dTextMesh));
+		GameObject sendGlobal = Child(camera.gameObject, "SendGlobalChat", typeof(BoxCollider));
+		sendGlobal.tag = "Sendglobalchat";
+		sendGlobal.transform.localPosition = new Vector3(-1, 0, 5);
+		GameObject sendCrew = Child(camera.gameObject, "SendCrewChat", typeof(BoxCollider));
+		sendCrew.tag = "Sendcrewchat";
+		sendCrew.transform.localPosition = new Vector3(1, 0, 5);
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

@@ -684,23 +684,113 @@ public partial class _GameSaveLoad: MonoBehaviour
 	public void callReturnToOwnGym(){
 		// gap: battle
 	}
+	// Every chat popup is moved off the screen, so only the one placed next shows.
 	public void placeChatPopupOutside(){
-		// gap: chat
+		Vector3 outside = new Vector3(10000,10000,0);
+		chatPopupObject.transform.position = outside;
+		crewPopupObject.transform.position = outside;
+		playerPopupObject.transform.position = outside;
 	}
+	// The popups show at the clicked row; the row sets chatPlayerID and chatCrewID after the call.
 	public void placeChatPopup(Vector3 position){
-		// gap: chat
+		chatPopupObject.transform.position = position;
 	}
 	public void placePlayerPopup(Vector3 position){
-		// gap: chat
+		playerPopupObject.transform.position = position;
 	}
 	public void placeCrewPopup(Vector3 position){
-		// gap: chat
+		crewPopupObject.transform.position = position;
+	}
+	void changeGlobalChatState(){
+		isGlobalChat = true;
+	}
+	// The messages of global chat, or of the player's crew, oldest first, as rows of the chat area;
+	// each row carries the sender's id and crew ("0" for none).
+	void loadChatWindow(bool global){
+		isGlobalChat = global;
+		loadChatActivityIndicator();
+		string url = gameManagerRef.baseURL + "getchat?APIKey=" + gameManagerRef.APIKey;
+		url += "&global=" + (global ? 1 : 0);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForLoadChatWindow(www));
+	}
+	IEnumerator resultForLoadChatWindow(WWW www){
+		yield return www;
+		stopChatActivityIndicator();
+		if (www.error != null) {
+			print ("loading chat failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		chatDetailsArray = (List<object>)reply["messages"];
+		foreach(ChatPrefabScript row in autoScrollableArea.contentContainer.GetComponentsInChildren<ChatPrefabScript>())
+			Destroy(row.gameObject);
+		yPosition = 0;
+		foreach(IDictionary message in chatDetailsArray){
+			layout = Instantiate(scrollpane) as tk2dUILayout;
+			layout.transform.parent = autoScrollableArea.contentContainer.transform;
+			layout.transform.localPosition = new Vector3(0, yPosition, 0);
+			yPosition -= (layout.GetMaxBounds() - layout.GetMinBounds()).y;
+			ChatPrefabScript row = layout.GetComponent<ChatPrefabScript>();
+			row.playerID = message["userId"].ToString();
+			row.groupID = message["groupId"].ToString();
+			layout.transform.FindChild("Name").GetComponent<tk2dTextMesh>().text = (string)message["name"];
+			layout.transform.FindChild("Message").GetComponent<tk2dTextMesh>().text = (string)message["message"];
+		}
+		autoScrollableArea.ContentLength = -yPosition;
+	}
+	// While the chat screen is open the periodic server check reloads the list shown.
+	void reloadChatWindow(){
+		if(isInChatScreen)
+			loadChatWindow(isGlobalChat);
+	}
+	GameObject chatActivityIndicator;
+	void loadChatActivityIndicator(){
+		stopChatActivityIndicator();
+		chatActivityIndicator = new GameObject("ActivityIndicatorChat");
+		chatActivityIndicator.transform.position = new Vector3(368.2f,0,-1834.024f);
+		chatActivityIndicator.AddComponent<ActivityIndicatorChat>();
+	}
+	void stopChatActivityIndicator(){
+		Destroy(chatActivityIndicator);
+		chatActivityIndicator = null;
 	}
 	public void sendglobalChat(){
-		// gap: chat
+		string message = globalInput.text;
+		if(message.Length == 0)
+			return;
+		globalInput.text = "";
+		globalInputMesh.text = "";
+		sendChat(message, true);
 	}
 	public void sendcrewChat(){
-		// gap: chat
+		string message = chatText.text;
+		if(message.Length == 0)
+			return;
+		chatText.text = "";
+		sendChat(message, false);
+	}
+	void sendChat(string message, bool global){
+		string url = gameManagerRef.baseURL + "sendchat?APIKey=" + gameManagerRef.APIKey;
+		url += "&global=" + (global ? 1 : 0);
+		url += "&message=" + WWW.EscapeURL(maskAbusiveWords(message));
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSendChat(www, global));
+	}
+	IEnumerator resultForSendChat(WWW www, bool global){
+		yield return www;
+		if (www.error != null) {
+			print ("sending chat failed: "+www.error);
+			yield break;
+		}
+		loadChatWindow(global);
+	}
+	// Each word of the list found in the text is masked, one '*' a letter. The list puts the longer
+	// forms first ("Fucking" before "Fuck"), so a longer form is masked whole.
+	string maskAbusiveWords(string message){
+		foreach(string word in abusiveWordsList)
+			message = message.Replace(word, new string('*', word.Length));
+		return message;
 	}
 	public void Searchforgroups(){
 		// gap: crews

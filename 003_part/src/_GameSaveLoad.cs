@@ -726,5 +726,6 @@ public partial class _GameSaveLoad : MonoBehaviour
 	}
 	void checkServerForGroupDetails(){
 		// gap: crews
+		reloadChatWindow();
 	}
 }

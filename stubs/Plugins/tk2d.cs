@@ -79,6 +79,17 @@ public class tk2dUIScrollableArea : MonoBehaviour
 {
     private bool swipeScrolling = true;
     private float scrollValue;
+    private float contentLength;
+
+    /// <summary>The object the scrolled content sits under.</summary>
+    public GameObject contentContainer;
+
+    /// <summary>The length of the content along the scroll axis.</summary>
+    public float ContentLength
+    {
+        get { return contentLength; }
+        set { contentLength = value; }
+    }
 
     public bool allowSwipeScrolling
     {
@@ -101,6 +112,19 @@ public class tk2dUIScrollableArea : MonoBehaviour
 
 public class tk2dUILayout : MonoBehaviour
 {
+    /// <summary>The layout's box, its corners relative to the object.</summary>
+    public Vector3 bMin = new Vector3(0, -1, 0);
+    public Vector3 bMax = new Vector3(1, 0, 0);
+
+    public Vector3 GetMinBounds()
+    {
+        return bMin;
+    }
+
+    public Vector3 GetMaxBounds()
+    {
+        return bMax;
+    }
 }
 
 public class tk2dUIItem : MonoBehaviour
