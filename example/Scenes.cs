@@ -215,6 +215,19 @@ public static class Scenes
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
 
+		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
+		// the HUD's raycast finds by tag, just in front of the camera
+		save.autoScrollableArea = Child(save.gameObject, "autoScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		save.autoScrollableArea.contentContainer = Child(save.autoScrollableArea.gameObject, "Content");
+		GameObject chatRow = EngineHost.CreatePrefab("ChatRow");
+		chatRow.AddComponent<ChatPrefabScript>();
+		save.scrollpane = chatRow.AddComponent<tk2dUILayout>();
+		save.scrollpane.bMin = new Vector3(0, -40, 0);
+		save.scrollpane.bMax = new Vector3(400, 0, 0);
+		Child(chatRow, "Name", typeof(tk2dTextMesh));
+		Child(chatRow, "Message", typeof(tk2dTextMesh));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-1, 1, 5));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(1, 1, 5));
 		Venues(code);
 	}
 
