@@ -11,6 +11,9 @@ public static class Scenes
 {
 	public static void Build(string scene)
 	{
+		// a prefab's scripts hold the shared state of the run that built them (field initializers),
+		// so each scene builds its prefabs afresh
+		prefabs.Clear();
 		string kind = scene.TrimEnd('1', '2', '3');
 		if (kind == "ModeSelectionScene") ModeSelection();
 		else if (kind == "LoadingScene") Loading();
@@ -32,6 +35,13 @@ public static class Scenes
 				prefabs[path] = Equipment(tag, tag, playPoints[tag], EngineHost.CreatePrefab(tag));
 				FillReferences(prefabs[path]);
 			}
+			return prefabs[path];
+		}
+		// the player's figure in the gym, one per gender, type and body state (PlayerController.createPlayer)
+		if (path.StartsWith("Models/Characters/"))
+		{
+			if (!prefabs.ContainsKey(path))
+				prefabs[path] = EngineHost.CreatePrefab(path.Substring(18)).AddComponent<Animation>().gameObject;
 			return prefabs[path];
 		}
 		if (!path.StartsWith("Models/Prefabs/"))
@@ -160,7 +170,8 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 30, -40);
 		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
-		Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
+		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
+		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
 		Obj("SecurityGuard", typeof(RandomMovementController));
@@ -182,6 +193,12 @@ public static class Scenes
 		code.fatBar = Bar("Fat");
 		code.muscleBar = Bar("Muscle");
 		code.xpBar = Bar("Xp");
+		// the edit buttons of placed equipment (LBUIManager.showButtons)
+		code.move = Obj("move", typeof(Animation));
+		code.rotate = Obj("rotate", typeof(Animation));
+		code.info = Obj("info", typeof(Animation));
+		code.update = Obj("update", typeof(Animation));
+		code.delete = Obj("delete", typeof(Animation));
 		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })
@@ -202,7 +219,13 @@ public static class Scenes
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
-		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+		GameObject fridge = Obj("Fridge", typeof(BoxCollider));
+		fridge.tag = "Fridge";
+		fridge.transform.position = new Vector3(15, 0, -10);
+		// the player stands and walks on the floor; the floor is the map the main camera keeps in view
+		player.GetComponent<PlayerController>().baseFloorObj = floor;
+		floor.layer = LayerMask.NameToLayer("CamBoundary");
+		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
 	}
 
 	static tk2dUIProgressBar Bar(string stat)
@@ -241,11 +264,19 @@ public static class Scenes
 		equipment.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
 		equipment.AddComponent<Pathfinding.NavmeshCut>();
 		equipment.AddComponent<EquipmentCollision>();
+		equipment.AddComponent<Animation>();
 		Child(equipment, playPoint, typeof(CollisionDetector), typeof(BoxCollider));
 		if (playPoints.ContainsKey(tag))
 			Child(equipment, "BattlePoint", typeof(BattlePoint), typeof(BoxCollider)).GetComponent<BattlePoint>().equipmentName = tag;
 		if (tag == "Squats")
-			Child(equipment, "Bar");
+			Child(equipment, "Bar", typeof(Animation));
+		if (tag == "Situps")
+		{
+			// the mat's popup, shown while the player is on the mat (PlayerController.openPopupForMat)
+			GameObject matPopup = Child(equipment, "matPopup");
+			matPopup.SetActive(false);
+			equipment.GetComponent<EquipmentCollision>().matPopup = matPopup;
+		}
 		return equipment;
 	}
 
@@ -255,7 +286,8 @@ public static class Scenes
 	{
 		foreach (Component c in Components(root))
 		{
-			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly)
+			// PlayerController's references other than BaseFloor are what it picks up as the game runs
+			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly || c is PlayerController)
 				continue;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{

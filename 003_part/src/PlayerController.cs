@@ -41,28 +41,181 @@ public class PlayerController : MonoBehaviour {
 	public int animationStepNumber = 1;
 	public float gravity = 20f;
 
+	SingletonClass gameManagerRef = SingletonClass.GetInstance();
+
+	// One exercise tick: every exerciseTickSeconds the player pays exercisePoints of energy and of
+	// hunger, gains them in muscle and XP and loses them in fat.
+	const float exerciseTickSeconds = 1f;
+	const int exercisePoints = 1;
+	// Two taps on the same equipment within this time are a double tap.
+	const float doubleTapSeconds = 0.5f;
+	// units per second
+	const float walkingSpeed = 5f;
+
+	Vector3 walkTarget;
+	bool isWalking;
+	float fallSpeed;
+	float lastTapTime = -1f;
+	GameObject openMatPopup;
+
+	void Update () {
+		if(Input.GetMouseButtonDown(0)){
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hit;
+			if(Physics.Raycast(ray, out hit)){
+				GameObject tapped = hit.collider.gameObject;
+				if(tapped == baseFloorObj){
+					// A tap on the ground ends the placement of an item from the store there;
+					// otherwise the player walks to it.
+					if(isNewEquipmentFromStore){
+						currentEquipment.transform.position = new Vector3(hit.point.x, currentEquipment.transform.position.y, hit.point.z);
+						isNewEquipmentFromStore = false;
+					}
+					else{
+						walkTo(hit.point);
+					}
+				}
+				else if(!isNewEquipmentFromStore && !tapped.CompareTag("Untagged") && !tapped.CompareTag("Player")){
+					if(tapped == currentEquipment && Time.time - lastTapTime <= doubleTapSeconds && !gameManagerRef.isVisitingOthersGym){
+						GameObject.Find("Code").GetComponent<LBUIManager>().StartCoroutine("showButtons", true);
+					}
+					else{
+						// The player goes to the equipment's play point, where its exercise starts.
+						currentEquipment = tapped;
+						CollisionDetector[] playPoints = tapped.GetComponentsInChildren<CollisionDetector>();
+						walkTo(playPoints.Length > 0 ? playPoints[0].transform.position : tapped.transform.position);
+					}
+					lastTapTime = Time.time;
+				}
+			}
+		}
+
+		Vector3 pos = transform.position;
+		if(isWalking){
+			Vector3 target = new Vector3(walkTarget.x, pos.y, walkTarget.z);
+			pos = Vector3.MoveTowards(pos, target, walkingSpeed*Time.deltaTime);
+			isWalking = Vector3.Distance(pos, target) > 0;
+		}
+		// Gravity pulls the player down to the floor; equipment sets it to 0 to hold the player on
+		// a seat or the bed.
+		float floorY = baseFloorObj.transform.position.y;
+		if(pos.y > floorY){
+			fallSpeed += gravity*Time.deltaTime;
+			pos.y = Mathf.Max(floorY, pos.y - fallSpeed*Time.deltaTime);
+		}
+		else{
+			fallSpeed = 0;
+		}
+		transform.position = pos;
+	}
+
+	void walkTo(Vector3 point){
+		walkTarget = point;
+		isWalking = true;
+		// A fight lasts only while the player stays.
+		if(player_state == PlayerState.Fight){
+			player_state = PlayerState.Idle;
+		}
+	}
+
+	void OnTriggerEnter(Collider other){
+		if(other.GetComponent<EquipmentCollision>()){
+			touchedEquipmentTag = other.tag;
+			isEquipmentPoint = true;
+		}
+	}
+
+	// The figure for the player's gender, type and body state, in place of the one before.
 	public void createPlayer(){
-		// gap: player
+		if(player){
+			Destroy(player);
+		}
+		string figureName = gameManagerRef.playerGender + "_" + gameManagerRef.PlayerType + "_" + gameManagerRef.PlayerState;
+		player = (GameObject)Instantiate(Resources.Load("Models/Characters/" + figureName), transform.position, transform.rotation);
+		player.transform.parent = transform;
+		StartCoroutine("figureAppeared");
+	}
+
+	// Triggers from the figure's appearance come before this, so equipment ignores them.
+	IEnumerator figureAppeared(){
+		yield return null;
+		isPlayerVisibleFirsttime = false;
 	}
 
 	public void enableWaitAndUpdateMethod(int id){
-		// gap: player
+		print("exercise " + id);
+		StopCoroutine("WaitAndUpdate");
+		StartCoroutine("WaitAndUpdate", id);
 	}
 
+	// Runs while the player stays in doingExercise; ends in Idle once the next tick cannot be paid.
+	IEnumerator WaitAndUpdate(int id){
+		yield return new WaitForSeconds(exerciseTickSeconds);
+		while(player_state == PlayerState.doingExercise){
+			if(gameManagerRef.PlayerEnergy < exercisePoints || gameManagerRef.PlayerHunger < exercisePoints){
+				print("exercise " + id + " ended");
+				player_state = PlayerState.Idle;
+				ResetAllEqupAinms();
+				yield break;
+			}
+			gameManagerRef.PlayerEnergy -= exercisePoints;
+			gameManagerRef.PlayerHunger -= exercisePoints;
+			gameManagerRef.PlayerMuscle += exercisePoints;
+			gameManagerRef.PlayerXP += exercisePoints;
+			gameManagerRef.PlayerFat -= exercisePoints;
+			// The stats run from 0 to 100.
+			if(gameManagerRef.PlayerMuscle > 100){
+				gameManagerRef.PlayerMuscle = 100;
+			}
+			if(gameManagerRef.PlayerXP > 100){
+				gameManagerRef.PlayerXP = 100;
+			}
+			if(gameManagerRef.PlayerFat < 0){
+				gameManagerRef.PlayerFat = 0;
+			}
+			yield return new WaitForSeconds(exerciseTickSeconds);
+		}
+	}
+
+	// The sit-ups mat's popup, on the mat the player is using.
 	public void openPopupForMat(){
-		// gap: player
+		openMatPopup = parentEquipmentTransform.GetComponent<EquipmentCollision>().matPopup;
+		openMatPopup.SetActive(true);
 	}
 
 	public void closePopupForMat(){
-		// gap: player
+		if(openMatPopup){
+			openMatPopup.SetActive(false);
+		}
+		openMatPopup = null;
 	}
 
+	// Ends the current equipment use.
 	public void Reset(){
-		// gap: player
+		StopCoroutine("WaitAndUpdate");
+		player_state = PlayerState.Idle;
+		gravity = 20f;
+		isDumbell = false;
+		isBenchPress = false;
+		isSquats = false;
+		isSitups = false;
+		isSholderPress = false;
+		isLegPress = false;
+		isChinups = false;
+		isByCycle = false;
+		isThreadMill = false;
+		isBed = false;
+		isPunchBag = false;
+		baseFloorObj.GetComponent<_GameSaveLoad>().cancelExternNotification();
 	}
 
 	public void ResetAllEqupAinms(){
-		// gap: player
+		GameObject[] equipments = { dumbellObj, squat, shoulderpress, legpress, cycle, punchBag };
+		foreach(GameObject equipment in equipments){
+			if(equipment){
+				equipment.animation.Stop();
+			}
+		}
 	}
 
 	public void movePlayerToBattlePoint(){
@@ -70,14 +223,22 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public void hidePopupButtons(){
-		// gap: player
+		GameObject.Find("Code").GetComponent<LBUIManager>().StartCoroutine("showButtons", false);
 	}
 
+	// The selected equipment leaves the gym and the store offers it again.
 	public void deleteEquipment(){
-		// gap: player
+		string key = currentEquipment.tag;
+		baseFloorObj.SendMessage("removeItemFromCurrentList", key);
+		if(gameManagerRef.availableEquipments.ContainsKey(key)){
+			gameManagerRef.availableEquipments[key] = "Available";
+			baseFloorObj.SendMessage("callBuyButtonInEquipmentToChangeState", key);
+		}
+		Destroy(currentEquipment);
+		currentEquipment = null;
 	}
 
 	public void closeInfoScreen(){
-		// gap: player
+		baseFloorObj.GetComponent<_GameSaveLoad>().infoScreen.SetActive(false);
 	}
 }

@@ -11,20 +11,28 @@ namespace UnityEngine
         Loop = 2
     }
 
-    // Records the clip last asked for.
+    // Records the clip last asked for, and whether it plays until Stop.
     public class Animation : Behaviour
     {
         public WrapMode wrapMode { get; set; }
         public string lastPlayed { get; private set; }
+        public bool isPlaying { get; private set; }
 
         public void Play(string animation)
         {
             lastPlayed = animation;
+            isPlaying = true;
         }
 
         public void CrossFade(string animation)
         {
             lastPlayed = animation;
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
         }
     }
 

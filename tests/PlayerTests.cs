@@ -1,0 +1,257 @@
+using UnityEngine;
+using Xunit;
+
+// The player in the gym (issue 7): exercising, the bed and the pool, the mat, editing placed
+// equipment, and the figure.
+public class PlayerTests
+{
+	static Play NewGame()
+	{
+		Play play = new Play();
+		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText Sam", "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
+		return play;
+	}
+
+	static PlayerController Player => Play.Find("PlayerObject").GetComponent<PlayerController>();
+
+	static GameObject Place(string tag, float x, float z)
+	{
+		return (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/" + tag), new Vector3(x, 0, z), Quaternion.identity);
+	}
+
+	static void NoException(Play play) => Assert.DoesNotContain(play.Output, line => line.Contains("Exception"));
+
+	[Fact]
+	public void ExerciseOnTheDumbbellRackAndTheShoulderPress()
+	{
+		using (Play play = NewGame())
+		{
+			SingletonClass game = Play.Game;
+			GameObject rack = Place("Dumbell", -8, 0);
+			play.Do("click Dumbell(Clone)");
+			Assert.Same(rack, Player.currentEquipment);
+			play.Do("wait 2");
+			Assert.Equal("(-8.0, 0.0, 0.0)", Player.transform.position.ToString());
+
+			play.Do("trigger enter Dumbell(Clone) PlayerObject");
+			Assert.True(Player.isDumbell);
+			Assert.Equal("Dumbell", Player.touchedEquipmentTag);
+			play.Do("trigger enter DumbellPlayPoint PlayerObject");
+			Assert.Equal(PlayerController.PlayerState.doingExercise, Player.player_state);
+			Assert.Equal(11, PlayerPrefs.GetInt("CurrentStateID"));
+
+			// a new game's 20 energy and hunger, 10 muscle, fat and XP; a point a second
+			play.Do("wait 5.5");
+			Assert.Equal(new[] { 15, 15, 15, 15, 5 }, new[] { game.PlayerEnergy, game.PlayerHunger, game.PlayerMuscle, game.PlayerXP, game.PlayerFat });
+			play.Do("wait 20");
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			Assert.Equal(new[] { 0, 0, 30, 30, 0 }, new[] { game.PlayerEnergy, game.PlayerHunger, game.PlayerMuscle, game.PlayerXP, game.PlayerFat });
+			play.Do("trigger exit Dumbell(Clone) PlayerObject");
+			Assert.False(Player.isDumbell);
+
+			// out of energy and hunger nothing starts
+			play.Do("trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject");
+			Assert.False(Player.isDumbell);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			play.Do("trigger exit Dumbell(Clone) PlayerObject");
+
+			game.PlayerEnergy = 20;
+			game.PlayerHunger = 20;
+			GameObject press = Place("ShoulderPress", 8, 0);
+			play.Do("click ShoulderPress(Clone)", "wait 4", "trigger enter ShoulderPress(Clone) PlayerObject", "trigger enter SholderPressPlayPoint PlayerObject");
+			Assert.Equal(PlayerController.PlayerState.doingExercise, Player.player_state);
+			Assert.Equal("ShoulderpressAnim", press.animation.lastPlayed);
+			Assert.Equal(WrapMode.Loop, press.animation.wrapMode);
+			play.Do("wait 2.5");
+			Assert.Equal(18, game.PlayerEnergy);
+			// walking off ends it
+			play.Do("trigger exit ShoulderPress(Clone) PlayerObject", "wait 2");
+			Assert.False(Player.isSholderPress);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			Assert.Equal(18, game.PlayerEnergy);
+			NoException(play);
+		}
+	}
+
+	[Fact]
+	public void SleepInTheBedAndSwimFromThePoolsStartPoint()
+	{
+		using (Play play = NewGame())
+		{
+			play.Do("click Bed", "wait 5", "trigger enter Bed PlayerObject");
+			Assert.Equal(0f, Player.gravity);
+			play.Do("trigger enter BedPlayPoint PlayerObject");
+			Assert.Equal(PlayerController.PlayerState.Sleeping, Player.player_state);
+			Assert.Equal(10, PlayerPrefs.GetInt("CurrentStateID"));
+			play.Do("trigger exit Bed PlayerObject");
+			Assert.Equal(20f, Player.gravity);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			Assert.False(Player.isBed);
+
+			play.Do("click Waterpool", "wait 7", "trigger enter Waterpool PlayerObject");
+			Assert.Equal(Play.Find("StartPoint").transform.position.ToString(), Player.transform.position.ToString());
+			play.Do("trigger enter StartPoint PlayerObject");
+			Assert.Equal(PlayerController.PlayerState.Swimming, Player.player_state);
+			Assert.Equal(14, PlayerPrefs.GetInt("CurrentStateID"));
+			play.Do("trigger exit Waterpool PlayerObject");
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			NoException(play);
+		}
+	}
+
+	[Fact]
+	public void TheMatPopupOpensAtTheSitUpsPlayPointAndClosesOnLeaving()
+	{
+		using (Play play = NewGame())
+		{
+			GameObject mat = Place("Situps", -8, 0);
+			GameObject popup = mat.GetComponent<EquipmentCollision>().matPopup;
+			play.Do("click Situps(Clone)", "wait 2", "trigger enter Situps(Clone) PlayerObject");
+			Assert.Equal(0.3f, Player.player.transform.localPosition.y);
+			play.Do("trigger enter SitUpsPlayPoint PlayerObject");
+			Assert.True(popup.activeSelf);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			play.Do("trigger exit Situps(Clone) PlayerObject");
+			Assert.False(popup.activeSelf);
+			Assert.Equal(0f, Player.player.transform.localPosition.y);
+			Assert.False(Player.isSitups);
+			NoException(play);
+		}
+	}
+
+	[Fact]
+	public void ADoubleTapShowsTheEditButtonsAndDeleteGivesTheEquipmentBackToTheStore()
+	{
+		using (Play play = NewGame())
+		{
+			// what the store's useItem leaves: the rack in the gym, selected, being placed
+			GameObject rack = Place("Dumbell", 0, 10);
+			Player.currentEquipment = rack;
+			Player.isNewEquipmentFromStore = true;
+			Play.Find("BaseFloor").SendMessage("AddItemToCurrentList", "Dumbell");
+			Play.Game.availableEquipments["Dumbell"] = "Used";
+			new GameObject("Spot").transform.position = new Vector3(-8, 0.05f, 0);
+			play.Do("click Spot");
+			Assert.False(Player.isNewEquipmentFromStore);
+			Assert.True(Vector3.Distance(new Vector3(-8, 0, 0), rack.transform.position) < 0.01f);
+
+			GameObject statue = new GameObject("Statue");
+			statue.AddComponent<BoxCollider>();
+			statue.tag = "DecoItem";
+			statue.transform.position = new Vector3(8, 0, 0);
+			play.Do("click Statue", "wait 1");
+			Assert.Equal("0", play.Print("Code LBUIManager currentPopupItem"));
+			play.Do("click Statue", "click Statue", "wait 1");
+			Assert.Equal("2", play.Print("Code LBUIManager currentPopupItem"));
+			Assert.Equal("updatepopout", play.Print("delete Animation lastPlayed"));
+			Assert.Equal("null", play.Print("info Animation lastPlayed"));
+			foreach (string furniture in new[] { "Fridge", "Bed" })
+			{
+				play.Do("click " + furniture, "click " + furniture, "wait 1");
+				Assert.Equal("3", play.Print("Code LBUIManager currentPopupItem"));
+			}
+			play.Do("click Dumbell(Clone)", "click Dumbell(Clone)", "wait 1");
+			Assert.Equal("1", play.Print("Code LBUIManager currentPopupItem"));
+			Assert.Equal("DeletePopout", play.Print("update Animation lastPlayed"));
+
+			new GameObject("DeleteConfirmation").AddComponent<DestroyGameObject>();
+			play.Do("send DeleteConfirmation destroyEquipment", "wait 1");
+			Assert.Null(Play.Find("Dumbell(Clone)"));
+			Assert.Null(Play.Find("DeleteConfirmation"));
+			Assert.Null(Player.currentEquipment);
+			Assert.Equal("[]", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
+			Assert.Equal("Available", Play.Game.availableEquipments["Dumbell"]);
+			Assert.Equal("0", play.Print("Code LBUIManager currentPopupItem"));
+			Assert.Equal("DeletePopin", play.Print("update Animation lastPlayed"));
+			NoException(play);
+		}
+	}
+
+	[Fact]
+	public void BuyingACharacterOrChangingTheBodyRecreatesTheFigure()
+	{
+		using (Play play = NewGame())
+		{
+			GameObject first = Player.player;
+			Assert.Equal("Male_1_1(Clone)", first.name);
+			Assert.Same(Player.transform, first.transform.parent);
+			Assert.False(Player.isPlayerVisibleFirsttime);
+
+			play.Do("send Code ShowGymshopBgPage", "send BaseFloor buyItem 402", "frames 1");
+			Assert.Equal("Male_2_1(Clone)", Player.player.name);
+			Assert.Null(Play.Find("Male_1_1(Clone)"));
+			Assert.Equal(70, Play.Game.PlayerCoins);
+
+			play.Do("send BaseFloor changePlayerState 7", "frames 1");
+			Assert.Equal("Male_2_7(Clone)", Player.player.name);
+			Assert.Single(Player.GetComponentsInChildren<Animation>());
+			NoException(play);
+		}
+	}
+
+	// The energy and hunger each tag asks for (EquipmentCollision.checkCanDoThisAction), and the
+	// exercise each one starts.
+	[Fact]
+	public void EquipmentTakesThePlayerOnlyWithItsEnergyAndHunger()
+	{
+		using (Play play = NewGame())
+		{
+			var thresholds = new (string tag, int energy, int hunger, int id)[] {
+				("Threadmill", 8, 6, 2), ("Cycle", 6, 5, 1), ("Chinups", 5, 5, 3), ("LegPress", 5, 6, 4), ("ShoulderPress", 5, 5, 6),
+				("Situps", 5, 4, 7), ("Squats", 5, 7, 8), ("BenchPress", 5, 6, 9), ("Dumbell", 5, 4, 11), ("PunchBag", 5, 8, 5) };
+			foreach (var t in thresholds)
+			{
+				Player.currentEquipment = Place(t.tag, 0, 10);
+				play.Do("frames 1");
+				foreach ((int energy, int hunger, int expected) in new[] { (t.energy - 1, t.hunger, 0), (t.energy, t.hunger - 1, 0), (t.energy, t.hunger, t.id) })
+				{
+					PlayerPrefs.SetInt("CurrentStateID", 0);
+					Play.Game.PlayerEnergy = energy;
+					Play.Game.PlayerHunger = hunger;
+					play.Do("trigger enter " + t.tag + "(Clone) PlayerObject");
+					Assert.True(expected == PlayerPrefs.GetInt("CurrentStateID"), t.tag + " at " + energy + "/" + hunger);
+				}
+				play.Do("trigger exit " + t.tag + "(Clone) PlayerObject");
+				Object.Destroy(Player.currentEquipment);
+				play.Do("frames 1");
+			}
+			Player.currentEquipment = Play.Find("Waterpool");
+			PlayerPrefs.SetInt("CurrentStateID", 0);
+			Play.Game.PlayerEnergy = 9;
+			play.Do("trigger enter Waterpool PlayerObject");
+			Assert.Equal(0, PlayerPrefs.GetInt("CurrentStateID"));
+			NoException(play);
+		}
+	}
+
+	[Fact]
+	public void AnExerciseRunsOnceAndResetEndsItAndClearsEveryFlag()
+	{
+		using (Play play = NewGame())
+		{
+			Place("Dumbell", -8, 0);
+			play.Do("click Dumbell(Clone)", "wait 2", "trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject", "wait 0.5");
+			// touching it again while the exercise runs neither moves the player nor starts it twice
+			Player.transform.position = new Vector3(-7, 0, 0);
+			play.Do("trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject", "wait 3");
+			Assert.Equal("(-7.0, 0.0, 0.0)", Player.transform.position.ToString());
+			Assert.Equal(17, Play.Game.PlayerEnergy);
+
+			string[] flags = { "isDumbell", "isBenchPress", "isSquats", "isSitups", "isSholderPress", "isLegPress", "isChinups", "isByCycle", "isThreadMill", "isBed", "isPunchBag" };
+			foreach (string flag in flags)
+				typeof(PlayerController).GetField(flag).SetValue(Player, true);
+			Player.gravity = 0;
+			play.Do("send PlayerObject Reset", "wait 2");
+			foreach (string flag in flags)
+				Assert.False((bool)typeof(PlayerController).GetField(flag).GetValue(Player), flag);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			Assert.Equal(20f, Player.gravity);
+			Assert.Equal(17, Play.Game.PlayerEnergy);
+
+			// closing what is not open does nothing
+			play.Do("send PlayerObject closePopupForMat", "send PlayerObject closeInfoScreen", "send PlayerObject closeInfoScreen");
+			Assert.False(Play.Find("infoScreen").activeSelf);
+			NoException(play);
+		}
+	}
+}
