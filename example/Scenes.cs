@@ -23,7 +23,8 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+	// made once a run of the game, as the player's resources are
+	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
@@ -181,6 +182,7 @@ public static class Scenes
 		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
 		Obj("ECPNManager", typeof(ECPNManager));
 		Obj("Timer", typeof(Timer));
+		Obj("ReloadButton", typeof(DestroyGameObject));
 
 		// the HUD
 		LBUIManager code = Obj("Code", typeof(LBUIManager)).GetComponent<LBUIManager>();
@@ -226,6 +228,27 @@ public static class Scenes
 		player.GetComponent<PlayerController>().baseFloorObj = floor;
 		floor.layer = LayerMask.NameToLayer("CamBoundary");
 		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
+
+		Venues(code);
+	}
+
+	// The venues: the gym's floor with the three venue materials (1 World Gym, 2 Boxing Gym,
+	// 3 Swimming Pool), the way back and the visit popup hidden, and on the world page each
+	// venue's countdown.
+	static void Venues(LBUIManager code)
+	{
+		_GameSaveLoad gym = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gym.GymBase = Child(gym.gameObject, "GymBase", typeof(Renderer));
+		gym.GymBase.renderer.material = new Material { name = "OwnGymBase" };
+		gym.gymBaseMaterials = new[] { new Material { name = "WorldGymBase" }, new Material { name = "BoxingGymBase" }, new Material { name = "SwimmingPoolBase" } };
+		gym.backFromWorldGymSprite = Child(gym.gameObject, "backFromWorldGymSprite", typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		gym.backFromWorldGymSprite.transform.localScale = Vector3.zero;
+		code.visitPopupScreen = Child(code.gameObject, "visitPopupScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.visitPopupScreen.transform.localScale = Vector3.zero;
+		code.worldBgPage = Child(code.gameObject, "worldBgPage");
+		string[] timers = { "WorldGymTimer", "BoxingGymTimer", "SwimmingPoolTimer" };
+		for (int type = 1; type <= 3; type++)
+			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
 	}
 
 	static tk2dUIProgressBar Bar(string stat)
