@@ -218,6 +218,14 @@ public static class Scenes
 		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
 		save.crewMemberPanel = Row("MemberRow");
 
+		// lists: the list areas of the inbox and the leaderboards, and their row prefabs
+		save.InboxScrollableArea = ListArea(save, "InboxScrollableArea");
+		save.TopcrewScrollableArea = ListArea(save, "TopcrewScrollableArea");
+		save.TopplayerScrollableArea = ListArea(save, "TopplayerScrollableArea");
+		save.InboxPrefab = ListRow(Row("InboxRow"), "Message");
+		save.topcrewprefab = ListRow(Row("TopCrewRow", typeof(CrewPrefabScript)), "Rank", "Members");
+		save.topplayerprefab = ListRow(Row("TopPlayerRow", typeof(ChatPrefabScript)), "Rank", "Level");
+
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);
 		Store("DecoScrollableArea", 101, 111);
@@ -291,6 +299,23 @@ public static class Scenes
 		if (row.GetComponent<ApplyButton>() != null)
 			row.GetComponent<ApplyButton>().prefabObj = row;
 		return row.AddComponent<tk2dUILayout>();
+	}
+
+	static tk2dUIScrollableArea ListArea(_GameSaveLoad save, string name)
+	{
+		tk2dUIScrollableArea area = Child(save.gameObject, name, typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		area.contentContainer = Child(area.gameObject, name + "Content");
+		return area;
+	}
+
+	// A row of the inbox, battle log or leaderboards: 100 high, with more texts than its name.
+	static tk2dUILayout ListRow(tk2dUILayout row, params string[] texts)
+	{
+		row.bMin = new Vector3(0, -100, 0);
+		row.bMax = new Vector3(400, 0, 0);
+		foreach (string text in texts)
+			Child(row.gameObject, text, typeof(tk2dTextMesh));
+		return row;
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

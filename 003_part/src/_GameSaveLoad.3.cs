@@ -1009,17 +1009,111 @@ public partial class _GameSaveLoad: MonoBehaviour
 		if(crewDescriptionText)
 			crewDescriptionText.text = "";
 	}
+	// A row from rowPrefab (layout) in the list `prefab`, below the rows before it, the list's
+	// content as long as its rows; Reloadallscrolls removes it with the rows of every list.
+	void addListRow(tk2dUILayout rowPrefab){
+		layout = (tk2dUILayout)Instantiate(rowPrefab);
+		layout.transform.parent = prefab.contentContainer.transform;
+		layout.transform.localPosition = new Vector3(0, yPosition, 0);
+		yPosition -= (layout.GetMaxBounds() - layout.GetMinBounds()).y;
+		prefab.ContentLength = -yPosition;
+		destroyArraylist.Add(layout.gameObject);
+	}
+	void setRowText(string child, string text){
+		layout.transform.FindChild(child).GetComponent<tk2dTextMesh>().text = text;
+	}
+	// The crew owner's message, from the InboxMessageBox popup, to the inbox of the crew's other members.
+	void sendInboxMessage(string message){
+		string url = gameManagerRef.baseURL + "sendinboxmessage?APIKey=" + gameManagerRef.APIKey;
+		url += "&message=" + WWW.EscapeURL(message);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSendInboxMessage(www));
+	}
+	IEnumerator resultForSendInboxMessage(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("inbox message not sent: "+www.error);
+			yield break;
+		}
+		print ("inbox message sent");
+	}
+	// The player's messages, a row each with the sender's name and the text.
 	public void loadInbox(){
-		// gap: lists
+		WWW www = new WWW(gameManagerRef.baseURL + "inbox?APIKey=" + gameManagerRef.APIKey);
+		StartCoroutine(resultForLoadInbox(www));
+	}
+	IEnumerator resultForLoadInbox(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("inbox not read: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		inboxDetailsArray = (List<object>)reply["messages"];
+		Reloadallscrolls();
+		prefab = InboxScrollableArea;
+		foreach(IDictionary message in inboxDetailsArray){
+			addListRow(InboxPrefab);
+			setRowText("Name", (string)message["name"]);
+			setRowText("Message", (string)message["message"]);
+		}
+		inboxMessage.Text = inboxDetailsArray.Count == 0 ? "No messages" : "";
 	}
 	public void loadBattleLog(){
 		// gap: lists
 	}
+	// The crews as the server ranks them, a row each with the rank, name and member count; the
+	// row opens the crew (CrewPrefabScript).
 	public void getTopCrewLeaderBoard(){
-		// gap: lists
+		WWW www = new WWW(gameManagerRef.baseURL + "topcrews");
+		StartCoroutine(resultForTopCrewLeaderBoard(www));
 	}
+	IEnumerator resultForTopCrewLeaderBoard(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("top crews not read: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		List<object> crews = (List<object>)reply["crews"];
+		Reloadallscrolls();
+		prefab = TopcrewScrollableArea;
+		for(int i = 0; i < crews.Count; i++){
+			IDictionary crew = (IDictionary)crews[i];
+			addListRow(topcrewprefab);
+			setRowText("Rank", (i + 1).ToString());
+			setRowText("Name", (string)crew["name"]);
+			setRowText("Members", crew["memberCount"].ToString());
+			layout.GetComponent<CrewPrefabScript>().crewID = crew["crewId"].ToString();
+		}
+		topCrewMessage.Text = crews.Count == 0 ? "No crews yet" : "";
+	}
+	// The players as the server ranks them, a row each with the rank, name and level; the row
+	// opens the player's popup (ChatPrefabScript).
 	public void getTopPlayerLeaderBoard(){
-		// gap: lists
+		WWW www = new WWW(gameManagerRef.baseURL + "topplayers");
+		StartCoroutine(resultForTopPlayerLeaderBoard(www));
+	}
+	IEnumerator resultForTopPlayerLeaderBoard(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("top players not read: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		List<object> players = (List<object>)reply["players"];
+		Reloadallscrolls();
+		prefab = TopplayerScrollableArea;
+		for(int i = 0; i < players.Count; i++){
+			IDictionary player = (IDictionary)players[i];
+			addListRow(topplayerprefab);
+			setRowText("Rank", (i + 1).ToString());
+			setRowText("Name", (string)player["name"]);
+			setRowText("Level", player["level"].ToString());
+			ChatPrefabScript row = layout.GetComponent<ChatPrefabScript>();
+			row.playerID = player["userId"].ToString();
+			row.groupID = player["crewId"].ToString();
+		}
 	}
 }
 

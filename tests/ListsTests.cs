@@ -1,0 +1,102 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The inbox, the battle log and the leaderboards, with two players on one server stand-in: only one
+// device runs at a time.
+public class ListsTests
+{
+	static Play Player(GameServer server, string name)
+	{
+		Play play = new Play(server);
+		LoginTests.SignInAsGuest(play, name);
+		return play;
+	}
+
+	// The device started again: it signs in as the same user and reaches the gym.
+	static void Back(Play play)
+	{
+		play.Restart();
+		play.Do("wait 5");
+	}
+
+	// Sam makes a crew at level 10 and Kim joins it: Kim applies from the join list, Sam accepts.
+	static void Crew(Play sam, Play kim)
+	{
+		Back(sam);
+		Play.Game.PlayerLevel = 10;
+		sam.Do("send Code createGroupWindow", "type groupinput Iron Lifters", "click CreateGroupButton", "frames 2");
+		Back(kim);
+		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 joinToGroup", "frames 2");
+		Back(sam);
+		sam.Do("wait 6", "send Applicant2 acceptRequest", "frames 2");
+	}
+
+	// The texts of a list's rows, top to bottom: each row's given texts joined by spaces.
+	static string[] Rows(string area, params string[] texts) =>
+		Play.Find(area).GetComponentsInChildren<tk2dUILayout>()
+			.OrderByDescending(row => row.transform.localPosition.y)
+			.Select(row => string.Join(" ", texts.Select(text => row.transform.FindChild(text).GetComponent<tk2dTextMesh>().text)))
+			.ToArray();
+
+	[Fact]
+	public void TheCrewOwnersMessageReachesTheMembersInbox()
+	{
+		using (Play sam = Player(null, "Sam"))
+		using (Play kim = Player(sam.Server, "Kim"))
+		{
+			kim.Do("send Code inboxButton", "frames 2");
+			Assert.Equal("No messages", kim.Print("inboxMessage EasyFontTextMesh Text"));
+			Assert.Empty(Rows("InboxScrollableArea"));
+
+			Crew(sam, kim);
+			sam.Do("send Code sendInboxMessage", "frames 1", "send InboxMessageBox(Clone) sendInboxMessage", "frames 2");
+			Assert.NotNull(Play.Find("InboxMessageBox(Clone)"));
+			// typed into the popup's text (another "nameText", the reload button's, comes first by name)
+			Play.Find("InboxMessageBox(Clone)").GetComponent<DestroyGameObject>().nameText.text = "Train at six & eat";
+			sam.Do("send InboxMessageBox(Clone) sendInboxMessage", "frames 2");
+			Assert.Null(Play.Find("InboxMessageBox(Clone)"));
+			sam.Do("send Code inboxButton", "frames 2");
+			Assert.Empty(Rows("InboxScrollableArea"));
+
+			Back(kim);
+			kim.Do("send Code inboxButton", "frames 2");
+			Assert.Equal(new[] { "Sam Train at six & eat" }, Rows("InboxScrollableArea", "Name", "Message"));
+			Assert.Equal("", kim.Print("inboxMessage EasyFontTextMesh Text"));
+			Assert.False(sam.Printed("Exception") || kim.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsWithoutDuplicateRows()
+	{
+		using (Play sam = Player(null, "Sam"))
+		using (Play kim = Player(sam.Server, "Kim"))
+		{
+			Crew(sam, kim);
+			Play.Game.PlayerLevel = 10;
+			Play.Game.PlayerXP = 900;
+			sam.Do("send BaseFloor saveDataToServer x", "frames 2");
+			Back(kim);
+			Play.Game.PlayerLevel = 12;
+			kim.Do("send BaseFloor saveDataToServer x", "frames 2");
+
+			kim.Do("send Code Leaderboardwindow", "frames 2");
+			Assert.Equal(new[] { "1 Iron Lifters 2" }, Rows("TopcrewScrollableArea", "Rank", "Name", "Members"));
+			Assert.Equal("1", Play.Find("TopcrewScrollableArea").GetComponentsInChildren<CrewPrefabScript>().Single().crewID);
+			kim.Do("send Code topplayerButton", "frames 2");
+			Assert.Equal(new[] { "1 Kim 12", "2 Sam 10" }, Rows("TopplayerScrollableArea", "Rank", "Name", "Level"));
+			Assert.Empty(Rows("TopcrewScrollableArea"));
+			kim.Do("send Code topcrewButton", "frames 2", "send Code topcrewButton", "frames 2");
+			Assert.Single(Rows("TopcrewScrollableArea"));
+			Assert.Empty(Rows("TopplayerScrollableArea"));
+
+			// the same level: the higher XP first
+			Play.Game.PlayerLevel = 10;
+			Play.Game.PlayerXP = 901;
+			kim.Do("send BaseFloor saveDataToServer x", "frames 2", "send Code topplayerButton", "frames 2");
+			Assert.Equal(new[] { "Kim", "Sam" }, Rows("TopplayerScrollableArea", "Name"));
+			Assert.False(kim.Printed("Exception"));
+		}
+	}
+}
