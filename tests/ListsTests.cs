@@ -20,14 +20,20 @@ public class ListsTests
 		play.Do("wait 5");
 	}
 
-	// Sam makes a crew at level 10 and Kim joins it: Kim applies from the join list, Sam accepts.
-	static void Crew(Play sam, Play kim)
+	// A crew made from the create page at level 10.
+	static void MakeCrew(Play owner, string name)
+	{
+		Play.Game.PlayerLevel = 10;
+		owner.Do("send Code createGroupWindow", "type groupinput " + name, "click CreateGroupButton", "frames 2");
+	}
+
+	// Sam makes crew crewId and Kim (user 2) joins it: Kim applies from the join list, Sam accepts.
+	static void Crew(Play sam, Play kim, int crewId = 1)
 	{
 		Back(sam);
-		Play.Game.PlayerLevel = 10;
-		sam.Do("send Code createGroupWindow", "type groupinput Iron Lifters", "click CreateGroupButton", "frames 2");
+		MakeCrew(sam, "Iron Lifters");
 		Back(kim);
-		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 joinToGroup", "frames 2");
+		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew" + crewId + " joinToGroup", "frames 2");
 		Back(sam);
 		sam.Do("wait 6", "send Applicant2 acceptRequest", "frames 2");
 	}
@@ -68,12 +74,15 @@ public class ListsTests
 	}
 
 	[Fact]
-	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsWithoutDuplicateRows()
+	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsByMembersWithoutDuplicateRows()
 	{
 		using (Play sam = Player(null, "Sam"))
 		using (Play kim = Player(sam.Server, "Kim"))
+		using (Play ann = Player(sam.Server, "Ann"))
 		{
-			Crew(sam, kim);
+			// Ann's crew, the older, has one member; Ann has no saved game to rank
+			MakeCrew(ann, "Steel");
+			Crew(sam, kim, 2);
 			Play.Game.PlayerLevel = 10;
 			Play.Game.PlayerXP = 900;
 			sam.Do("send BaseFloor saveDataToServer x", "frames 2");
@@ -82,13 +91,13 @@ public class ListsTests
 			kim.Do("send BaseFloor saveDataToServer x", "frames 2");
 
 			kim.Do("send Code Leaderboardwindow", "frames 2");
-			Assert.Equal(new[] { "1 Iron Lifters 2" }, Rows("TopcrewScrollableArea", "Rank", "Name", "Members"));
-			Assert.Equal("1", Play.Find("TopcrewScrollableArea").GetComponentsInChildren<CrewPrefabScript>().Single().crewID);
+			Assert.Equal(new[] { "1 Iron Lifters 2", "2 Steel 1" }, Rows("TopcrewScrollableArea", "Rank", "Name", "Members"));
+			Assert.Equal(new[] { "2", "1" }, Play.Find("TopcrewScrollableArea").GetComponentsInChildren<CrewPrefabScript>().Select(row => row.crewID));
 			kim.Do("send Code topplayerButton", "frames 2");
 			Assert.Equal(new[] { "1 Kim 12", "2 Sam 10" }, Rows("TopplayerScrollableArea", "Rank", "Name", "Level"));
 			Assert.Empty(Rows("TopcrewScrollableArea"));
 			kim.Do("send Code topcrewButton", "frames 2", "send Code topcrewButton", "frames 2");
-			Assert.Single(Rows("TopcrewScrollableArea"));
+			Assert.Equal(2, Rows("TopcrewScrollableArea").Length);
 			Assert.Empty(Rows("TopplayerScrollableArea"));
 
 			// the same level: the higher XP first
