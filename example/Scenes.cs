@@ -211,8 +211,8 @@ public static class Scenes
 
 		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
 		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
-		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
-		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-20, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(20, 0, 10));
 		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
 		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
 		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
@@ -249,8 +249,8 @@ public static class Scenes
 		save.scrollpane.bMax = new Vector3(400, 0, 0);
 		Child(chatRow, "Name", typeof(tk2dTextMesh));
 		Child(chatRow, "Message", typeof(tk2dTextMesh));
-		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-1, 1, 5));
-		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(1, 1, 5));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-20, 10, 10));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(20, 10, 10));
 		Venues(code);
 	}
 
@@ -273,6 +273,8 @@ public static class Scenes
 			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
 	}
 
+	// A HUD button the LBUIManager's raycast finds by tag: a box held by the camera, beside the view,
+	// so that no tap on the gym reaches it and a click on it reaches only it.
 	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
 	{
 		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
