@@ -23,8 +23,7 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	// made once a run of the game, as the player's resources are
-	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
