@@ -22,6 +22,13 @@ public static class Scenes
 
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
+	// A new start of the game makes its prefabs afresh, so that their scripts' field initializers
+	// (SingletonClass.GetInstance()) hold the new shared state, not the last start's.
+	public static void ClearPrefabs()
+	{
+		prefabs.Clear();
+	}
+
 	public static GameObject Prefab(string path)
 	{
 		if (path.StartsWith("Models/Equipments/") && playPoints.ContainsKey(path.Substring(18)))
@@ -31,6 +38,19 @@ public static class Scenes
 				string tag = path.Substring(18);
 				prefabs[path] = Equipment(tag, tag, playPoints[tag], EngineHost.CreatePrefab(tag));
 				FillReferences(prefabs[path]);
+			}
+			return prefabs[path];
+		}
+		if (path.StartsWith("Models/Decorations/"))
+		{
+			if (!prefabs.ContainsKey(path))
+			{
+				GameObject decoration = EngineHost.CreatePrefab(path.Substring(19));
+				decoration.tag = "DecoItem";
+				decoration.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+				decoration.AddComponent<EquipmentCollision>();
+				FillReferences(decoration);
+				prefabs[path] = decoration;
 			}
 			return prefabs[path];
 		}
@@ -67,6 +87,7 @@ public static class Scenes
 			case "NetworkError":
 			case "CrewError":
 			case "LeavingConfirmation":
+			case "NotEnoughCoins":
 				Popup(prefab);
 				break;
 			case "Tutorial":
@@ -197,7 +218,20 @@ public static class Scenes
 		Store("ExtraScrollableArea", 501, 505);
 		Store("AvatarMaleScrollableArea", 401, 418);
 		Store("CreditsScrollableArea", 1, 4);
-		Obj("popupScrollableArea", typeof(tk2dUIScrollableArea));
+		// the fridge popup: a button per food, its Use eats one, Count tells how many are left
+		foreach (GameObject food in Store("popupScrollableArea", 201, 211, "FridgeItem"))
+			Child(food, "Count", typeof(tk2dTextMesh));
+		// the buttons a purchase swaps (banana and its disabled copy, the shields, the guard) and
+		// the guard, hidden until bought
+		_GameSaveLoad store = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		store.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
+		store.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
+		store.bananaBuyDsbBtn.SetActive(false);
+		store.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
+		store.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
+		store.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
+		store.securityGuardObject = Child(store.gameObject, "securityGuardObject");
+		store.securityGuardObject.SetActive(false);
 
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
@@ -211,17 +245,20 @@ public static class Scenes
 		return bar.GetComponent<tk2dUIProgressBar>();
 	}
 
-	static void Store(string area, int firstId, int lastId)
+	static List<GameObject> Store(string area, int firstId, int lastId, string name = "Item")
 	{
+		List<GameObject> buttons = new List<GameObject>();
 		GameObject scroll = Obj(area, typeof(tk2dUIScrollableArea));
 		for (int id = firstId; id <= lastId; id++)
 		{
-			GameObject button = Child(scroll, "Item" + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			GameObject button = Child(scroll, name + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			buttons.Add(button);
 			button.GetComponent<BuyButtonid>().id = id;
 			Child(button, "Buy");
 			Child(button, "BuyLock").SetActive(false);
 			Child(button, "Use").SetActive(false);
 		}
+		return buttons;
 	}
 
 	static readonly Dictionary<string, string> playPoints = new Dictionary<string, string>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 
 	public partial class _GameSaveLoad : MonoBehaviour  {
@@ -926,25 +927,173 @@ using System;
 				}
 		}
 	}
+		// The not-enough-coins popup, the same for a store tag and for 1000 (battle), 1001 and 1002
+		// (venue visits); its button closes it (DestroyObject).
 		public void CreateNotEnoughCoinsMsg(int tag){
-		// gap: store
+		print ("not enough coins for "+tag);
+		Instantiate (Resources.Load ("Models/Prefabs/NotEnoughCoins"));
+	}
+	// The store's keys in the order of their buyItem tags: decorations from 101, food from 201,
+	// equipment from 301. Characters are "Character"+(tag-400).
+	static readonly string[] decorationKeys = {"Decoration_Blue_DJ", "Decoration_Yello_DJ1", "Decoration_Big_light_stand1",
+		"Decoration_Mid_light_stand1", "Decoration_TV", "Decoration_FlowerPot1", "Decoration_Medium_speaker1",
+		"Decoration_stand_speaker1", "Decoration_Statue1", "Decoration_Statue2", "Decoration_FlowerPot2"};
+	static readonly string[] foodKeys = {"Banana", "Broccoli", "Burger", "Chicken", "EnergyDrink", "FatBurnerPills",
+		"MuscleBoosterPills", "Pizza", "Steak", "ProteinShake", "Water"};
+	static readonly string[] equipmentKeys = {"BenchPress", "Cycle", "Chinups", "Situps", "Dumbell", "LegPress",
+		"ShoulderPress", "Squats", "Threadmill", "PunchBag"};
+	// What eating one food does to energy, fat, muscle and XP, in the order of foodKeys. Each stat
+	// stays within 0 to 100.
+	static readonly int[,] foodEffects = {
+		{10, 5, 0, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {20, 0, 0, 5}, {0, -10, 0, 5},
+		{0, 0, 10, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {10, 0, 10, 5}, {5, 0, 0, 0}};
+
+	// Sends a state to the store button with that tag among the buttons under the scroll area.
+	void changeStateOfStoreButton(string scrollArea, int tag, string state){
+		foreach(BuyButtonid button in GameObject.Find(scrollArea).GetComponentsInChildren<BuyButtonid>()){
+			if(button.id == tag){
+				button.SendMessage("changeState", state);
+			}
+		}
 	}
 	void changeStateOfDecorationOnStore(string key){
-		// gap: store
+		changeStateOfStoreButton("DecoScrollableArea", 101 + Array.IndexOf(decorationKeys, key), (string)gameManagerRef.availableDecorations[key]);
 	}
 	void callBuyButtonInEquipmentToChangeState(string key){
-		// gap: store
+		changeStateOfStoreButton("EquipScrollableArea", 301 + Array.IndexOf(equipmentKeys, key), (string)gameManagerRef.availableEquipments[key]);
 	}
 	void changeSteteOfCharactersOnStore(){
-		// gap: store
+		foreach(string character in gameManagerRef.availableCharacters){
+			changeStateOfStoreButton("AvatarMaleScrollableArea", 400 + int.Parse(character.Substring("Character".Length)), "Purchased");
+		}
 	}
+	// Adds change to the count of that food and returns the count. Water has no count: it costs
+	// nothing and, once taken from the store ("Unused"), never runs out.
+	int changeFoodCount(string key, int change){
+		switch(key){
+		case "Banana": return gameManagerRef.bananaCount += change;
+		case "Broccoli": return gameManagerRef.broccoliCount += change;
+		case "Burger": return gameManagerRef.burgerCount += change;
+		case "Chicken": return gameManagerRef.chickenCount += change;
+		case "EnergyDrink": return gameManagerRef.energyDrinkCount += change;
+		case "FatBurnerPills": return gameManagerRef.fatBurnerPillCount += change;
+		case "MuscleBoosterPills": return gameManagerRef.muscleBoosterPillCount += change;
+		case "Pizza": return gameManagerRef.pizzaCount += change;
+		case "Steak": return gameManagerRef.steakCount += change;
+		case "ProteinShake": return gameManagerRef.proteinShakeCount += change;
+		}
+		if(gameManagerRef.availableFoodItems.ContainsKey("Water") && ("" + gameManagerRef.availableFoodItems["Water"]).CompareTo("Unused") == 0){
+			return 1;
+		}
+		return 0;
+	}
+	// The fridge popup's button for that food: usable with its count while the player has one.
 	void activateFoodItemOnFridge(string key){
-		// gap: store
+		int count = changeFoodCount(key, 0);
+		foreach(BuyButtonid button in GameObject.Find("popupScrollableArea").GetComponentsInChildren<BuyButtonid>()){
+			if(button.id == 201 + Array.IndexOf(foodKeys, key)){
+				button.SendMessage("changeState", count > 0 ? "Unused" : "Used");
+				button.transform.FindChild("Count").GetComponent<tk2dTextMesh>().text = "" + count;
+			}
+		}
+	}
+	void activateFoodItemsOnFridgeInitially(){
+		foreach(string key in foodKeys){
+			activateFoodItemOnFridge(key);
+		}
+	}
+	int addToStat(int stat, int change){
+		stat += change;
+		if(stat > 100){
+			stat = 100;
+		}
+		if(stat < 0){
+			stat = 0;
+		}
+		return stat;
+	}
+	/// <summary>
+	/// The "Use" of an owned item, by buyItem's tags (tag / 100 is the block). Equipment and
+	/// decorations are placed: the new object becomes the player's current equipment, placed by
+	/// the player's taps, and the shop closes. A food is eaten. A character becomes the figure,
+	/// with no charge.
+	/// </summary>
+	void useItem(int tag){
+		PlayerController playerController = GameObject.Find("PlayerObject").GetComponent<PlayerController>();
+		switch(tag / 100){
+		case 1:
+			string decoration = decorationKeys[tag - 101];
+			playerController.currentEquipment = (GameObject)Instantiate(Resources.Load("Models/Decorations/" + decoration));
+			playerController.isNewEquipmentFromStore = true;
+			gameManagerRef.availableDecorations[decoration] = "Used";
+			changeStateOfDecorationOnStore(decoration);
+			AddItemToCurrentList(decoration);
+			_code.closeallshopPages();
+			break;
+		case 2:
+			string food = foodKeys[tag - 201];
+			if(changeFoodCount(food, 0) > 0){
+				changeFoodCount(food, -1);
+				int i = tag - 201;
+				gameManagerRef.PlayerEnergy = addToStat(gameManagerRef.PlayerEnergy, foodEffects[i, 0]);
+				gameManagerRef.PlayerFat = addToStat(gameManagerRef.PlayerFat, foodEffects[i, 1]);
+				gameManagerRef.PlayerMuscle = addToStat(gameManagerRef.PlayerMuscle, foodEffects[i, 2]);
+				gameManagerRef.PlayerXP = addToStat(gameManagerRef.PlayerXP, foodEffects[i, 3]);
+				activateFoodItemOnFridge(food);
+			}
+			break;
+		case 3:
+			string equipment = equipmentKeys[tag - 301];
+			playerController.currentEquipment = (GameObject)Instantiate(Resources.Load("Models/Equipments/" + equipment));
+			playerController.isNewEquipmentFromStore = true;
+			gameManagerRef.availableEquipments[equipment] = "Used";
+			callBuyButtonInEquipmentToChangeState(equipment);
+			AddItemToCurrentList(equipment);
+			_code.closeallshopPages();
+			break;
+		case 4:
+			// As buyItem sets them: 401-411 are male types 1-11, 412-418 female types 1-7.
+			gameManagerRef.playerGender = tag <= 411 ? "Male" : "Female";
+			gameManagerRef.PlayerType = tag <= 411 ? tag - 400 : tag - 411;
+			playerController.createPlayer();
+			break;
+		}
 	}
 	void enableShield(int seconds){
-		// gap: store
+		StopCoroutine("EnableShieldButtons");
+		StartCoroutine("EnableShieldButtons", seconds);
 	}
+	/// <summary>
+	/// Counts the shield down each second in remainingShieldTime (which the save keeps);
+	/// while it runs the bought shield's button (ShieldType) stays hidden, and when it has run out
+	/// both shields are offered again. Gymworld's Start resumes it with the time left.
+	/// </summary>
+	IEnumerator EnableShieldButtons(int remainingTime){
+		gameManagerRef.remainingShieldTime = remainingTime;
+		if(remainingTime > 0){
+			shield1BuyButton.gameObject.SetActive(PlayerPrefs.GetInt("ShieldType") != 1);
+			shield2BuyButton.gameObject.SetActive(PlayerPrefs.GetInt("ShieldType") != 2);
+		}
+		float endTime = Time.time + remainingTime;
+		while(gameManagerRef.remainingShieldTime > 0){
+			yield return new WaitForSeconds(1);
+			gameManagerRef.remainingShieldTime = (int)Math.Ceiling(endTime - Time.time);
+		}
+		gameManagerRef.remainingShieldTime = 0;
+		shield1BuyButton.gameObject.SetActive(true);
+		shield2BuyButton.gameObject.SetActive(true);
+	}
+	// After the wait the banana can be bought again, five more times.
+	IEnumerator EnableBanana(float seconds){
+		yield return new WaitForSeconds(seconds);
+		bananaBuyBtn.gameObject.SetActive(true);
+		bananaBuyDsbBtn.SetActive(false);
+		bananaBuyCount = 0;
+	}
+	// The number of hits the guard soaks (10 a hit in BattlePoint): three.
+	const int securityGuardCounter = 30;
 	void activateSecurityGuard(bool isActive){
-		// gap: store
+		securityGuardObject.SetActive(isActive);
+		gameManagerRef.isSecurityGuardPresent = isActive ? securityGuardCounter : 0;
 	}
 }

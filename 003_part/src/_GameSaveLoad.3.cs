@@ -660,11 +660,23 @@ public partial class _GameSaveLoad: MonoBehaviour
     }
 
     //25-03-2015
+	// Every equipment button shows its item's state; an item the level has not unlocked yet
+	// (no key) shows locked.
 	void assignStateOfEquipmentsInitiallyOnStore(){
-		// gap: store
+		for(int i = 0; i < equipmentKeys.Length; i++){
+			if(gameManagerRef.availableEquipments.ContainsKey(equipmentKeys[i])){
+				callBuyButtonInEquipmentToChangeState(equipmentKeys[i]);
+			}else{
+				changeStateOfStoreButton("EquipScrollableArea", 301 + i, "Locked");
+			}
+		}
 	}
+	// A food is for sale once its key is in availableFoodItems; the buy stays offered after each
+	// purchase, so only Buy and BuyLock change.
 	void activateFoodItem(){
-		// gap: store
+		for(int i = 0; i < foodKeys.Length; i++){
+			changeStateOfStoreButton("FoodScrollableArea", 201 + i, gameManagerRef.availableFoodItems.ContainsKey(foodKeys[i]) ? "Unlock" : "Lock");
+		}
 	}
 	public void saveDataToServer(string data){
 		// gap: gym
