@@ -43,14 +43,14 @@ public class StoreTests
 		finally { EngineHost.DeltaTime = frame; }
 	}
 
-	static void Pay(Play play, bool pay) => Play.Find("AndroidPurchaseManager").GetComponent<AndroidPurchaseManager>().payForTests = pay;
+	static void Pay(bool pay) => Play.Find("AndroidPurchaseManager").GetComponent<AndroidPurchaseManager>().payForTests = pay;
 
 	[Fact]
 	public void BuyingOneOfEachKindChargesItsPriceAndChangesTheItem()
 	{
 		using (Play play = InShop())
 		{
-			Pay(play, true);
+			Pay(true);
 			play.Do("send Item4 Buyitems");
 			SingletonClass game = Play.Game;
 			int coins = game.PlayerCoins;
@@ -115,7 +115,7 @@ public class StoreTests
 			Assert.Equal(250, Play.Game.PlayerCoins);
 			Assert.True(play.Printed("purchase 2500 coins: not paid"));
 
-			Pay(play, true);
+			Pay(true);
 			for (int id = 1; id <= 4; id++)
 			{
 				int before = Play.Game.PlayerCoins;
@@ -166,7 +166,7 @@ public class StoreTests
 			Assert.Equal(new[] { energy + 10, fat + 5, xp + 5 }, new[] { game.PlayerEnergy, game.PlayerFat, game.PlayerXP });
 			Assert.Equal("BuyLock", State("FridgeItem201"));
 
-			Pay(play, true);
+			Pay(true);
 			play.Do("send Item4 Buyitems", "send Item405 Buyitems", "send Item412 Buyitems");
 			Assert.Equal("Female", game.playerGender);
 			int coins = game.PlayerCoins;
