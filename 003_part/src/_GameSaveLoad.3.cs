@@ -678,8 +678,22 @@ public partial class _GameSaveLoad: MonoBehaviour
 			changeStateOfStoreButton("FoodScrollableArea", 201 + i, gameManagerRef.availableFoodItems.ContainsKey(foodKeys[i]) ? "Unlock" : "Lock");
 		}
 	}
+	// The snapshot is taken at once, since callers switch gyms right after; the upload follows.
 	public void saveDataToServer(string data){
-		// gap: gym
+		currentUserConfig = createSnapshot();
+		StopCoroutine("CallSaveDataToServer");
+		StartCoroutine("CallSaveDataToServer", currentUserConfig);
+	}
+	IEnumerator CallSaveDataToServer(string snapshot){
+		string url = gameManagerRef.baseURL + "savedata?APIKey=" + gameManagerRef.APIKey + "&data=" + WWW.EscapeURL(snapshot);
+		WWW www = new WWW(url);
+		yield return www;
+		if (www.error == null) {
+			gameManagerRef.userDetailsString = snapshot;
+			print ("saved to server");
+		} else {
+			print ("save failed: " + www.error);
+		}
 	}
 	public void getAchievementData(){
 		// gap: hud
@@ -687,53 +701,325 @@ public partial class _GameSaveLoad: MonoBehaviour
 	public void Reloadallscrolls(){
 		// gap: hud
 	}
+	// What a venue puts away of the own gym: the placed equipment, decorations, bed, pool and
+	// fridge, by the tags the code gives them.
+	static readonly string[] ownGymTags = {
+		"Dumbell", "BenchPress", "Squats", "Situps", "ShoulderPress", "LegPress", "Chinups", "Cycle",
+		"Threadmill", "PunchBag", "Bed", "WaterPool", "DecoItem", "Fridge"
+	};
+	List<GameObject> ownGymObjects = new List<GameObject>();
+	Material ownGymBaseMaterial;
+	// A venue (1 World Gym, 2 Boxing Gym, 3 Swimming Pool) is the gym's floor in that venue's
+	// material. Leaving the own gym puts its objects away and keeps its floor and camera view for
+	// the way back; moving on from one venue to another only changes the floor.
 	public void loadGymType(int type){
-		// gap: venues
+		if(!gameManagerRef.isVisitingWorldGym){
+			cameraPosition = Camera.main.transform.position;
+			cameraRotation = Camera.main.transform.rotation;
+			ownGymBaseMaterial = GymBase.renderer.material;
+			ownGymObjects.Clear();
+			foreach(string tag in ownGymTags){
+				foreach(GameObject item in GameObject.FindGameObjectsWithTag(tag)){
+					ownGymObjects.Add(item);
+					item.SetActive(false);
+				}
+			}
+		}
+		gameManagerRef.isVisitingWorldGym = true;
+		GymBase.renderer.material = gymBaseMaterials[type - 1];
+		backFromWorldGymSprite.transform.localScale = Vector3.one;
+		_code.CloseWorldBgPage();
 	}
+	// The way back to the own gym, from a venue (backFromWorldGymSprite) or from a rival's gym.
 	public void returnToOwnGymMethod(){
-		// gap: battle
+		if(gameManagerRef.isVisitingWorldGym){
+			// From a venue: the own gym as it was left.
+			GymBase.renderer.material = ownGymBaseMaterial;
+			foreach(GameObject item in ownGymObjects){
+				item.SetActive(true);
+			}
+			ownGymObjects.Clear();
+			Camera.main.transform.position = cameraPosition;
+			Camera.main.transform.rotation = cameraRotation;
+			backFromWorldGymSprite.transform.localScale = Vector3.zero;
+			gameManagerRef.isVisitingWorldGym = false;
+		}else{
+			// gap: battle
+		}
 	}
 	public void callReturnToOwnGym(){
 		// gap: battle
 	}
+	// Every chat popup is moved off the screen, so only the one placed next shows.
 	public void placeChatPopupOutside(){
-		// gap: chat
+		Vector3 outside = new Vector3(10000,10000,0);
+		chatPopupObject.transform.position = outside;
+		crewPopupObject.transform.position = outside;
+		playerPopupObject.transform.position = outside;
 	}
+	// The popups show at the clicked row; the row sets chatPlayerID and chatCrewID after the call.
 	public void placeChatPopup(Vector3 position){
-		// gap: chat
+		chatPopupObject.transform.position = position;
 	}
 	public void placePlayerPopup(Vector3 position){
-		// gap: chat
+		playerPopupObject.transform.position = position;
 	}
 	public void placeCrewPopup(Vector3 position){
-		// gap: chat
+		crewPopupObject.transform.position = position;
+	}
+	void changeGlobalChatState(){
+		isGlobalChat = true;
+	}
+	// The messages of global chat, or of the player's crew, oldest first, as rows of the chat area;
+	// each row carries the sender's id and crew ("0" for none).
+	void loadChatWindow(bool global){
+		isGlobalChat = global;
+		loadChatActivityIndicator();
+		string url = gameManagerRef.baseURL + "getchat?APIKey=" + gameManagerRef.APIKey;
+		url += "&global=" + (global ? 1 : 0);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForLoadChatWindow(www));
+	}
+	IEnumerator resultForLoadChatWindow(WWW www){
+		yield return www;
+		stopChatActivityIndicator();
+		if (www.error != null) {
+			print ("loading chat failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		chatDetailsArray = (List<object>)reply["messages"];
+		foreach(ChatPrefabScript row in autoScrollableArea.contentContainer.GetComponentsInChildren<ChatPrefabScript>())
+			Destroy(row.gameObject);
+		yPosition = 0;
+		foreach(IDictionary message in chatDetailsArray){
+			layout = Instantiate(scrollpane) as tk2dUILayout;
+			layout.transform.parent = autoScrollableArea.contentContainer.transform;
+			layout.transform.localPosition = new Vector3(0, yPosition, 0);
+			yPosition -= (layout.GetMaxBounds() - layout.GetMinBounds()).y;
+			ChatPrefabScript row = layout.GetComponent<ChatPrefabScript>();
+			row.playerID = message["userId"].ToString();
+			row.groupID = message["groupId"].ToString();
+			layout.transform.FindChild("Name").GetComponent<tk2dTextMesh>().text = (string)message["name"];
+			layout.transform.FindChild("Message").GetComponent<tk2dTextMesh>().text = (string)message["message"];
+		}
+		autoScrollableArea.ContentLength = -yPosition;
+	}
+	// While the chat screen is open the periodic server check reloads the list shown.
+	void reloadChatWindow(){
+		if(isInChatScreen)
+			loadChatWindow(isGlobalChat);
+	}
+	GameObject chatActivityIndicator;
+	void loadChatActivityIndicator(){
+		stopChatActivityIndicator();
+		chatActivityIndicator = new GameObject("ActivityIndicatorChat");
+		chatActivityIndicator.transform.position = new Vector3(368.2f,0,-1834.024f);
+		chatActivityIndicator.AddComponent<ActivityIndicatorChat>();
+	}
+	void stopChatActivityIndicator(){
+		Destroy(chatActivityIndicator);
+		chatActivityIndicator = null;
 	}
 	public void sendglobalChat(){
-		// gap: chat
+		string message = globalInput.text;
+		if(message.Length == 0)
+			return;
+		globalInput.text = "";
+		globalInputMesh.text = "";
+		sendChat(message, true);
 	}
 	public void sendcrewChat(){
-		// gap: chat
+		string message = chatText.text;
+		if(message.Length == 0)
+			return;
+		chatText.text = "";
+		sendChat(message, false);
+	}
+	void sendChat(string message, bool global){
+		string url = gameManagerRef.baseURL + "sendchat?APIKey=" + gameManagerRef.APIKey;
+		url += "&global=" + (global ? 1 : 0);
+		url += "&message=" + WWW.EscapeURL(maskAbusiveWords(message));
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSendChat(www, global));
+	}
+	IEnumerator resultForSendChat(WWW www, bool global){
+		yield return www;
+		if (www.error != null) {
+			print ("sending chat failed: "+www.error);
+			yield break;
+		}
+		loadChatWindow(global);
+	}
+	// Each word of the list found in the text is masked, one '*' a letter. The list puts the longer
+	// forms first ("Fucking" before "Fuck"), so a longer form is masked whole.
+	string maskAbusiveWords(string message){
+		foreach(string word in abusiveWordsList)
+			message = message.Replace(word, new string('*', word.Length));
+		return message;
 	}
 	public void Searchforgroups(){
-		// gap: crews
+		isSearchingGroup = true;
+		string url = gameManagerRef.baseURL + "crews?APIKey=" + gameManagerRef.APIKey;
+		url += "&name=" + WWW.EscapeURL(searchgroupInput.text);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForSearchforgroups(www));
+	}
+	IEnumerator resultForSearchforgroups(WWW www){
+		yield return www;
+		isSearchingGroup = false;
+		if (www.error != null) {
+			print ("crew search failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		searchResultArray = (List<object>)reply["crews"];
+		// the search tab's rows go when Reloadallscrolls clears the lists
+		foreach(GameObject row in listCrews(searchResultArray, Convert.ToInt32(reply["userCrewId"]), _code.searchCrewBackground.transform))
+			destroyArraylist.Add(row);
+	}
+	void getCrewList(){
+		string url = gameManagerRef.baseURL + "crews?APIKey=" + gameManagerRef.APIKey;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForGetCrewList(www));
+	}
+	IEnumerator resultForGetCrewList(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew list failed: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		groupDetailsArray = (List<object>)reply["crews"];
+		listCrews(groupDetailsArray, Convert.ToInt32(reply["userCrewId"]), scrollableAreaForJoinCrew.transform);
+	}
+	// How far each row of the crew lists stands below the one before.
+	const float crewRowSpacing = 60;
+	// A row from scrollPaneForJoinCrew for each crew, under parent in place of the rows it held, each
+	// below the last, named "Crew"+id: its name, the crew to view (CrewPrefabScript) and its
+	// button (ApplyButton), which leaves the player's own crew (3) and applies to any other (1).
+	List<GameObject> listCrews(List<object> crews, int userCrewId, Transform parent){
+		foreach(CrewPrefabScript old in parent.GetComponentsInChildren<CrewPrefabScript>())
+			Destroy(old.gameObject);
+		List<GameObject> rows = new List<GameObject>();
+		foreach(IDictionary crew in crews){
+			int crewId = Convert.ToInt32(crew["crewId"]);
+			tk2dUILayout row = Instantiate(scrollPaneForJoinCrew) as tk2dUILayout;
+			row.name = "Crew" + crewId;
+			row.transform.parent = parent;
+			row.transform.localPosition = new Vector3(0, -crewRowSpacing * rows.Count, 0);
+			row.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)crew["name"];
+			row.GetComponent<CrewPrefabScript>().crewID = crewId.ToString();
+			ApplyButton button = row.GetComponent<ApplyButton>();
+			button.id = crewId;
+			button.setJoinButtonState(crewId == userCrewId ? 3 : 1);
+			rows.Add(row.gameObject);
+		}
+		return rows;
 	}
 	public void Creationofgroups(){
-		// gap: crews
+		if(string.IsNullOrEmpty(groupinput.text))
+			return;
+		string url = gameManagerRef.baseURL + "createcrew?APIKey=" + gameManagerRef.APIKey;
+		url += "&name=" + WWW.EscapeURL(groupinput.text);
+		url += "&description=" + WWW.EscapeURL(groupDescriptionInput.text);
+		WWW www = new WWW(url);
+		StartCoroutine(resultForCreationofgroups(www));
+	}
+	IEnumerator resultForCreationofgroups(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew not created: "+www.error);
+			yield break;
+		}
+		gameManagerRef.amIGroupOwner = true;
+		groupState = GroupState.kAlreadyInGroup;
+		print ("crew created");
 	}
 	public void Invitefrnds(float groupId){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "applytocrew?APIKey=" + gameManagerRef.APIKey;
+		url += "&crewId=" + (int)groupId;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForInvitefrnds(www));
+	}
+	IEnumerator resultForInvitefrnds(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("application failed: "+www.error);
+			yield break;
+		}
+		groupState = GroupState.kInvited;
+		print ("applied to the crew");
 	}
 	public void acceptInvitation(int id){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "acceptapplicant?APIKey=" + gameManagerRef.APIKey;
+		url += "&userId=" + id;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForAnswer(www, "application accepted"));
 	}
+	// With the player's own id (leaveGroup) the player leaves the crew.
 	public void rejectInvitation(int id){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "rejectapplicant?APIKey=" + gameManagerRef.APIKey;
+		url += "&userId=" + id;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForAnswer(www, id == gameManagerRef.serverUserID ? "left the crew" : "application rejected"));
+	}
+	IEnumerator resultForAnswer(WWW www, string answer){
+		yield return www;
+		if (www.error != null) {
+			print ("crew answer failed: "+www.error);
+			yield break;
+		}
+		print (answer);
+		if(answer == "left the crew"){
+			gameManagerRef.amIGroupOwner = false;
+			groupState = GroupState.kCanCreateGroup;
+			_code.loadLeaveFromCrewWindow();
+		}
 	}
 	public void visitCrew(){
-		// gap: crews
+		string url = gameManagerRef.baseURL + "crew?APIKey=" + gameManagerRef.APIKey;
+		url += "&crewId=" + chatCrewID;
+		WWW www = new WWW(url);
+		StartCoroutine(resultForVisitCrew(www));
+	}
+	IEnumerator resultForVisitCrew(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("crew not read: "+www.error);
+			yield break;
+		}
+		destroyCrewDetails();
+		crewMemberDetails = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		List<object> members = (List<object>)crewMemberDetails["members"];
+		crewName.text = (string)crewMemberDetails["name"];
+		crewMemberCount.text = members.Count.ToString();
+		crewDescriptionText.text = (string)crewMemberDetails["description"];
+		// a member row from crewMemberPanel for each member, named "Member"+id, each below the last
+		for(int i = 0; i < members.Count; i++){
+			IDictionary member = (IDictionary)members[i];
+			tk2dUILayout row = Instantiate(crewMemberPanel) as tk2dUILayout;
+			row.name = "Member" + member["userId"];
+			row.transform.parent = scrollableAreaForViewCrew.transform;
+			row.transform.localPosition = new Vector3(0, -crewRowSpacing * i, 0);
+			row.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)member["name"];
+		}
+		// the message control is this crew's owner's only
+		bool isOwner = Convert.ToInt32(crewMemberDetails["ownerId"]) == gameManagerRef.serverUserID;
+		_code.messageObject.transform.localScale = isOwner ? Vector3.one : Vector3.zero;
+		_code.showCrewDetailsPage();
 	}
 	public void destroyCrewDetails(){
-		// gap: crews
+		crewMemberDetails = null;
+		if(scrollableAreaForViewCrew)
+			foreach(tk2dUILayout row in scrollableAreaForViewCrew.GetComponentsInChildren<tk2dUILayout>())
+				Destroy(row.gameObject);
+		if(crewName)
+			crewName.text = "";
+		if(crewMemberCount)
+			crewMemberCount.text = "";
+		if(crewDescriptionText)
+			crewDescriptionText.text = "";
 	}
 	public void loadInbox(){
 		// gap: lists
