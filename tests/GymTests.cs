@@ -29,9 +29,8 @@ public class GymTests
 		using (Play play = new Play())
 		{
 			LoginTests.SignInAsGuest(play);
-			play.Do("send Code ShowGymshopBgPage", "send Item302 Buyitems");
-			GameObject cycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
-			cycle.transform.position = new Vector3(3, 0, 4);
+			play.Do("send Code ShowGymshopBgPage", "send Item302 Buyitems", "send Item302 useItems", "click BaseFloor", "frames 1");
+			Assert.Equal("Used", Play.Game.availableEquipments["Cycle"]);
 			play.Do("send BaseFloor unlockAchievement Use squats", "send BaseFloor saveDataToServer x", "frames 1");
 			int coins = Play.Game.PlayerCoins;
 
@@ -40,8 +39,10 @@ public class GymTests
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
 			Assert.Equal(coins, Play.Game.PlayerCoins);
 			Assert.Equal(play.Server.UserById(1).Snapshot, Play.Game.userDetailsString);
-			Assert.Equal("(3.0, 0.0, 4.0)", play.Print("Cycle(Clone) GameObject transform.position"));
+			Assert.Equal("(0.0, 0.0, 0.0)", play.Print("Cycle(Clone) GameObject transform.position"));
 			Assert.Contains("Cycle", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
+			Assert.Equal("Used", Play.Game.availableEquipments["Cycle"]);
+			Assert.True(Play.Find("Item302").transform.FindChild("BuyLock").gameObject.activeSelf);
 		}
 	}
 

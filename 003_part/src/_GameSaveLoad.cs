@@ -685,9 +685,6 @@ public partial class _GameSaveLoad : MonoBehaviour
 		"PlayerLevel", "PlayerMaxLevel", "PlayerState", "PlayerType", "playerGender", "isTutorialOver",
 		"worldGymOpenTime", "boxingGymOpenTime", "swimmingPoolTime", "bananaPurchaseTime"
 	};
-	static readonly string[] equipmentTags = {
-		"Cycle", "Chinups", "Situps", "Dumbell", "Threadmill", "ShoulderPress", "LegPress", "Squats", "BenchPress", "PunchBag"
-	};
 	// Builds the gym from gameManagerRef.userDetailsString, the snapshot saveDataToServer wrote:
 	// first the layout (the equipment placed), then the player's data.
 	void prepareEquipments(){
@@ -722,6 +719,9 @@ public partial class _GameSaveLoad : MonoBehaviour
 		WaitAndCreatePlayer();
 		assignStateOfEquipmentsInitiallyOnStore();
 		activateFoodItem();
+		activateFoodItemsOnFridgeInitially();
+		foreach(string decoration in gameManagerRef.availableDecorations.Keys)
+			changeStateOfDecorationOnStore(decoration);
 		startTutorial();
 	}
 	// Whole numbers come back from JSON as long; the game keeps them as int.
@@ -742,7 +742,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 				achievements.Add(achievement.Key);
 		}
 		List<object> gym = new List<object>();
-		foreach(string tag in equipmentTags){
+		foreach(string tag in equipmentKeys){
 			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
 				Dictionary<string, object> item = new Dictionary<string, object>();
 				item["tag"] = tag;
