@@ -22,6 +22,10 @@ public static class Scenes
 
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
+	// A new start of the game makes its prefabs afresh: their scripts' fields took the shared
+	// state of the start that made them.
+	public static void ForgetPrefabs() => prefabs.Clear();
+
 	public static GameObject Prefab(string path)
 	{
 		if (path.StartsWith("Models/Equipments/") && playPoints.ContainsKey(path.Substring(18)))
@@ -128,7 +132,9 @@ public static class Scenes
 
 	static void ModeSelection()
 	{
-		Camera camera = MainCamera(typeof(SwipeDrag));
+		// OrthoCameraController needs the main camera to be orthographic and to have a parent
+		Camera camera = MainCamera(typeof(SwipeDrag), typeof(OrthoCameraController));
+		camera.transform.parent = Obj("CameraRig").transform;
 		Obj("AudioSource", typeof(AudioSource));
 		Obj("BaseFloor", typeof(_GameSaveLoad));
 		Obj("FacebookShare", typeof(FacebookShare));
@@ -147,6 +153,14 @@ public static class Scenes
 		start.point = Obj("point");
 	}
 
+	// A gym camera looks at the gym's centre from above its front edge.
+	static Camera GymCamera(Camera camera, Transform centre)
+	{
+		camera.transform.position = new Vector3(0, 30, -40);
+		camera.transform.LookAt(centre);
+		return camera;
+	}
+
 	static void Loading()
 	{
 		Obj("AudioSource", typeof(AudioSource));
@@ -157,12 +171,40 @@ public static class Scenes
 	{
 		Camera camera = MainCamera(typeof(PerspectiveCameraController1));
 		camera.orthographic = false;
-		camera.transform.position = new Vector3(0, 30, -40);
-		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
-		Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
+		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
+		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
+
+		// The cameras, each looking at the gym's centre. The floor is the map the perspective
+		// controllers keep in view (their CamBoundary layer); PerspectiveCameraController1 asks
+		// the HUD's camera whether a touch began on the HUD. cameraControll judges the view by
+		// the main camera, so it moves a rig that carries the main camera, with a camera of its
+		// own for its rays only (the main camera's start view). CameraScript and
+		// PerspectiveCameraController would fight PerspectiveCameraController1 over the main
+		// camera, so each has a camera of its own.
+		Transform centre = Obj("GymCentre").transform;
+		PerspectiveCameraController1 main = camera.GetComponent<PerspectiveCameraController1>();
+		Camera rig = GymCamera(Obj("CameraRig", typeof(cameraControll)).AddComponent<Camera>(), centre);
+		rig.enabled = false;
+		rig.fieldOfView = main.maxZoomFileOfView;
+		rig.GetComponent<cameraControll>().anObject = player;
+		camera.transform.parent = rig.transform;
+		GymCamera(camera, centre);
+		floor.layer = LayerMask.NameToLayer("CamBoundary");
+		LayerMask map = new LayerMask { value = 1 << floor.layer };
+		main.CamBoundary = map;
+		main.UICamera = Obj("UICamera", typeof(tk2dCamera)).GetComponent<tk2dCamera>();
+		Camera ui = main.UICamera.gameObject.AddComponent<Camera>();
+		ui.orthographic = true;
+		ui.orthographicSize = 384;
+		ui.transform.position = new Vector3(0, 0, -3500);
+		Camera ortho = GymCamera(Obj("OrthoCamera", typeof(CameraScript)).AddComponent<Camera>(), centre);
+		ortho.orthographic = true;
+		ortho.orthographicSize = 384;
+		ortho.GetComponent<CameraScript>().targetPlayer = player;
+		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = map;
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));

@@ -98,7 +98,7 @@ namespace UnityEngine
             Input.axes[name] = value;
         }
 
-        // The next GUI.Button drawn with this label returns true.
+        // A GUI.Button drawn with this label in the next frame returns true.
         public static void PressGuiButton(string label)
         {
             GUI.pressed.Add(label);
@@ -184,6 +184,8 @@ namespace UnityEngine
             RunInvokes();
             Run("LateUpdate");
             Run("OnGUI");
+            // a press that no button of this frame took is lost
+            GUI.pressed.Clear();
             ProcessDestroyQueue();
             if (pendingLevel != null)
             {

@@ -91,7 +91,7 @@ namespace UnityEngine
 
     public static class GUI
     {
-        // Labels the host pressed (EngineHost.PressGuiButton) and no OnGUI has drawn yet.
+        // Labels the host pressed (EngineHost.PressGuiButton) for this frame's OnGUI.
         internal static readonly List<string> pressed = new List<string>();
 
         // True once for a label the host pressed.

@@ -1,0 +1,289 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class CamerasTests
+{
+	static Transform T(string name) => Play.Find(name).transform;
+
+	static void Near(float expected, float actual, float within = 0.01f) => Assert.InRange(actual, expected - within, expected + within);
+
+	static bool InView(Camera camera, GameObject o) => GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(camera), o.collider.bounds);
+
+	static GameObject Make(string name, params Type[] components)
+	{
+		GameObject o = new GameObject(name);
+		foreach (Type t in components)
+			o.AddComponent(t);
+		return o;
+	}
+
+	[Fact]
+	public void CameraScriptPansPinchZoomsAndOrbitsThePlayerInRotationMode()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "touch began 300 200", "touch moved 360 200", "touch none");
+			Near(-60, T("OrthoCamera").position.x);
+			// the size it zooms is Camera.main's: the main camera's, 384 at the start
+			Camera main = Camera.main;
+			play.Do("touch began 400 384 600 384", "touch moved 0 384 1000 384", "touch none");
+			Near(96.1f, main.orthographicSize);
+			play.Do("touch began 0 384 1000 384", "touch moved 450 384 550 384", "touch none");
+			Near(383.9f, main.orthographicSize);
+
+			// no rotation button in a rival's gym
+			Play.Game.isVisitingOthersGym = true;
+			play.Do("gui CameraRotation OFF");
+			Play.Game.isVisitingOthersGym = false;
+			Assert.False(play.Printed("Button Clicked"));
+			Vector3 before = T("OrthoCamera").position;
+			play.Do("gui CameraRotation OFF", "touch began 400 384 600 384", "touch moved 400 384 700 384", "touch moved 400 384 800 384", "touch none");
+			Near(2, T("OrthoCamera").eulerAngles.y);
+			Near(before.magnitude, T("OrthoCamera").position.magnitude);
+			Near(383.9f, main.orthographicSize);
+			play.Do("gui CameraRotation ON", "touch began 400 384 600 384", "touch moved 300 384 700 384", "touch none");
+			Near(191.95f, main.orthographicSize);
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void OrthoCameraControllerZoomsPansWithMomentumAndKeepsItsStartArea()
+	{
+		using (Play play = new Play())
+		{
+			Camera camera = Camera.main;
+			play.Do("mouse 512 384", "wheel 0.05", "wheel 0.05");
+			Near(192, camera.orthographicSize);
+			play.Do("touch began 500 400", "touch moved 490 400");
+			Near(5, T("Main Camera").position.x);
+			play.Do("touch none", "wait 4");
+			Near(55, T("Main Camera").position.x, 0.1f);
+			play.Do("touch began 412 384 612 384", "touch moved 362 384 662 384", "touch none");
+			Near(128, camera.orthographicSize);
+			play.Do("wait 4");
+			Near(150, camera.orthographicSize, 0.1f);
+			play.Do("send \"Main Camera\" CanPanCamera false", "touch began 100 400", "touch moved 900 400", "touch none", "wait 1");
+			Near(55, T("Main Camera").position.x, 0.1f);
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	// The view stays inside the area the camera covered at Start (x within ±512 at size 384).
+	[Fact]
+	public void OrthoCameraStopsAtTheEdgesOfItsStartArea()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("mouse 512 384", "wheel 0.05", "wheel 0.05", "touch began 900 400", "touch moved 100 400", "touch none", "wait 2");
+			Near(512 - 192 * 4 / 3f, T("Main Camera").position.x);
+			play.Do("touch began 100 400", "touch moved 1000 400", "touch moved 1020 400", "touch none", "wait 2");
+			Near(-256, T("Main Camera").position.x);
+			play.Do("wheel -0.05", "wheel -0.05");
+			Near(384, Camera.main.orthographicSize);
+			Near(0, T("Main Camera").position.x);
+		}
+	}
+
+	[Fact]
+	public void PerspectiveCameraController1ZoomsInTheTutorialPansTurnsAndGlidesToThePlayer()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "wait 1");
+			Camera main = Camera.main;
+			Play.Game.tutorialStep = 8;
+			play.Do("touch began 400 300 600 300", "touch moved 390 300 610 300", "touch moved 380 300 620 300", "touch none");
+			Near(20, main.fieldOfView);
+			Assert.Equal(9, Play.Game.tutorialStep);
+			// each frame of a pinch steps the field of view by one, within [7, 22]
+			play.Do("touch began 400 300 600 300");
+			for (int i = 1; i <= 20; i++)
+				play.Do("touch moved " + (400 - i) + " 300 " + (600 + i) + " 300");
+			Near(7, main.fieldOfView);
+			for (int i = 1; i <= 20; i++)
+				play.Do("touch moved " + (380 + i) + " 300 " + (620 - i) + " 300");
+			Near(22, main.fieldOfView);
+
+			// past the tutorial a finger pans (from its second move), the buttons turn the view
+			// about its centre on the floor
+			Play.Game.isInTutorialMode = false;
+			play.Do("touch none", "touch began 600 300", "touch moved 580 300", "touch moved 560 300", "touch none");
+			Near(1, main.transform.position.x);
+			Vector3 centre = main.GetComponent<PerspectiveCameraController1>().camCenterpos;
+			float radius = Vector3.Distance(main.transform.position, centre);
+			play.Do("send \"Main Camera\" rotateRight", "frames 10", "send \"Main Camera\" stopRotation", "wait 2");
+			Near(10, main.transform.eulerAngles.y);
+			Near(radius, Vector3.Distance(main.transform.position, centre));
+
+			// it zooms in on the player (0.1 a frame down to 7, then out past 23) looking at him
+			play.Do("send \"Main Camera\" startZoomToPlayer", "wait 1");
+			Near(19, main.fieldOfView, 0.11f);
+			Vector3 player = main.WorldToScreenPoint(T("PlayerObject").position);
+			Near(512, player.x, 0.5f);
+			Near(384, player.y, 0.5f);
+			play.Do("wait 10");
+			Near(23, main.fieldOfView, 0.11f);
+
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void PerspectiveCameraControllerAndCameraControllPanZoomTurnAndKeepThePlayerInView()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "wait 1");
+			Camera main = Camera.main;
+			Transform own = T("PerspectiveCamera");
+			play.Do("touch began 600 300", "touch moved 580 300", "touch moved 560 300", "touch none");
+			Near(2, own.position.x);
+			// a pinch (the fingers' angle turning less than 3 degrees in 0.2 s) zooms the main camera
+			play.Do("touch began 400 300 600 300");
+			for (int i = 1; i <= 12; i++)
+				play.Do("touch moved " + (400 - 10 * i) + " 300 " + (600 + 10 * i) + " 301");
+			play.Do("touch none");
+			Near(18, main.fieldOfView);
+			// a twist turns its camera about the centre of the main camera's view
+			float radius = own.position.magnitude;
+			play.Do("touch began 400 300 600 300");
+			for (int i = 1; i <= 12; i++)
+				play.Do("touch moved 400 300 600 " + (300 + 3 * i));
+			play.Do("touch none", "wait 3");
+			Assert.NotInRange(own.eulerAngles.y, -0.1f, 0.1f);
+			Near(radius, own.position.magnitude);
+			Near(30, own.position.y);
+
+			// cameraControll drags the rig carrying the main camera by the floor point under the
+			// mouse, and glides it back when the player leaves the main camera's view
+			play.Do("mouse 600 300 down", "mouse 500 300", "mouse 500 300 up");
+			Near(2.39f, T("Main Camera").position.x);
+			play.Do("mouse 1000 300 down", "mouse 100 300");
+			Assert.False(InView(main, Play.Find("PlayerObject")));
+			float away = T("CameraRig").position.x;
+			play.Do("mouse 100 300 up", "wait 1");
+			Assert.True(InView(main, Play.Find("PlayerObject")));
+			Assert.InRange(T("CameraRig").position.x, 2.4f, away - 5);
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void TimersCountDownTheFadeCyclesAndTheBannerSlidesHoldsAndGoes()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "wait 1", "send Code startTimer", "wait 1");
+			Assert.Equal("00:59", play.Print("Timer Timer timerDisplay.text"));
+			play.Do("wait 61");
+			Assert.Equal("00:00", play.Print("Timer Timer timerDisplay.text"));
+
+			Play.Game.worldGymOpenTime = DateTime.Now.AddHours(2).AddMinutes(5).AddSeconds(30).ToBinary().ToString();
+			WorldGymsTimerScript venue = Make("WorldGymTimer", typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>();
+			venue.worldType = 1;
+			venue.hoursText = Make("hours", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+			venue.minsText = Make("mins", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+			tk2dSprite sprite = Make("Glow", typeof(tk2dSprite), typeof(fadein)).GetComponent<tk2dSprite>();
+			sprite.GetComponent<fadein>().temp = sprite;
+			play.Do("frames 12");
+			Near(1 - 12 / 18f, sprite.color.a, 0.06f);
+			play.Do("frames 18");
+			Near(12 / 18f, sprite.color.a, 0.06f);
+			play.Do("wait 1");
+			Assert.Equal("02 05", venue.hoursText.text + " " + venue.minsText.text);
+
+			GameObject banner = Make("Banner", typeof(AchievementBanner));
+			banner.transform.position = new Vector3(0, 300, -2000);
+			banner.GetComponent<AchievementBanner>().achievementName = Make("Name", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>();
+			play.Do("send Banner setAchievementName Use Bench Press", "wait 1");
+			Assert.Equal("Use Bench Press", play.Print("Name EasyFontTextMesh Text"));
+			Near(250, banner.transform.position.y, 2);
+			play.Do("wait 5");
+			Near(120, banner.transform.position.y, 2);
+			play.Do("wait 4");
+			Near(290, banner.transform.position.y, 4);
+			play.Do("wait 1");
+			Assert.Null(Play.Find("Banner"));
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void SceneBehavioursSpinBobFlyLogAndGoBack()
+	{
+		using (Play play = new Play())
+		{
+			// a touch logs when it hits a collider: none on the select screen, the floor in the gym
+			Make("Detector", typeof(TouchDetector));
+			play.Do("wait 4", "touch began 512 384", "touch none", "send BaseFloor loginToFacebook", "frames 3");
+			Assert.False(play.Printed("touch detedte"));
+			Near(330, T("ActivityIndicator").eulerAngles.z);
+			Near(-2221.024f, T("TransparentBg(Clone)").position.z);
+			play.Do("send BaseFloor isFacebookLoggedIn false", "frames 1");
+			Assert.Null(Play.Find("ActivityIndicator"));
+			Assert.Null(Play.Find("TransparentBg(Clone)"));
+
+			// Back: outside the gym it loads Gymworld<n>; in the gym there is no button
+			Make("Back", typeof(BackButtonScript));
+			play.Do("gui Back", "frames 1");
+			Assert.Equal("Gymworld1", Application.loadedLevelName);
+			Make("Back", typeof(BackButtonScript));
+			play.Do("wait 1", "gui Back", "frames 1");
+			Assert.NotNull(Play.Find("Back"));
+
+			Make("Detector", typeof(TouchDetector));
+			play.Do("touch began 512 384", "touch none");
+			Assert.True(play.Printed("touch detedte"));
+
+			GameObject chat = Make("ChatSpinner", typeof(ActivityIndicatorChat));
+			GameObject bob = Make("Bob", typeof(Movement));
+			GameObject particle = Make("Particle", typeof(MoveParticle));
+			particle.GetComponent<MoveParticle>().targettoMove = Make("Target");
+			T("Target").position = new Vector3(400, 0, 0);
+			play.Do("frames 5");
+			Near(400 / 3f, particle.transform.position.x);
+			Near(310, chat.transform.eulerAngles.z);
+			Near(368.2f, T("TransparentBgChat(Clone)").position.x);
+			play.Do("frames 12");
+			Assert.Null(Play.Find("Particle"));
+			Near(-17 * 0.8f / 30, bob.transform.position.y);
+			play.Do("frames 33");
+			Near(16 * 0.8f / 30, bob.transform.position.y);
+			Near(20 * 50 / 30f, bob.transform.eulerAngles.y);
+			UnityEngine.Object.Destroy(chat);
+			play.Do("frames 1");
+			Assert.Null(Play.Find("TransparentBgChat(Clone)"));
+			Assert.False(play.Printed("Exception"));
+		}
+	}
+
+	[Fact]
+	public void GetScaleFactorGivesTheRatioOrASentinelPastTheZoomBounds()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "frames 1");
+			Vector2 o = Vector2.zero, near = new Vector2(100, 0), far = new Vector2(200, 0);
+			Assert.Equal(2, CameraScript.GetScaleFactor(o, far, o, near));
+			Assert.Equal(1, CameraScript.GetScaleFactor(o, o, o, near));
+			Assert.Equal(10, CameraScript.GetScaleFactor(o, new Vector2(500, 0), o, near));
+			Assert.Equal(100, CameraScript.GetScaleFactor(o, near, o, far));
+		}
+	}
+
+	[Fact]
+	public void TimerTakesAMinuteOffWhenTheSecondsRunOut()
+	{
+		using (Play play = new Play())
+		{
+			play.Do("load Gymworld1", "frames 1", "send Code startTimer");
+			typeof(Timer).GetField("minutes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Play.Find("Timer").GetComponent<Timer>(), 1f);
+			play.Do("wait 59.9");
+			Assert.Equal("01:00", play.Print("Timer Timer timerDisplay.text"));
+			play.Do("wait 0.2");
+			Assert.Equal("00:59", play.Print("Timer Timer timerDisplay.text"));
+		}
+	}
+}
