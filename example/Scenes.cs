@@ -11,6 +11,9 @@ public static class Scenes
 {
 	public static void Build(string scene)
 	{
+		// a prefab's scripts hold the shared state of the run that built them (field initializers),
+		// so each scene builds its prefabs afresh
+		prefabs.Clear();
 		string kind = scene.TrimEnd('1', '2', '3');
 		if (kind == "ModeSelectionScene") ModeSelection();
 		else if (kind == "LoadingScene") Loading();
@@ -35,6 +38,26 @@ public static class Scenes
 				string tag = path.Substring(18);
 				prefabs[path] = Equipment(tag, tag, playPoints[tag], EngineHost.CreatePrefab(tag));
 				FillReferences(prefabs[path]);
+			}
+			return prefabs[path];
+		}
+		// the player's figure in the gym, one per gender, type and body state (PlayerController.createPlayer)
+		if (path.StartsWith("Models/Characters/"))
+		{
+			if (!prefabs.ContainsKey(path))
+				prefabs[path] = EngineHost.CreatePrefab(path.Substring(18)).AddComponent<Animation>().gameObject;
+			return prefabs[path];
+		}
+		if (path.StartsWith("Models/Decorations/"))
+		{
+			if (!prefabs.ContainsKey(path))
+			{
+				GameObject decoration = EngineHost.CreatePrefab(path.Substring(19));
+				decoration.tag = "DecoItem";
+				decoration.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+				decoration.AddComponent<EquipmentCollision>();
+				FillReferences(decoration);
+				prefabs[path] = decoration;
 			}
 			return prefabs[path];
 		}
@@ -71,6 +94,7 @@ public static class Scenes
 			case "NetworkError":
 			case "CrewError":
 			case "LeavingConfirmation":
+			case "NotEnoughCoins":
 				Popup(prefab);
 				break;
 			case "Tutorial":
@@ -212,6 +236,7 @@ public static class Scenes
 		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
 		Obj("ECPNManager", typeof(ECPNManager));
 		Obj("Timer", typeof(Timer));
+		Obj("ReloadButton", typeof(DestroyGameObject));
 
 		// the HUD
 		LBUIManager code = Obj("Code", typeof(LBUIManager)).GetComponent<LBUIManager>();
@@ -224,6 +249,12 @@ public static class Scenes
 		code.fatBar = Bar("Fat");
 		code.muscleBar = Bar("Muscle");
 		code.xpBar = Bar("Xp");
+		// the edit buttons of placed equipment (LBUIManager.showButtons)
+		code.move = Obj("move", typeof(Animation));
+		code.rotate = Obj("rotate", typeof(Animation));
+		code.info = Obj("info", typeof(Animation));
+		code.update = Obj("update", typeof(Animation));
+		code.delete = Obj("delete", typeof(Animation));
 		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })
@@ -232,6 +263,15 @@ public static class Scenes
 		foreach (string tag in new[] { "Crewbg", "Globalbg", "CreateCrewBgBtn", "JoinCrewBgBtn", "Crew" })
 			Obj(tag).tag = tag;
 
+		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
+		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-20, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(20, 0, 10));
+		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
+		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
+		save.crewMemberPanel = Row("MemberRow");
+
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);
 		Store("DecoScrollableArea", 101, 111);
@@ -239,12 +279,87 @@ public static class Scenes
 		Store("ExtraScrollableArea", 501, 505);
 		Store("AvatarMaleScrollableArea", 401, 418);
 		Store("CreditsScrollableArea", 1, 4);
-		Obj("popupScrollableArea", typeof(tk2dUIScrollableArea));
+		// the fridge popup: a button per food, its Use eats one, Count tells how many are left
+		foreach (GameObject food in Store("popupScrollableArea", 201, 211, "FridgeItem"))
+			Child(food, "Count", typeof(tk2dTextMesh));
+		// the buttons a purchase swaps (banana and its disabled copy, the shields, the guard) and
+		// the guard, hidden until bought
+		_GameSaveLoad store = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		store.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
+		store.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
+		store.bananaBuyDsbBtn.SetActive(false);
+		store.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
+		store.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
+		store.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
+		store.securityGuardObject = Child(store.gameObject, "securityGuardObject");
+		store.securityGuardObject.SetActive(false);
 
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
-		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+		GameObject fridge = Obj("Fridge", typeof(BoxCollider));
+		fridge.tag = "Fridge";
+		fridge.transform.position = new Vector3(15, 0, -10);
+		// the player stands and walks on the floor; the floor is the map the main camera keeps in view
+		player.GetComponent<PlayerController>().baseFloorObj = floor;
+		floor.layer = LayerMask.NameToLayer("CamBoundary");
+		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
+
+		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
+		// the HUD's raycast finds by tag, just in front of the camera
+		save.autoScrollableArea = Child(save.gameObject, "autoScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		save.autoScrollableArea.contentContainer = Child(save.autoScrollableArea.gameObject, "Content");
+		GameObject chatRow = EngineHost.CreatePrefab("ChatRow");
+		chatRow.AddComponent<ChatPrefabScript>();
+		save.scrollpane = chatRow.AddComponent<tk2dUILayout>();
+		save.scrollpane.bMin = new Vector3(0, -40, 0);
+		save.scrollpane.bMax = new Vector3(400, 0, 0);
+		Child(chatRow, "Name", typeof(tk2dTextMesh));
+		Child(chatRow, "Message", typeof(tk2dTextMesh));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-20, 10, 10));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(20, 10, 10));
+		Venues(code);
+	}
+
+	// The venues: the gym's floor with the three venue materials (1 World Gym, 2 Boxing Gym,
+	// 3 Swimming Pool), the way back and the visit popup hidden, and on the world page each
+	// venue's countdown.
+	static void Venues(LBUIManager code)
+	{
+		_GameSaveLoad gym = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gym.GymBase = Child(gym.gameObject, "GymBase", typeof(Renderer));
+		gym.GymBase.renderer.material = new Material { name = "OwnGymBase" };
+		gym.gymBaseMaterials = new[] { new Material { name = "WorldGymBase" }, new Material { name = "BoxingGymBase" }, new Material { name = "SwimmingPoolBase" } };
+		gym.backFromWorldGymSprite = Child(gym.gameObject, "backFromWorldGymSprite", typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		gym.backFromWorldGymSprite.transform.localScale = Vector3.zero;
+		code.visitPopupScreen = Child(code.gameObject, "visitPopupScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.visitPopupScreen.transform.localScale = Vector3.zero;
+		code.worldBgPage = Child(code.gameObject, "worldBgPage");
+		string[] timers = { "WorldGymTimer", "BoxingGymTimer", "SwimmingPoolTimer" };
+		for (int type = 1; type <= 3; type++)
+			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
+	}
+
+	// A HUD button the LBUIManager's raycast finds by tag: a box held by the camera, beside the view,
+	// so that no tap on the gym reaches it and a click on it reaches only it.
+	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
+	{
+		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
+		button.tag = tag;
+		button.transform.localPosition = localPosition;
+	}
+
+	// A list row prefab: its layout, the project scripts its buttons message, and a text for a
+	// name; an ApplyButton's row (prefabObj) is the row itself.
+	static tk2dUILayout Row(string name, params Type[] components)
+	{
+		GameObject row = EngineHost.CreatePrefab(name);
+		foreach (Type t in components)
+			row.AddComponent(t);
+		Child(row, "Name", typeof(tk2dTextMesh));
+		if (row.GetComponent<ApplyButton>() != null)
+			row.GetComponent<ApplyButton>().prefabObj = row;
+		return row.AddComponent<tk2dUILayout>();
 	}
 
 	static tk2dUIProgressBar Bar(string stat)
@@ -253,17 +368,20 @@ public static class Scenes
 		return bar.GetComponent<tk2dUIProgressBar>();
 	}
 
-	static void Store(string area, int firstId, int lastId)
+	static List<GameObject> Store(string area, int firstId, int lastId, string name = "Item")
 	{
+		List<GameObject> buttons = new List<GameObject>();
 		GameObject scroll = Obj(area, typeof(tk2dUIScrollableArea));
 		for (int id = firstId; id <= lastId; id++)
 		{
-			GameObject button = Child(scroll, "Item" + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			GameObject button = Child(scroll, name + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			buttons.Add(button);
 			button.GetComponent<BuyButtonid>().id = id;
 			Child(button, "Buy");
 			Child(button, "BuyLock").SetActive(false);
 			Child(button, "Use").SetActive(false);
 		}
+		return buttons;
 	}
 
 	static readonly Dictionary<string, string> playPoints = new Dictionary<string, string>
@@ -283,11 +401,19 @@ public static class Scenes
 		equipment.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
 		equipment.AddComponent<Pathfinding.NavmeshCut>();
 		equipment.AddComponent<EquipmentCollision>();
+		equipment.AddComponent<Animation>();
 		Child(equipment, playPoint, typeof(CollisionDetector), typeof(BoxCollider));
 		if (playPoints.ContainsKey(tag))
 			Child(equipment, "BattlePoint", typeof(BattlePoint), typeof(BoxCollider)).GetComponent<BattlePoint>().equipmentName = tag;
 		if (tag == "Squats")
-			Child(equipment, "Bar");
+			Child(equipment, "Bar", typeof(Animation));
+		if (tag == "Situps")
+		{
+			// the mat's popup, shown while the player is on the mat (PlayerController.openPopupForMat)
+			GameObject matPopup = Child(equipment, "matPopup");
+			matPopup.SetActive(false);
+			equipment.GetComponent<EquipmentCollision>().matPopup = matPopup;
+		}
 		return equipment;
 	}
 
@@ -297,7 +423,8 @@ public static class Scenes
 	{
 		foreach (Component c in Components(root))
 		{
-			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly)
+			// PlayerController's references other than BaseFloor are what it picks up as the game runs
+			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly || c is PlayerController)
 				continue;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{

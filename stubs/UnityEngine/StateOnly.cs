@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity engine API, written for this project: types that only keep
 // state, as there is no renderer or audio (Animation, ParticleSystem, AudioSource, Gizmos,
-// textures), plus Debug and GUI.Button.
+// textures, Renderer's material), plus Debug and GUI.Button.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,20 +11,28 @@ namespace UnityEngine
         Loop = 2
     }
 
-    // Records the clip last asked for.
+    // Records the clip last asked for, and whether it plays until Stop.
     public class Animation : Behaviour
     {
         public WrapMode wrapMode { get; set; }
         public string lastPlayed { get; private set; }
+        public bool isPlaying { get; private set; }
 
         public void Play(string animation)
         {
             lastPlayed = animation;
+            isPlaying = true;
         }
 
         public void CrossFade(string animation)
         {
             lastPlayed = animation;
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
         }
     }
 
@@ -142,5 +150,11 @@ namespace UnityEngine
 
     public class Material : Object
     {
+    }
+
+    // Keeps the material it is given.
+    public class Renderer : Component
+    {
+        public Material material { get; set; }
     }
 }
