@@ -25,10 +25,6 @@ public static class Scenes
 
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-	// A new start of the game makes its prefabs afresh: their scripts' fields took the shared
-	// state of the start that made them.
-	public static void ForgetPrefabs() => prefabs.Clear();
-
 	public static GameObject Prefab(string path)
 	{
 		if (path.StartsWith("Models/Equipments/") && playPoints.ContainsKey(path.Substring(18)))
@@ -201,11 +197,11 @@ public static class Scenes
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
 
-		// The cameras, each looking at the gym's centre. The floor is the map the perspective
-		// controllers keep in view (their CamBoundary layer); PerspectiveCameraController1 asks
-		// the HUD's camera whether a touch began on the HUD. cameraControll judges the view by
-		// the main camera, so it moves a rig that carries the main camera, with a camera of its
-		// own for its rays only (the main camera's start view). CameraScript and
+		// The cameras, each looking at the gym's centre. PerspectiveCameraController1 asks the
+		// HUD's camera (placed as the select screen's) whether a touch began on the HUD; the floor
+		// is the map both perspective controllers keep in view (below). cameraControll judges the
+		// view by the main camera, so it moves a rig that carries the main camera, with a camera
+		// of its own for its rays only (the main camera's start view). CameraScript and
 		// PerspectiveCameraController would fight PerspectiveCameraController1 over the main
 		// camera, so each has a camera of its own.
 		Transform centre = Obj("GymCentre").transform;
@@ -216,9 +212,6 @@ public static class Scenes
 		rig.GetComponent<cameraControll>().anObject = player;
 		camera.transform.parent = rig.transform;
 		GymCamera(camera, centre);
-		floor.layer = LayerMask.NameToLayer("CamBoundary");
-		LayerMask map = new LayerMask { value = 1 << floor.layer };
-		main.CamBoundary = map;
 		main.UICamera = Obj("UICamera", typeof(tk2dCamera)).GetComponent<tk2dCamera>();
 		Camera ui = main.UICamera.gameObject.AddComponent<Camera>();
 		ui.orthographic = true;
@@ -228,7 +221,7 @@ public static class Scenes
 		ortho.orthographic = true;
 		ortho.orthographicSize = 384;
 		ortho.GetComponent<CameraScript>().targetPlayer = player;
-		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = map;
+		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = new LayerMask { value = 1 << LayerMask.NameToLayer("CamBoundary") };
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));
