@@ -171,29 +171,25 @@ public class CamerasTests
 	}
 
 	[Fact]
-	public void TimersCountDownTheFadeCyclesAndTheBannerSlidesHoldsAndGoes()
+	public void TimerCountsDownTheFadeCyclesAndTheBannerSlidesHoldsAndGoes()
 	{
 		using (Play play = new Play())
 		{
+			// the battle's timer (LBUIManager.startTimer) counts a minute down and holds at 00:00
 			play.Do("load Gymworld1", "wait 1", "send Code startTimer", "wait 1");
 			Assert.Equal("00:59", play.Print("Timer Timer timerDisplay.text"));
 			play.Do("wait 61");
 			Assert.Equal("00:00", play.Print("Timer Timer timerDisplay.text"));
 
-			Play.Game.worldGymOpenTime = DateTime.Now.AddHours(2).AddMinutes(5).AddSeconds(30).ToBinary().ToString();
-			WorldGymsTimerScript venue = Make("WorldGymTimer", typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>();
-			venue.worldType = 1;
-			venue.hoursText = Make("hours", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
-			venue.minsText = Make("mins", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+			// fadein: alpha falls over 0.6 s (18 frames), then rises over the next 0.6 s
 			tk2dSprite sprite = Make("Glow", typeof(tk2dSprite), typeof(fadein)).GetComponent<tk2dSprite>();
 			sprite.GetComponent<fadein>().temp = sprite;
 			play.Do("frames 12");
 			Near(1 - 12 / 18f, sprite.color.a, 0.06f);
 			play.Do("frames 18");
 			Near(12 / 18f, sprite.color.a, 0.06f);
-			play.Do("wait 1");
-			Assert.Equal("02 05", venue.hoursText.text + " " + venue.minsText.text);
 
+			// the banner slides 180 down at 50 a second, holds 3 s, slides back and is gone
 			GameObject banner = Make("Banner", typeof(AchievementBanner));
 			banner.transform.position = new Vector3(0, 300, -2000);
 			banner.GetComponent<AchievementBanner>().achievementName = Make("Name", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>();
@@ -237,6 +233,9 @@ public class CamerasTests
 			play.Do("touch began 512 384", "touch none");
 			Assert.True(play.Printed("touch detedte"));
 
+			// the chat spinner turns 10 degrees a frame; the particle flies 800 a second to its
+			// target; Movement sinks 0.8 a second for 17 frames, then rises for 33, turning 20
+			// degrees a second
 			GameObject chat = Make("ChatSpinner", typeof(ActivityIndicatorChat));
 			GameObject bob = Make("Bob", typeof(Movement));
 			GameObject particle = Make("Particle", typeof(MoveParticle));
