@@ -152,7 +152,8 @@ public static class Scenes
 
 	static void ModeSelection()
 	{
-		// OrthoCameraController needs the main camera to be orthographic and to have a parent
+		// OrthoCameraController zooms Camera.main, so it sits on the table's one orthographic main
+		// camera; it keeps its bounds in its parent's space (SwipeDrag only turns the figure)
 		Camera camera = MainCamera(typeof(SwipeDrag), typeof(OrthoCameraController));
 		camera.transform.parent = Obj("CameraRig").transform;
 		Obj("AudioSource", typeof(AudioSource));
