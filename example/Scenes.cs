@@ -23,8 +23,7 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	// made once a run of the game, as the player's resources are
-	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
@@ -43,6 +42,19 @@ public static class Scenes
 		{
 			if (!prefabs.ContainsKey(path))
 				prefabs[path] = EngineHost.CreatePrefab(path.Substring(18)).AddComponent<Animation>().gameObject;
+			return prefabs[path];
+		}
+		if (path.StartsWith("Models/Decorations/"))
+		{
+			if (!prefabs.ContainsKey(path))
+			{
+				GameObject decoration = EngineHost.CreatePrefab(path.Substring(19));
+				decoration.tag = "DecoItem";
+				decoration.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+				decoration.AddComponent<EquipmentCollision>();
+				FillReferences(decoration);
+				prefabs[path] = decoration;
+			}
 			return prefabs[path];
 		}
 		if (!path.StartsWith("Models/Prefabs/"))
@@ -78,6 +90,7 @@ public static class Scenes
 			case "NetworkError":
 			case "CrewError":
 			case "LeavingConfirmation":
+			case "NotEnoughCoins":
 				Popup(prefab);
 				break;
 			case "Tutorial":
@@ -139,7 +152,10 @@ public static class Scenes
 
 	static void ModeSelection()
 	{
-		Camera camera = MainCamera(typeof(SwipeDrag));
+		// OrthoCameraController zooms Camera.main, so it sits on the table's one orthographic main
+		// camera; it keeps its bounds in its parent's space (SwipeDrag only turns the figure)
+		Camera camera = MainCamera(typeof(SwipeDrag), typeof(OrthoCameraController));
+		camera.transform.parent = Obj("CameraRig").transform;
 		Obj("AudioSource", typeof(AudioSource));
 		Obj("BaseFloor", typeof(_GameSaveLoad));
 		Obj("FacebookShare", typeof(FacebookShare));
@@ -158,6 +174,14 @@ public static class Scenes
 		start.point = Obj("point");
 	}
 
+	// A gym camera looks at the gym's centre from above its front edge.
+	static Camera GymCamera(Camera camera, Transform centre)
+	{
+		camera.transform.position = new Vector3(0, 30, -40);
+		camera.transform.LookAt(centre);
+		return camera;
+	}
+
 	static void Loading()
 	{
 		Obj("AudioSource", typeof(AudioSource));
@@ -168,13 +192,37 @@ public static class Scenes
 	{
 		Camera camera = MainCamera(typeof(PerspectiveCameraController1));
 		camera.orthographic = false;
-		camera.transform.position = new Vector3(0, 30, -40);
-		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
 		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
 		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
+
+		// The cameras, each looking at the gym's centre. PerspectiveCameraController1 asks the
+		// HUD's camera (placed as the select screen's) whether a touch began on the HUD; the floor
+		// is the map both perspective controllers keep in view (below). cameraControll judges the
+		// view by the main camera, so it moves a rig that carries the main camera, with a camera
+		// of its own for its rays only (the main camera's start view). CameraScript and
+		// PerspectiveCameraController would fight PerspectiveCameraController1 over the main
+		// camera, so each has a camera of its own.
+		Transform centre = Obj("GymCentre").transform;
+		PerspectiveCameraController1 main = camera.GetComponent<PerspectiveCameraController1>();
+		Camera rig = GymCamera(Obj("CameraRig", typeof(cameraControll)).AddComponent<Camera>(), centre);
+		rig.enabled = false;
+		rig.fieldOfView = main.maxZoomFileOfView;
+		rig.GetComponent<cameraControll>().anObject = player;
+		camera.transform.parent = rig.transform;
+		GymCamera(camera, centre);
+		main.UICamera = Obj("UICamera", typeof(tk2dCamera)).GetComponent<tk2dCamera>();
+		Camera ui = main.UICamera.gameObject.AddComponent<Camera>();
+		ui.orthographic = true;
+		ui.orthographicSize = 384;
+		ui.transform.position = new Vector3(0, 0, -3500);
+		Camera ortho = GymCamera(Obj("OrthoCamera", typeof(CameraScript)).AddComponent<Camera>(), centre);
+		ortho.orthographic = true;
+		ortho.orthographicSize = 384;
+		ortho.GetComponent<CameraScript>().targetPlayer = player;
+		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = new LayerMask { value = 1 << LayerMask.NameToLayer("CamBoundary") };
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));
@@ -211,8 +259,8 @@ public static class Scenes
 
 		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
 		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
-		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
-		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-20, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(20, 0, 10));
 		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
 		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
 		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
@@ -233,7 +281,20 @@ public static class Scenes
 		Store("ExtraScrollableArea", 501, 505);
 		Store("AvatarMaleScrollableArea", 401, 418);
 		Store("CreditsScrollableArea", 1, 4);
-		Obj("popupScrollableArea", typeof(tk2dUIScrollableArea));
+		// the fridge popup: a button per food, its Use eats one, Count tells how many are left
+		foreach (GameObject food in Store("popupScrollableArea", 201, 211, "FridgeItem"))
+			Child(food, "Count", typeof(tk2dTextMesh));
+		// the buttons a purchase swaps (banana and its disabled copy, the shields, the guard) and
+		// the guard, hidden until bought
+		_GameSaveLoad store = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		store.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
+		store.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
+		store.bananaBuyDsbBtn.SetActive(false);
+		store.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
+		store.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
+		store.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
+		store.securityGuardObject = Child(store.gameObject, "securityGuardObject");
+		store.securityGuardObject.SetActive(false);
 
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
@@ -257,8 +318,8 @@ public static class Scenes
 		save.scrollpane.bMax = new Vector3(400, 0, 0);
 		Child(chatRow, "Name", typeof(tk2dTextMesh));
 		Child(chatRow, "Message", typeof(tk2dTextMesh));
-		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-1, 1, 5));
-		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(1, 1, 5));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-20, 10, 10));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(20, 10, 10));
 		Venues(code);
 	}
 
@@ -281,6 +342,8 @@ public static class Scenes
 			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
 	}
 
+	// A HUD button the LBUIManager's raycast finds by tag: a box held by the camera, beside the view,
+	// so that no tap on the gym reaches it and a click on it reaches only it.
 	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
 	{
 		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
@@ -324,17 +387,20 @@ public static class Scenes
 		return bar.GetComponent<tk2dUIProgressBar>();
 	}
 
-	static void Store(string area, int firstId, int lastId)
+	static List<GameObject> Store(string area, int firstId, int lastId, string name = "Item")
 	{
+		List<GameObject> buttons = new List<GameObject>();
 		GameObject scroll = Obj(area, typeof(tk2dUIScrollableArea));
 		for (int id = firstId; id <= lastId; id++)
 		{
-			GameObject button = Child(scroll, "Item" + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			GameObject button = Child(scroll, name + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			buttons.Add(button);
 			button.GetComponent<BuyButtonid>().id = id;
 			Child(button, "Buy");
 			Child(button, "BuyLock").SetActive(false);
 			Child(button, "Use").SetActive(false);
 		}
+		return buttons;
 	}
 
 	static readonly Dictionary<string, string> playPoints = new Dictionary<string, string>
