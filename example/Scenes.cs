@@ -163,6 +163,7 @@ public static class Scenes
 		Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
+		player.GetComponent<PlayerController>().baseFloorObj = GameObject.Find("BaseFloor");
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));
@@ -182,6 +183,10 @@ public static class Scenes
 		code.fatBar = Bar("Fat");
 		code.muscleBar = Bar("Muscle");
 		code.xpBar = Bar("Xp");
+		// the rival page, with its close button
+		code.rivalModeObject = Child(code.gameObject, "rivalModeObject");
+		code.rivalModeObject.transform.localScale = Vector3.zero;
+		Child(code.rivalModeObject, "CloseRivalPage", typeof(tk2dUIItem), typeof(CloseRivalPage));
 		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })

@@ -18,8 +18,8 @@ public class CloseRivalPage : MonoBehaviour {
 	/// </summary>
 	void  onPress ()
 	{
-				Destroy (GameObject.Find ("ByteBackgrounds/BattleModeBg"));
-				Destroy (GameObject.Find ("ByteBackgrounds/Characters"));
+				Destroy (GameObject.Find ("BattleModeBg.png"));
+				Destroy (GameObject.Find ("Characters.png"));
 				Destroy (GameObject.Find ("DestroyBtn"));
 				Destroy (GameObject.Find ("CloseRivalPage")); 
 		}

@@ -634,7 +634,8 @@ public class LBUIManager : MonoBehaviour
 		
 	/// <summary>
 	/// Builds a sprite at run time from an image stored as a TextAsset under Resources. The object
-	/// is named after the resource path so it can be found again later.
+	/// is named after the resource's file name so it can be found again later (GameObject.Find
+	/// reads a '/' as a path).
 	/// </summary>
 	void LoadByteImageWithNamePosition(string inImageName, Vector3 inImagePosition)
 	{
@@ -655,7 +656,7 @@ public class LBUIManager : MonoBehaviour
 		// goes.
 		GameObject spriteObject = tk2dSprite.CreateFromTexture(texture, size, new Rect(0,0,texture.width,texture.height), new Vector2(texture.width/2, texture.height/2));		
 		spriteObject.transform.localPosition = inImagePosition;
-		spriteObject.name = inImageName;
+		spriteObject.name = inImageName.Substring(inImageName.LastIndexOf('/') + 1);
 		spriteObject.layer = LayerMask.NameToLayer("UILayer");
 		// A BoxCollider is added so the sprite can take raycast hits like the other UI objects.
 		spriteObject.AddComponent<BoxCollider>();
@@ -736,13 +737,13 @@ public class LBUIManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Finds the two sprites by the resource names LoadByteImageWithNamePosition gave them. If a
+	/// Finds the two sprites by the file names LoadByteImageWithNamePosition gave them. If a
 	/// sprite is absent, Destroy receives null.
 	/// </summary>
 	void DestroyRivalPage(){
 		isVSPopupOpened = false;
-		Destroy(GameObject.Find("ByteBackgrounds/BattleModeBg.png"));
-		Destroy(GameObject.Find("ByteBackgrounds/Characters.png"));
+		Destroy(GameObject.Find("BattleModeBg.png"));
+		Destroy(GameObject.Find("Characters.png"));
 		rivalModeObject.transform.localScale = Vector3.zero;
 		
 	}

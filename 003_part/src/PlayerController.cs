@@ -65,8 +65,11 @@ public class PlayerController : MonoBehaviour {
 		// gap: player
 	}
 
+	// A raid starts with the player standing idle at the gym's centre, touching nothing.
 	public void movePlayerToBattlePoint(){
-		// gap: battle
+		transform.position = Vector3.zero;
+		player_state = PlayerState.Idle;
+		touchedEquipmentTag = "";
 	}
 
 	public void hidePopupButtons(){

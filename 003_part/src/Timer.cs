@@ -41,7 +41,7 @@ public class Timer : MonoBehaviour {
 			timerDisplay.text = countDownTime ;
 			timerDisplay.Commit();
 		}else{
-			countDownTime = "0"+minutes.ToString("f0")+":"+seconds.ToString("f0");
+			countDownTime = string.Format("{0:00}:{1:00}", Mathf.Floor(Mathf.Round(minutes*60+seconds)/60), Mathf.Round(minutes*60+seconds)%60);
 			timerDisplay.text = countDownTime ;
 			timerDisplay.Commit();
 		}

@@ -678,11 +678,168 @@ public partial class _GameSaveLoad: MonoBehaviour
 	public void loadGymType(int type){
 		// gap: venues
 	}
-	public void returnToOwnGymMethod(){
-		// gap: battle
+	// What a raid takes from the rival's saved game into gameManagerRef, changes and sends back: each
+	// equipment's health and level, the guard counter and the drops waiting for the rival.
+	static readonly string[] opponentValues = {
+		"equipmentCycleHealth", "equipmentThreadMillHealth", "equipmentChinupsHealth", "equipmentLegpressHealth",
+		"equipmentPunchBagHealth", "equipmentShoulderPressHealth", "equipmentSitupsHealth", "equipmentSquatHealth",
+		"equipmentBenchPressHealth", "equipmentDumbellHealth", "equipmentDumbellLevel", "equipmentBenchPressLevel",
+		"equipmentSquatLevel", "equipmentSitupsLevel", "equipmentShoulderPressLevel", "equipmentLegpressLevel",
+		"equipmentChinupsLevel", "equipmentCycleLevel", "equipmentThreadMillLevel",
+		"isSecurityGuardPresent", "isCakeDropped", "isIceCreamDropped"
+	};
+	static readonly string[] equipmentTags = {
+		"Dumbell", "BenchPress", "Squats", "Situps", "ShoulderPress", "LegPress", "Chinups", "Cycle", "Threadmill", "PunchBag"
+	};
+	// the raider's own opponentValues while the rival's are in gameManagerRef
+	Dictionary<string, object> ownValuesInBattle = new Dictionary<string, object>();
+
+	// The raid's start, once the own gym is saved with the visiting state on: a rival with a saved gym.
+	void getRandomUser(){
+		isGetRandomUserCalled = true;
+		WWW www = new WWW(gameManagerRef.baseURL + "randomuser?APIKey=" + gameManagerRef.APIKey);
+		StartCoroutine(resultForRandomUser(www));
 	}
+	IEnumerator resultForRandomUser(WWW www){
+		yield return www;
+		isGetRandomUserCalled = false;
+		if (www.error != null) {
+			print ("no rival: "+www.error);
+			Instantiate (Resources.Load ("Models/Prefabs/NetworkError"));
+			_code.SendMessage("backFromBattleButton");
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		opponentUserId = Convert.ToInt32(reply["userId"]);
+		loadOpponentGym((string)reply["userDetails"]);
+		_code.opponentName.text = (string)reply["name"];
+		_code.startTimer();
+		_code.showBattleInstruction();
+		coinsEarned = 0;
+		PlayerPrefs.SetInt("CoinsEarned", 0);
+		PlayerPrefs.SetInt("BattleStarted", 1);
+		PlayerPrefs.SetInt("OpponentUserId", opponentUserId);
+		prepOpponentDataAndStore();
+		StartCoroutine("BattleTimeOver", BatleModeTime);
+	}
+	// The own gym is put away and the rival's built from its saved game; the rival's values replace the
+	// raider's own for the raid.
+	void loadOpponentGym(string opponentDetails){
+		cameraPosition = Camera.main.transform.position;
+		cameraRotation = Camera.main.transform.rotation;
+		foreach(string tag in equipmentTags){
+			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
+				equipment.SetActive(false);
+				opponentHiddenObjectsList.Add(equipment);
+			}
+		}
+		opponentPlayerConfig = (IDictionary)MiniJSON.Json.Deserialize(opponentDetails);
+		string ownDetails = gameManagerRef.userDetailsString;
+		gameManagerRef.userDetailsString = opponentDetails;
+		_isPlayerDetailsTurn = false;
+		prepareEquipments();
+		gameManagerRef.userDetailsString = ownDetails;
+		ownValuesInBattle.Clear();
+		foreach(string name in opponentValues){
+			ownValuesInBattle[name] = typeof(SingletonClass).GetField(name).GetValue(gameManagerRef);
+			typeof(SingletonClass).GetField(name).SetValue(gameManagerRef, Convert.ToInt32(opponentPlayerConfig[name]));
+		}
+		isOpponentGymLoaded = true;
+	}
+	// The raid ends by itself when its time is up, as the end button ends it.
+	IEnumerator BattleTimeOver(int seconds){
+		yield return new WaitForSeconds(seconds);
+		_code.SendMessage("endbattleButton");
+	}
+	// The rival's state as the raid has left it, kept for sending at the end (or on the next start when
+	// the raid is cut off): its values and the destroyed equipment's names.
+	void prepOpponentDataAndStore(){
+		Dictionary<string, object> opponentConfig = new Dictionary<string, object>();
+		foreach(string name in opponentValues)
+			opponentConfig[name] = typeof(SingletonClass).GetField(name).GetValue(gameManagerRef);
+		opponentConfig["battleModeLogString"] = gameManagerRef.battleModeLogString;
+		PlayerPrefs.SetString("OpponentConfig", MiniJSON.Json.Serialize(opponentConfig));
+	}
+	// The raid's coin total; BattlePoint keeps it in PlayerPrefs "CoinsEarned" too.
+	void addCoinsToOpponentAfterDestroyingEquipment(int coins){
+		coinsEarned += coins;
+	}
+	// The stored rival state, the coins and the log go to the server.
+	WWW sendOpponentConfiguration(int opponentUserId){
+		IDictionary opponentConfig = (IDictionary)MiniJSON.Json.Deserialize(PlayerPrefs.GetString("OpponentConfig"));
+		string log = (string)opponentConfig["battleModeLogString"];
+		opponentConfig.Remove("battleModeLogString");
+		string url = gameManagerRef.baseURL + "battleresult?APIKey=" + gameManagerRef.APIKey;
+		url += "&opponentId=" + opponentUserId;
+		url += "&opponentConfig=" + WWW.EscapeURL(MiniJSON.Json.Serialize(opponentConfig));
+		url += "&coins=" + PlayerPrefs.GetInt("CoinsEarned");
+		url += "&log=" + WWW.EscapeURL(log);
+		return new WWW(url);
+	}
+	IEnumerator resultForSendOpponentConfiguration(WWW www){
+		yield return www;
+		if (www.error == null) {
+			Debug.Log("WWW battleresult Ok!: " + www.text);
+		} else {
+			Debug.Log ("WWW Error: "+ www.error);
+		}
+	}
+	// Battle's cake and ice-cream buttons drop one of the raider's own on the rival's gym.
+	void dropCake(){
+		if(gameManagerRef.cakeCount > 0){
+			gameManagerRef.cakeCount--;
+			gameManagerRef.isCakeDropped++;
+			prepOpponentDataAndStore();
+			_code.showCakeDroppedMessage();
+		}
+	}
+	void dropIceCream(){
+		if(gameManagerRef.iceCreamCount > 0){
+			gameManagerRef.iceCreamCount--;
+			gameManagerRef.isIceCreamDropped++;
+			prepOpponentDataAndStore();
+			_code.showIceCreamDroppedMessage();
+		}
+	}
+	// Back to the own gym: the rival's gym goes and the own comes back as it was, with the raid's coins.
+	public void returnToOwnGymMethod(){
+		foreach(string tag in equipmentTags){
+			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
+				Destroy(equipment);
+		}
+		foreach(GameObject equipment in opponentHiddenObjectsList)
+			equipment.SetActive(true);
+		opponentHiddenObjectsList.Clear();
+		foreach(KeyValuePair<string, object> value in ownValuesInBattle)
+			typeof(SingletonClass).GetField(value.Key).SetValue(gameManagerRef, value.Value);
+		ownValuesInBattle.Clear();
+		Camera.main.transform.position = cameraPosition;
+		Camera.main.transform.rotation = cameraRotation;
+		addCoinData(coinsEarned);
+		coinsEarned = 0;
+		opponentPlayerConfig = null;
+		opponentUserId = 0;
+		isOpponentGymLoaded = false;
+		gameManagerRef.isVisitingOthersGym = false;
+		gameManagerRef.justVisitingGym = false;
+		clearBattlePrefs();
+	}
+	void clearBattlePrefs(){
+		PlayerPrefs.SetInt("BattleStarted", 0);
+		PlayerPrefs.SetString("OpponentConfig", "");
+		PlayerPrefs.SetInt("CoinsEarned", 0);
+		PlayerPrefs.SetInt("OpponentUserId", 0);
+	}
+	// The end of the raid: no more hits; the rival's state, the coins and the log go to the server, and
+	// the result shows until the back button.
 	public void callReturnToOwnGym(){
-		// gap: battle
+		StopCoroutine("BattleTimeOver");
+		gameManagerRef.justVisitingGym = true;
+		GameObject.Find("PlayerObject").GetComponent<PlayerController>().player_state = PlayerController.PlayerState.Idle;
+		prepOpponentDataAndStore();
+		StartCoroutine(resultForSendOpponentConfiguration(sendOpponentConfiguration(opponentUserId)));
+		_code.battleResultText.text = "Coins earned: " + coinsEarned;
+		_code.enableBattleResultScreen();
 	}
 	public void placeChatPopupOutside(){
 		// gap: chat

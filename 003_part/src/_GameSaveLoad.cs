@@ -721,8 +721,19 @@ public partial class _GameSaveLoad : MonoBehaviour
 	void LoadXML(){
 		// gap: gym
 	}
+	// A raid cut off by a restart: what it left is delivered now, and its coins credited once the server
+	// has it.
 	void saveOpponentConfigurationIntoServerManually(int opponentUserId){
-		// gap: battle
+		StartCoroutine(resultForSaveOpponentConfigurationManually(sendOpponentConfiguration(opponentUserId)));
+	}
+	IEnumerator resultForSaveOpponentConfigurationManually(WWW www){
+		yield return www;
+		if (www.error == null) {
+			addCoinData(PlayerPrefs.GetInt("CoinsEarned"));
+			clearBattlePrefs();
+		} else {
+			Debug.Log ("WWW Error: "+ www.error);
+		}
 	}
 	void checkServerForGroupDetails(){
 		// gap: crews
