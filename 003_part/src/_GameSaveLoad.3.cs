@@ -682,6 +682,9 @@ public partial class _GameSaveLoad: MonoBehaviour
 		} else {
 			print ("save failed: " + www.error);
 		}
+		// EnterBattle saves with the visiting state on: the raid starts once the own gym is saved.
+		if (gameManagerRef.isVisitingOthersGym && !isGetRandomUserCalled)
+			getRandomUser();
 	}
 	public void getAchievementData(){
 		// gap: hud
@@ -694,17 +697,8 @@ public partial class _GameSaveLoad: MonoBehaviour
 	}
 	// What a raid takes from the rival's saved game into gameManagerRef, changes and sends back: each
 	// equipment's health and level, the guard counter and the drops waiting for the rival.
-	static readonly string[] opponentValues = {
-		"equipmentCycleHealth", "equipmentThreadMillHealth", "equipmentChinupsHealth", "equipmentLegpressHealth",
-		"equipmentPunchBagHealth", "equipmentShoulderPressHealth", "equipmentSitupsHealth", "equipmentSquatHealth",
-		"equipmentBenchPressHealth", "equipmentDumbellHealth", "equipmentDumbellLevel", "equipmentBenchPressLevel",
-		"equipmentSquatLevel", "equipmentSitupsLevel", "equipmentShoulderPressLevel", "equipmentLegpressLevel",
-		"equipmentChinupsLevel", "equipmentCycleLevel", "equipmentThreadMillLevel",
-		"isSecurityGuardPresent", "isCakeDropped", "isIceCreamDropped"
-	};
-	static readonly string[] equipmentTags = {
-		"Dumbell", "BenchPress", "Squats", "Situps", "ShoulderPress", "LegPress", "Chinups", "Cycle", "Threadmill", "PunchBag"
-	};
+	static readonly string[] battleCounts = { "isSecurityGuardPresent", "isCakeDropped", "isIceCreamDropped" };
+	IEnumerable<string> opponentValues { get { return equipmentValues.Concat(battleCounts); } }
 	// the raider's own opponentValues while the rival's are in gameManagerRef
 	Dictionary<string, object> ownValuesInBattle = new Dictionary<string, object>();
 
@@ -753,10 +747,11 @@ public partial class _GameSaveLoad: MonoBehaviour
 		_isPlayerDetailsTurn = false;
 		prepareEquipments();
 		gameManagerRef.userDetailsString = ownDetails;
+		IDictionary opponentValuesSaved = (IDictionary)opponentPlayerConfig["values"];
 		ownValuesInBattle.Clear();
 		foreach(string name in opponentValues){
 			ownValuesInBattle[name] = typeof(SingletonClass).GetField(name).GetValue(gameManagerRef);
-			typeof(SingletonClass).GetField(name).SetValue(gameManagerRef, Convert.ToInt32(opponentPlayerConfig[name]));
+			typeof(SingletonClass).GetField(name).SetValue(gameManagerRef, Convert.ToInt32(opponentValuesSaved[name]));
 		}
 		isOpponentGymLoaded = true;
 	}
@@ -821,8 +816,11 @@ public partial class _GameSaveLoad: MonoBehaviour
 			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
 				Destroy(equipment);
 		}
-		foreach(GameObject equipment in opponentHiddenObjectsList)
+		currentEquipments.Clear();
+		foreach(GameObject equipment in opponentHiddenObjectsList){
 			equipment.SetActive(true);
+			AddItemToCurrentList(equipment.tag);
+		}
 		opponentHiddenObjectsList.Clear();
 		foreach(KeyValuePair<string, object> value in ownValuesInBattle)
 			typeof(SingletonClass).GetField(value.Key).SetValue(gameManagerRef, value.Value);

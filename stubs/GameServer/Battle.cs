@@ -19,6 +19,12 @@ public partial class GameServer
     }
 
     private readonly List<BattleLog> battleLogs = new List<BattleLog>();
+
+    /// <summary>Every raid kept so far, oldest first.</summary>
+    public BattleLog[] BattleLogs
+    {
+        get { lock (stateLock) { return battleLogs.ToArray(); } }
+    }
     private readonly Random rivalPicker = new Random();
 
     partial void RegisterBattle()
@@ -54,8 +60,8 @@ public partial class GameServer
 
     /// <summary>
     /// battleresult?APIKey=&opponentId=&opponentConfig=&coins=&log= : the end of a raid. opponentConfig is a
-    /// JSON object of the rival's values after the raid; each replaces the same value in the rival's saved
-    /// game. The raid is kept for the battle logs.
+    /// JSON object of the rival's values after the raid; each replaces the same value among the "values" of
+    /// the rival's saved game. The raid is kept for the battle logs.
     /// </summary>
     private Reply BattleResult(Dictionary<string, string> parameters)
     {
@@ -78,9 +84,10 @@ public partial class GameServer
         }
 
         Dictionary<string, object> snapshot = (Dictionary<string, object>)MiniJSON.Json.Deserialize(rival.Snapshot);
+        Dictionary<string, object> values = (Dictionary<string, object>)snapshot["values"];
         foreach (KeyValuePair<string, object> value in config)
         {
-            snapshot[value.Key] = value.Value;
+            values[value.Key] = value.Value;
         }
         rival.Snapshot = MiniJSON.Json.Serialize(snapshot);
 
