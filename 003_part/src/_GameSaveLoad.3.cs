@@ -812,21 +812,23 @@ public partial class _GameSaveLoad: MonoBehaviour
 	}
 	// Back to the own gym: the rival's gym goes and the own comes back as it was, with the raid's coins.
 	public void returnToOwnGymMethod(){
-		foreach(string tag in equipmentTags){
-			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
-				Destroy(equipment);
+		if(isOpponentGymLoaded){
+			foreach(string tag in equipmentTags){
+				foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
+					Destroy(equipment);
+			}
+			currentEquipments.Clear();
+			foreach(GameObject equipment in opponentHiddenObjectsList){
+				equipment.SetActive(true);
+				AddItemToCurrentList(equipment.tag);
+			}
+			opponentHiddenObjectsList.Clear();
+			foreach(KeyValuePair<string, object> value in ownValuesInBattle)
+				typeof(SingletonClass).GetField(value.Key).SetValue(gameManagerRef, value.Value);
+			ownValuesInBattle.Clear();
+			Camera.main.transform.position = cameraPosition;
+			Camera.main.transform.rotation = cameraRotation;
 		}
-		currentEquipments.Clear();
-		foreach(GameObject equipment in opponentHiddenObjectsList){
-			equipment.SetActive(true);
-			AddItemToCurrentList(equipment.tag);
-		}
-		opponentHiddenObjectsList.Clear();
-		foreach(KeyValuePair<string, object> value in ownValuesInBattle)
-			typeof(SingletonClass).GetField(value.Key).SetValue(gameManagerRef, value.Value);
-		ownValuesInBattle.Clear();
-		Camera.main.transform.position = cameraPosition;
-		Camera.main.transform.rotation = cameraRotation;
 		addCoinData(coinsEarned);
 		coinsEarned = 0;
 		opponentPlayerConfig = null;
