@@ -11,6 +11,9 @@ public static class Scenes
 {
 	public static void Build(string scene)
 	{
+		// a prefab's scripts hold the shared state of the run that built them (field initializers),
+		// so each scene builds its prefabs afresh
+		prefabs.Clear();
 		string kind = scene.TrimEnd('1', '2', '3');
 		if (kind == "ModeSelectionScene") ModeSelection();
 		else if (kind == "LoadingScene") Loading();
@@ -33,6 +36,13 @@ public static class Scenes
 				prefabs[path] = Equipment(tag, tag, playPoints[tag], EngineHost.CreatePrefab(tag));
 				FillReferences(prefabs[path]);
 			}
+			return prefabs[path];
+		}
+		// the player's figure in the gym, one per gender, type and body state (PlayerController.createPlayer)
+		if (path.StartsWith("Models/Characters/"))
+		{
+			if (!prefabs.ContainsKey(path))
+				prefabs[path] = EngineHost.CreatePrefab(path.Substring(18)).AddComponent<Animation>().gameObject;
 			return prefabs[path];
 		}
 		if (!path.StartsWith("Models/Prefabs/"))
@@ -161,10 +171,10 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 30, -40);
 		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
-		Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
+		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
+		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
-		player.GetComponent<PlayerController>().baseFloorObj = GameObject.Find("BaseFloor");
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));
@@ -185,6 +195,12 @@ public static class Scenes
 		code.fatBar = Bar("Fat");
 		code.muscleBar = Bar("Muscle");
 		code.xpBar = Bar("Xp");
+		// the edit buttons of placed equipment (LBUIManager.showButtons)
+		code.move = Obj("move", typeof(Animation));
+		code.rotate = Obj("rotate", typeof(Animation));
+		code.info = Obj("info", typeof(Animation));
+		code.update = Obj("update", typeof(Animation));
+		code.delete = Obj("delete", typeof(Animation));
 		// the rival page, with its close button
 		code.rivalModeObject = Child(code.gameObject, "rivalModeObject");
 		code.rivalModeObject.transform.localScale = Vector3.zero;
@@ -196,6 +212,15 @@ public static class Scenes
 		GameObject.Find("Global").tag = "Global";
 		foreach (string tag in new[] { "Crewbg", "Globalbg", "CreateCrewBgBtn", "JoinCrewBgBtn", "Crew" })
 			Obj(tag).tag = tag;
+
+		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
+		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
+		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
+		save.crewMemberPanel = Row("MemberRow");
 
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);
@@ -209,7 +234,67 @@ public static class Scenes
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
-		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+		GameObject fridge = Obj("Fridge", typeof(BoxCollider));
+		fridge.tag = "Fridge";
+		fridge.transform.position = new Vector3(15, 0, -10);
+		// the player stands and walks on the floor; the floor is the map the main camera keeps in view
+		player.GetComponent<PlayerController>().baseFloorObj = floor;
+		floor.layer = LayerMask.NameToLayer("CamBoundary");
+		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
+
+		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
+		// the HUD's raycast finds by tag, just in front of the camera
+		save.autoScrollableArea = Child(save.gameObject, "autoScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		save.autoScrollableArea.contentContainer = Child(save.autoScrollableArea.gameObject, "Content");
+		GameObject chatRow = EngineHost.CreatePrefab("ChatRow");
+		chatRow.AddComponent<ChatPrefabScript>();
+		save.scrollpane = chatRow.AddComponent<tk2dUILayout>();
+		save.scrollpane.bMin = new Vector3(0, -40, 0);
+		save.scrollpane.bMax = new Vector3(400, 0, 0);
+		Child(chatRow, "Name", typeof(tk2dTextMesh));
+		Child(chatRow, "Message", typeof(tk2dTextMesh));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-1, 1, 5));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(1, 1, 5));
+		Venues(code);
+	}
+
+	// The venues: the gym's floor with the three venue materials (1 World Gym, 2 Boxing Gym,
+	// 3 Swimming Pool), the way back and the visit popup hidden, and on the world page each
+	// venue's countdown.
+	static void Venues(LBUIManager code)
+	{
+		_GameSaveLoad gym = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gym.GymBase = Child(gym.gameObject, "GymBase", typeof(Renderer));
+		gym.GymBase.renderer.material = new Material { name = "OwnGymBase" };
+		gym.gymBaseMaterials = new[] { new Material { name = "WorldGymBase" }, new Material { name = "BoxingGymBase" }, new Material { name = "SwimmingPoolBase" } };
+		gym.backFromWorldGymSprite = Child(gym.gameObject, "backFromWorldGymSprite", typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		gym.backFromWorldGymSprite.transform.localScale = Vector3.zero;
+		code.visitPopupScreen = Child(code.gameObject, "visitPopupScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.visitPopupScreen.transform.localScale = Vector3.zero;
+		code.worldBgPage = Child(code.gameObject, "worldBgPage");
+		string[] timers = { "WorldGymTimer", "BoxingGymTimer", "SwimmingPoolTimer" };
+		for (int type = 1; type <= 3; type++)
+			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
+	}
+
+	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
+	{
+		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
+		button.tag = tag;
+		button.transform.localPosition = localPosition;
+	}
+
+	// A list row prefab: its layout, the project scripts its buttons message, and a text for a
+	// name; an ApplyButton's row (prefabObj) is the row itself.
+	static tk2dUILayout Row(string name, params Type[] components)
+	{
+		GameObject row = EngineHost.CreatePrefab(name);
+		foreach (Type t in components)
+			row.AddComponent(t);
+		Child(row, "Name", typeof(tk2dTextMesh));
+		if (row.GetComponent<ApplyButton>() != null)
+			row.GetComponent<ApplyButton>().prefabObj = row;
+		return row.AddComponent<tk2dUILayout>();
 	}
 
 	static tk2dUIProgressBar Bar(string stat)
@@ -248,11 +333,19 @@ public static class Scenes
 		equipment.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
 		equipment.AddComponent<Pathfinding.NavmeshCut>();
 		equipment.AddComponent<EquipmentCollision>();
+		equipment.AddComponent<Animation>();
 		Child(equipment, playPoint, typeof(CollisionDetector), typeof(BoxCollider));
 		if (playPoints.ContainsKey(tag))
 			Child(equipment, "BattlePoint", typeof(BattlePoint), typeof(BoxCollider)).GetComponent<BattlePoint>().equipmentName = tag;
 		if (tag == "Squats")
-			Child(equipment, "Bar");
+			Child(equipment, "Bar", typeof(Animation));
+		if (tag == "Situps")
+		{
+			// the mat's popup, shown while the player is on the mat (PlayerController.openPopupForMat)
+			GameObject matPopup = Child(equipment, "matPopup");
+			matPopup.SetActive(false);
+			equipment.GetComponent<EquipmentCollision>().matPopup = matPopup;
+		}
 		return equipment;
 	}
 
@@ -262,7 +355,8 @@ public static class Scenes
 	{
 		foreach (Component c in Components(root))
 		{
-			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly)
+			// PlayerController's references other than BaseFloor are what it picks up as the game runs
+			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly || c is PlayerController)
 				continue;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{

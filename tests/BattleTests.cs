@@ -52,8 +52,7 @@ public class BattleTests
 	static void AttackTheRack(Play raider)
 	{
 		raider.Do("send Code VsButton", "send Code EnterBattle", "frames 3");
-		Play.Find("PlayerObject").GetComponent<PlayerController>().touchedEquipmentTag = "Dumbell";
-		raider.Do("trigger enter BattlePoint PlayerObject", "frames 1");
+		raider.Do("trigger enter Dumbell(Clone) PlayerObject", "trigger enter BattlePoint PlayerObject", "frames 1");
 	}
 
 	[Fact]
