@@ -195,6 +195,7 @@ public class BattleTests
 			Assert.Equal(9, Play.Game.PlayerCoins);
 			Assert.False(Play.Game.isVisitingOthersGym);
 			Assert.False(Play.Find("Battle").activeSelf);
+			Assert.NotNull(Play.Find("NotEnoughCoins(Clone)"));
 		}
 	}
 }
