@@ -218,6 +218,14 @@ public static class Scenes
 		code.rivalModeObject = Child(code.gameObject, "rivalModeObject");
 		code.rivalModeObject.transform.localScale = Vector3.zero;
 		Child(code.rivalModeObject, "CloseRivalPage", typeof(tk2dUIItem), typeof(CloseRivalPage));
+		// the raid's screen, its result and the drop message, and the timer: hidden until a raid
+		code.Battle = Child(code.gameObject, "Battle");
+		code.Battle.SetActive(false);
+		code.battleResultScreen = Child(code.gameObject, "battleResultScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.battleResultScreen.transform.localScale = Vector3.zero;
+		code.cakeDroppedText = Child(code.gameObject, "cakeDroppedText", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		code.cakeDroppedText.transform.localScale = Vector3.zero;
+		GameObject.Find("Timer").transform.localScale = Vector3.zero;
 		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })

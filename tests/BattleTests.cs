@@ -61,10 +61,19 @@ public class BattleTests
 		using (Play rival = new Play())
 		using (Play raider = Raider(rival))
 		{
-			GameObject ownCycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
-			int coins = Play.Game.PlayerCoins;
+			Play.Game.PlayerCoins = 9;
 			raider.Do("send Code VsButton", "send Code EnterBattle", "frames 3");
-			Assert.Equal(coins - 10, Play.Game.PlayerCoins);
+			Assert.Equal(9, Play.Game.PlayerCoins);
+			Assert.NotNull(Play.Find("NotEnoughCoins(Clone)"));
+			Assert.False(Play.Game.isVisitingOthersGym);
+			Assert.False(Play.Find("Battle").activeSelf);
+			Assert.Empty(rival.Server.BattleLogs);
+
+			GameObject ownCycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
+			Play.Game.PlayerCoins = 250;
+			raider.Do("send Code VsButton", "send Code EnterBattle", "frames 3");
+			Assert.Equal(240, Play.Game.PlayerCoins);
+			Assert.True(Play.Find("Battle").activeSelf);
 			Assert.False(ownCycle.activeSelf);
 			Assert.True(Play.Find("Dumbell(Clone)").activeSelf);
 			Assert.Equal("Ann", raider.Print("opponentName tk2dTextMesh text"));
@@ -104,7 +113,10 @@ public class BattleTests
 			GameObject ownCycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
 			int coins = Play.Game.PlayerCoins;
 			AttackTheRack(raider);
-			raider.Do("wait 2.5", "send Code endbattleButton", "frames 2");
+			raider.Do("wait 2.5");
+			Assert.Equal("(0.0, 0.0, 0.0)", raider.Print("battleResultScreen GameObject transform.localScale"));
+			Assert.Equal("(1.0, 1.0, 1.0)", raider.Print("Timer GameObject transform.localScale"));
+			raider.Do("send Code endbattleButton", "frames 2");
 			Assert.Equal("(1.0, 1.0, 1.0)", raider.Print("battleResultScreen GameObject transform.localScale"));
 			Assert.Equal("Coins earned: 35", raider.Print("battleResultText tk2dTextMesh text"));
 			Assert.Equal("(0.0, 0.0, 0.0)", raider.Print("Timer GameObject transform.localScale"));
@@ -128,6 +140,7 @@ public class BattleTests
 			Assert.Equal("(1.0, 1.0, 1.0)", raider.Print("battleResultScreen GameObject transform.localScale"));
 			Assert.Equal("Coins earned: 0", raider.Print("battleResultText tk2dTextMesh text"));
 			Assert.Equal(2, rival.Server.BattleLogs.Length);
+			Assert.False(raider.Printed("Exception"));
 		}
 	}
 
@@ -180,7 +193,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void WalkingOffStopsTheFightAndTooFewCoinsStartNoRaid()
+	public void WalkingOffStopsTheFight()
 	{
 		using (Play rival = new Play())
 		using (Play raider = Raider(rival))
@@ -188,14 +201,6 @@ public class BattleTests
 			AttackTheRack(raider);
 			raider.Do("wait 2.5", "trigger exit BattlePoint PlayerObject", "wait 3");
 			Assert.Equal(98, Play.Game.equipmentDumbellHealth);
-			raider.Do("send Code backFromBattleButton", "frames 1");
-
-			Play.Game.PlayerCoins = 9;
-			raider.Do("send Code EnterBattle", "frames 3");
-			Assert.Equal(9, Play.Game.PlayerCoins);
-			Assert.False(Play.Game.isVisitingOthersGym);
-			Assert.False(Play.Find("Battle").activeSelf);
-			Assert.NotNull(Play.Find("NotEnoughCoins(Clone)"));
 		}
 	}
 }
