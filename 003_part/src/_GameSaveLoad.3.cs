@@ -749,7 +749,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}else{
 			// From a rival's gym: its equipment goes and the own comes back as it was, with the raid's coins.
 			if(isOpponentGymLoaded){
-				foreach(string tag in equipmentTags){
+				foreach(string tag in equipmentKeys){
 					foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
 						Destroy(equipment);
 				}
@@ -815,7 +815,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 	void loadOpponentGym(string opponentDetails){
 		cameraPosition = Camera.main.transform.position;
 		cameraRotation = Camera.main.transform.rotation;
-		foreach(string tag in equipmentTags){
+		foreach(string tag in equipmentKeys){
 			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
 				equipment.SetActive(false);
 				opponentHiddenObjectsList.Add(equipment);
