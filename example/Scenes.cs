@@ -22,6 +22,9 @@ public static class Scenes
 
 	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
+	// A new start of the game: prefabs are made again, so their scripts take the new shared state.
+	public static void Reset() => prefabs.Clear();
+
 	public static GameObject Prefab(string path)
 	{
 		if (path.StartsWith("Models/Equipments/") && playPoints.ContainsKey(path.Substring(18)))
@@ -71,6 +74,9 @@ public static class Scenes
 				break;
 			case "Tutorial":
 				prefab.AddComponent<Tutorial>();
+				break;
+			case "AchievementBanner":
+				prefab.AddComponent<AchievementBanner>();
 				break;
 			case "InboxMessageBox":
 				Popup(prefab, "nameText");
@@ -203,6 +209,22 @@ public static class Scenes
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
+
+		// the achievements page: its scroll area and the row layouts, each row a name and a mark
+		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		save.AchievementsScrollableArea = Obj("AchievementsScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
+		save.AchievementsScrollableArea.contentContainer = Child(save.AchievementsScrollableArea.gameObject, "Content");
+		save.achievementsprfb2 = AchievementRow("achievementsprfb2");
+		save.achievementsprfb3 = AchievementRow("achievementsprfb3");
+		save.achievementsprfb4 = AchievementRow("achievementsprfb4");
+	}
+
+	static tk2dUILayout AchievementRow(string name)
+	{
+		GameObject row = EngineHost.CreatePrefab(name);
+		Child(row, "AchievementName", typeof(tk2dTextMesh));
+		Child(row, "Achieved");
+		return row.AddComponent<tk2dUILayout>();
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

@@ -595,6 +595,10 @@ public class LBUIManager : MonoBehaviour
 			isUIOpened = true;
 			
 		foodpopup.animation.Play ("Foodpopup");
+			if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep==6){
+				gameManagerRef.tutorialStep++;
+				gameManagerRef.loadNextStep = true;
+			}
 		}
 	}
 	/// <summary>

@@ -80,12 +80,22 @@ public class PerspectiveCameraController1 : MonoBehaviour {
 		print("Rotate left called");
 		isRotationStarted = true;
 		isLeftRotation = true;
+		// Tutorial step 9 waits for the gym to be turned either way.
+		if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 9){
+			gameManagerRef.tutorialStep++;
+			gameManagerRef.loadNextStep = true;
+		}
 	}
 	
 	public void rotateRight() {
 		print("Rotate right called");
 		isRotationStarted = true;
 		isLeftRotation = false;
+		// Tutorial step 9 waits for the gym to be turned either way.
+		if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 9){
+			gameManagerRef.tutorialStep++;
+			gameManagerRef.loadNextStep = true;
+		}
 	}
 	
 	public void stopRotation() {

@@ -669,11 +669,55 @@ public partial class _GameSaveLoad: MonoBehaviour
 	public void saveDataToServer(string data){
 		// gap: gym
 	}
-	public void getAchievementData(){
-		// gap: hud
+	// An achievement the list holds and the player lacks becomes achieved, once, and a banner
+	// slides in with its name; an unknown or already achieved name does nothing.
+	void unlockAchievement(string achievementName){
+		if(achievementMainDict.ContainsKey(achievementName)){
+			IDictionary achievement = (IDictionary)achievementMainDict[achievementName];
+			if(((string)achievement["isAchieved"]).CompareTo("0") == 0){
+				achievement["isAchieved"] = "1";
+				GameObject banner = (GameObject)Instantiate(Resources.Load("Models/Prefabs/AchievementBanner"));
+				banner.SendMessage("setAchievementName", achievementName);
+			}
+		}
 	}
+	// The achievements page: a row per achievement, 100 units apart, in the row layout that fits
+	// its images (two or fewer, three, four or more), with its name and, once achieved, the
+	// "Achieved" mark shown.
+	public void getAchievementData(){
+		prefab = AchievementsScrollableArea;
+		yPosition = 0;
+		foreach(KeyValuePair<string,object> entry in achievementMainDict){
+			IDictionary achievement = (IDictionary)entry.Value;
+			int imageCount = ((IList)achievement["Images"]).Count;
+			if(imageCount <= 2){
+				layout = (tk2dUILayout)Instantiate(achievementsprfb2);
+			}else if(imageCount == 3){
+				layout = (tk2dUILayout)Instantiate(achievementsprfb3);
+			}else{
+				layout = (tk2dUILayout)Instantiate(achievementsprfb4);
+			}
+			layout.transform.parent = prefab.contentContainer.transform;
+			layout.transform.localPosition = new Vector3(0, yPosition, 0);
+			layout.transform.FindChild("AchievementName").GetComponent<tk2dTextMesh>().text = (string)achievement["AchievementName"];
+			if(((string)achievement["isAchieved"]).CompareTo("1") == 0){
+				layout.transform.FindChild("Achieved").localScale = Vector3.one;
+			}else{
+				layout.transform.FindChild("Achieved").localScale = Vector3.zero;
+			}
+			yPosition -= 100;
+			destroyArraylist.Add(layout.gameObject);
+		}
+		prefab.ContentLength = -yPosition;
+		prefab.SetScrollPercentWithoutEvent(0f);
+	}
+	// The rows of every list go; the next list starts again at the top.
 	public void Reloadallscrolls(){
-		// gap: hud
+		foreach(GameObject row in destroyArraylist){
+			Destroy(row);
+		}
+		destroyArraylist.Clear();
+		yPosition = 0;
 	}
 	public void loadGymType(int type){
 		// gap: venues

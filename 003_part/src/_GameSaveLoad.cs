@@ -291,6 +291,9 @@ public partial class _GameSaveLoad : MonoBehaviour
 					StartCoroutine("RefreshServerDetails",5.2f);
 				}
 				_code = GameObject.Find ("Code").GetComponent ("LBUIManager") as LBUIManager;
+				// Cakes and ice creams dropped in the gym while the player was away are offered to eat.
+				if(gameManagerRef.isCakeDropped > 0 || gameManagerRef.isIceCreamDropped > 0)
+					_code.enableEatPopUpScreen();
 				changeSteteOfCharactersOnStore();
 				AddAbusiveWords();
 				print ("gameManagerRef.remainingShieldTime is "+gameManagerRef.remainingShieldTime);

@@ -79,6 +79,17 @@ public class tk2dUIScrollableArea : MonoBehaviour
 {
     private bool swipeScrolling = true;
     private float scrollValue;
+    private float contentLength;
+
+    /// <summary>The object the rows go under; it moves as the area scrolls.</summary>
+    public GameObject contentContainer;
+
+    /// <summary>How far the content reaches, which sets how far the area can scroll.</summary>
+    public float ContentLength
+    {
+        get { return contentLength; }
+        set { contentLength = value; }
+    }
 
     public bool allowSwipeScrolling
     {
