@@ -20,10 +20,8 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-
-	// A new start of the game: prefabs are made again, so their scripts take the new shared state.
-	public static void Reset() => prefabs.Clear();
+	// made once a run of the game, as the player's resources are
+	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
@@ -176,6 +174,7 @@ public static class Scenes
 		Obj("AndroidPurchaseManager", typeof(AndroidPurchaseManager));
 		Obj("ECPNManager", typeof(ECPNManager));
 		Obj("Timer", typeof(Timer));
+		Obj("ReloadButton", typeof(DestroyGameObject));
 
 		// the HUD
 		LBUIManager code = Obj("Code", typeof(LBUIManager)).GetComponent<LBUIManager>();
@@ -196,6 +195,15 @@ public static class Scenes
 		foreach (string tag in new[] { "Crewbg", "Globalbg", "CreateCrewBgBtn", "JoinCrewBgBtn", "Crew" })
 			Obj(tag).tag = tag;
 
+		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
+		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
+		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
+		save.crewMemberPanel = Row("MemberRow");
+
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);
 		Store("DecoScrollableArea", 101, 111);
@@ -210,21 +218,58 @@ public static class Scenes
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
 
-		// the achievements page: its scroll area and the row layouts, each row a name and a mark
-		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
-		save.AchievementsScrollableArea = Obj("AchievementsScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
-		save.AchievementsScrollableArea.contentContainer = Child(save.AchievementsScrollableArea.gameObject, "Content");
-		save.achievementsprfb2 = AchievementRow("achievementsprfb2");
-		save.achievementsprfb3 = AchievementRow("achievementsprfb3");
-		save.achievementsprfb4 = AchievementRow("achievementsprfb4");
+		// the achievements page's row prefabs: a name and the mark shown once achieved
+		save.achievementsprfb2 = AchievementRow("AchievementRow2");
+		save.achievementsprfb3 = AchievementRow("AchievementRow3");
+		save.achievementsprfb4 = AchievementRow("AchievementRow4");
+
+		Venues(code);
+	}
+
+	// The venues: the gym's floor with the three venue materials (1 World Gym, 2 Boxing Gym,
+	// 3 Swimming Pool), the way back and the visit popup hidden, and on the world page each
+	// venue's countdown.
+	static void Venues(LBUIManager code)
+	{
+		_GameSaveLoad gym = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		gym.GymBase = Child(gym.gameObject, "GymBase", typeof(Renderer));
+		gym.GymBase.renderer.material = new Material { name = "OwnGymBase" };
+		gym.gymBaseMaterials = new[] { new Material { name = "WorldGymBase" }, new Material { name = "BoxingGymBase" }, new Material { name = "SwimmingPoolBase" } };
+		gym.backFromWorldGymSprite = Child(gym.gameObject, "backFromWorldGymSprite", typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		gym.backFromWorldGymSprite.transform.localScale = Vector3.zero;
+		code.visitPopupScreen = Child(code.gameObject, "visitPopupScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.visitPopupScreen.transform.localScale = Vector3.zero;
+		code.worldBgPage = Child(code.gameObject, "worldBgPage");
+		string[] timers = { "WorldGymTimer", "BoxingGymTimer", "SwimmingPoolTimer" };
+		for (int type = 1; type <= 3; type++)
+			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
+	}
+
+	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
+	{
+		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
+		button.tag = tag;
+		button.transform.localPosition = localPosition;
+	}
+
+	// A list row prefab: its layout, the project scripts its buttons message, and a text for a
+	// name; an ApplyButton's row (prefabObj) is the row itself.
+	static tk2dUILayout Row(string name, params Type[] components)
+	{
+		GameObject row = EngineHost.CreatePrefab(name);
+		foreach (Type t in components)
+			row.AddComponent(t);
+		Child(row, "Name", typeof(tk2dTextMesh));
+		if (row.GetComponent<ApplyButton>() != null)
+			row.GetComponent<ApplyButton>().prefabObj = row;
+		return row.AddComponent<tk2dUILayout>();
 	}
 
 	static tk2dUILayout AchievementRow(string name)
 	{
-		GameObject row = EngineHost.CreatePrefab(name);
-		Child(row, "AchievementName", typeof(tk2dTextMesh));
-		Child(row, "Achieved");
-		return row.AddComponent<tk2dUILayout>();
+		tk2dUILayout row = Row(name);
+		Child(row.gameObject, "Achieved");
+		return row;
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

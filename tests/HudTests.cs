@@ -110,11 +110,11 @@ public class HudTests
 			Assert.Null(Play.Find("AchievementBanner(Clone)"));
 
 			play.Do("send Code ShowAchievementsBgPage", "frames 1");
-			Transform content = Play.Find("AchievementsScrollableArea").transform.FindChild("Content");
+			Transform content = Play.Find("AchievementsScrollableArea").transform;
 			Assert.Equal(6, content.childCount);
 			foreach (Transform row in content)
 			{
-				bool used = row.FindChild("AchievementName").GetComponent<tk2dTextMesh>().text == "Use Bench Press";
+				bool used = row.FindChild("Name").GetComponent<tk2dTextMesh>().text == "Use Bench Press";
 				Assert.Equal(used ? Vector3.one : Vector3.zero, row.FindChild("Achieved").localScale);
 			}
 			play.Do("send Code CloseAchievementsBgPage", "frames 1");
