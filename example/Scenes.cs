@@ -218,6 +218,9 @@ public static class Scenes
 		Equipment("Waterpool", "WaterPool", "StartPoint").transform.position = new Vector3(15, 0, 15);
 		Obj("Fridge", typeof(BoxCollider)).tag = "Fridge";
 
+		// the popup offering the dropped cakes and ice creams, hidden until there are some
+		code.eatPopUpScreen = Child(code.gameObject, "eatPopUpScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.eatPopUpScreen.transform.localScale = Vector3.zero;
 		// the achievements page's row prefabs: a name and the mark shown once achieved
 		save.achievementsprfb2 = AchievementRow("AchievementRow2");
 		save.achievementsprfb3 = AchievementRow("AchievementRow3");

@@ -158,7 +158,19 @@ public class HudTests
 		using (Play play = EnterGym())
 		{
 			EndTutorial(play);
+			Assert.Equal(Vector3.zero, Play.Find("eatPopUpScreen").transform.localScale);
+			// drops arrive in the player's state: saved with it, they are offered at the next start
+			Play.Game.isCakeDropped = 2;
+			Play.Game.isIceCreamDropped = 3;
+			play.Do("send BaseFloor saveDataToServer x", "frames 2");
+			play.Restart();
+			play.Do("wait 4", "frames 3", "wait 1");
+			Assert.Equal(Vector3.one, Play.Find("eatPopUpScreen").transform.localScale);
+			Assert.Equal("2", play.Print("popupCakeCount tk2dTextMesh text"));
+			Assert.Equal("3", play.Print("popupIcecreamCount tk2dTextMesh text"));
+
 			Play.Game.isCakeDropped = 1;
+			Play.Game.isIceCreamDropped = 0;
 			Play.Game.PlayerXP = 60;
 			Play.Game.PlayerFat = 20;
 			play.Do("send Code eatCakeAndIceCream");
