@@ -817,6 +817,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 	void checkServerForGroupDetails(){
 		WWW www = new WWW(gameManagerRef.baseURL + "crewstatus?APIKey=" + gameManagerRef.APIKey);
 		StartCoroutine(resultForGroupDetails(www));
+		reloadChatWindow();
 	}
 	// The player's crew state; for an owner, a row from scrollpaneforgroup for each application
 	// waiting, named "Applicant"+id, each below the last, whose ApplyButton accepts or rejects it.
