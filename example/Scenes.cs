@@ -23,8 +23,7 @@ public static class Scenes
 			FillReferences(root);
 	}
 
-	// made once a run of the game, as the player's resources are
-	internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static GameObject Prefab(string path)
 	{
@@ -43,6 +42,19 @@ public static class Scenes
 		{
 			if (!prefabs.ContainsKey(path))
 				prefabs[path] = EngineHost.CreatePrefab(path.Substring(18)).AddComponent<Animation>().gameObject;
+			return prefabs[path];
+		}
+		if (path.StartsWith("Models/Decorations/"))
+		{
+			if (!prefabs.ContainsKey(path))
+			{
+				GameObject decoration = EngineHost.CreatePrefab(path.Substring(19));
+				decoration.tag = "DecoItem";
+				decoration.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+				decoration.AddComponent<EquipmentCollision>();
+				FillReferences(decoration);
+				prefabs[path] = decoration;
+			}
 			return prefabs[path];
 		}
 		if (!path.StartsWith("Models/Prefabs/"))
@@ -78,6 +90,7 @@ public static class Scenes
 			case "NetworkError":
 			case "CrewError":
 			case "LeavingConfirmation":
+			case "NotEnoughCoins":
 				Popup(prefab);
 				break;
 			case "Tutorial":
@@ -214,8 +227,8 @@ public static class Scenes
 
 		// crews: the create and search buttons, which the HUD's raycast finds by their tags (held in
 		// front of the camera), and the row prefabs of the crew lists, the applications and a crew's members
-		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-2, 0, 10));
-		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(2, 0, 10));
+		TagButton(camera, "CreateGroupButton", "Creategroup", new Vector3(-20, 0, 10));
+		TagButton(camera, "SearchGroupButton", "Searchgroup", new Vector3(20, 0, 10));
 		_GameSaveLoad save = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
 		save.scrollPaneForJoinCrew = Row("CrewRow", typeof(CrewPrefabScript), typeof(ApplyButton));
 		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
@@ -228,7 +241,20 @@ public static class Scenes
 		Store("ExtraScrollableArea", 501, 505);
 		Store("AvatarMaleScrollableArea", 401, 418);
 		Store("CreditsScrollableArea", 1, 4);
-		Obj("popupScrollableArea", typeof(tk2dUIScrollableArea));
+		// the fridge popup: a button per food, its Use eats one, Count tells how many are left
+		foreach (GameObject food in Store("popupScrollableArea", 201, 211, "FridgeItem"))
+			Child(food, "Count", typeof(tk2dTextMesh));
+		// the buttons a purchase swaps (banana and its disabled copy, the shields, the guard) and
+		// the guard, hidden until bought
+		_GameSaveLoad store = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
+		store.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
+		store.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
+		store.bananaBuyDsbBtn.SetActive(false);
+		store.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
+		store.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
+		store.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
+		store.securityGuardObject = Child(store.gameObject, "securityGuardObject");
+		store.securityGuardObject.SetActive(false);
 
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
@@ -263,8 +289,8 @@ public static class Scenes
 		save.scrollpane.bMax = new Vector3(400, 0, 0);
 		Child(chatRow, "Name", typeof(tk2dTextMesh));
 		Child(chatRow, "Message", typeof(tk2dTextMesh));
-		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-1, 1, 5));
-		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(1, 1, 5));
+		TagButton(camera, "SendGlobalChat", "Sendglobalchat", new Vector3(-20, 10, 10));
+		TagButton(camera, "SendCrewChat", "Sendcrewchat", new Vector3(20, 10, 10));
 		Venues(code);
 	}
 
@@ -287,6 +313,8 @@ public static class Scenes
 			Child(code.worldBgPage, timers[type - 1], typeof(WorldGymsTimerScript)).GetComponent<WorldGymsTimerScript>().worldType = type;
 	}
 
+	// A HUD button the LBUIManager's raycast finds by tag: a box held by the camera, beside the view,
+	// so that no tap on the gym reaches it and a click on it reaches only it.
 	static void TagButton(Camera camera, string name, string tag, Vector3 localPosition)
 	{
 		GameObject button = Child(camera.gameObject, name, typeof(BoxCollider));
@@ -320,17 +348,20 @@ public static class Scenes
 		return bar.GetComponent<tk2dUIProgressBar>();
 	}
 
-	static void Store(string area, int firstId, int lastId)
+	static List<GameObject> Store(string area, int firstId, int lastId, string name = "Item")
 	{
+		List<GameObject> buttons = new List<GameObject>();
 		GameObject scroll = Obj(area, typeof(tk2dUIScrollableArea));
 		for (int id = firstId; id <= lastId; id++)
 		{
-			GameObject button = Child(scroll, "Item" + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			GameObject button = Child(scroll, name + id, typeof(tk2dUIItem), typeof(BuyButtonid));
+			buttons.Add(button);
 			button.GetComponent<BuyButtonid>().id = id;
 			Child(button, "Buy");
 			Child(button, "BuyLock").SetActive(false);
 			Child(button, "Use").SetActive(false);
 		}
+		return buttons;
 	}
 
 	static readonly Dictionary<string, string> playPoints = new Dictionary<string, string>
