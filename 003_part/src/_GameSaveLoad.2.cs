@@ -1040,6 +1040,10 @@ using System.Collections;
 				gameManagerRef.PlayerMuscle = addToStat(gameManagerRef.PlayerMuscle, foodEffects[i, 2]);
 				gameManagerRef.PlayerXP = addToStat(gameManagerRef.PlayerXP, foodEffects[i, 3]);
 				activateFoodItemOnFridge(food);
+				if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 7){
+					gameManagerRef.tutorialStep++;
+					gameManagerRef.loadNextStep = true;
+				}
 			}
 			break;
 		case 3:
@@ -1049,6 +1053,12 @@ using System.Collections;
 			gameManagerRef.availableEquipments[equipment] = "Used";
 			callBuyButtonInEquipmentToChangeState(equipment);
 			AddItemToCurrentList(equipment);
+			// The tutorial's step 3 (place the item) is up before the shop closes, which closes
+			// the equipment page for it.
+			if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 2){
+				gameManagerRef.tutorialStep++;
+				gameManagerRef.loadNextStep = true;
+			}
 			_code.closeallshopPages();
 			break;
 		case 4:
