@@ -191,4 +191,62 @@ public class HudTests
 			Assert.Equal(0f, At("getmorecreditPage").x);
 		}
 	}
+
+	static readonly string[] steps = {
+		"Enter the store", "Purchase Equipment", "Tap on the ground to place the item", "Double tap item to bring up options",
+		"Tap on the ground to end the edit mode", "Tap on the fridge to eat food purchased from the store!",
+		"Eat food to gain Energy, Fat & XP", "Pinch two fingers to zoom in and out",
+		"Tap on rotate button & Choose direction to rotate the Gym", "Double tap character to show Body and Level indicator",
+		"Enter Rival mode to destroy rival gyms", "Side bar includes chat, crew, log and leaderboards", "Tap to get more info about game",
+	};
+
+	[Fact]
+	public void ANewPlayerGoesThroughTheTutorialByDoingWhatEachStepSays()
+	{
+		using (Play play = EnterGym())
+		{
+			new GameObject("Spot").transform.position = new Vector3(-8, 0.05f, 0);
+			new GameObject("OtherSpot").transform.position = new Vector3(-4, 0.05f, -6);
+			string[][] actions = {
+				new[] { "send Code ShowGymshopBgPage" },
+				new[] { "send Item303 Buyitems", "send Item303 useItems" },
+				new[] { "click Spot" },
+				new[] { "click Chinups(Clone)", "click Chinups(Clone)" },
+				new[] { "click OtherSpot" },
+				new[] { "click Fridge" },
+				new[] { "send FridgeItem201 useItems" },
+				new[] { "touch began 400 300 600 300", "touch moved 380 300 620 300", "touch none" },
+				new[] { "send \"Main Camera\" rotateLeft", "send \"Main Camera\" stopRotation" },
+				new[] { "click PlayerObject", "click PlayerObject" },
+				new[] { "send Code VsButton" },
+				new[] { "send Code windowpopOut" },
+				new[] { "send BaseFloor showInfoScreen" },
+			};
+			string hand = null;
+			for (int step = 1; step <= 13; step++)
+			{
+				Assert.Equal(step, Play.Game.tutorialStep);
+				Assert.Equal(steps[step - 1], play.Print("Tutorial(Clone) Tutorial instructionText.Text"));
+				string now = play.Print("Tutorial(Clone) Tutorial handObj") + play.Print("Tutorial(Clone) Tutorial handObj.transform.position");
+				Assert.NotEqual(hand, now);
+				hand = now;
+				play.Do(actions[step - 1]);
+				play.Do("frames 1");
+			}
+			Assert.Null(Play.Find("Tutorial(Clone)"));
+			Assert.Equal(1, Play.Game.isTutorialOver);
+			Assert.False(Play.Game.isInTutorialMode);
+			Assert.Equal("True", play.Print("EquipScrollableArea tk2dUIScrollableArea allowSwipeScrolling"));
+			Assert.Equal("True", play.Print("popupScrollableArea tk2dUIScrollableArea allowSwipeScrolling"));
+			Assert.All(new[] { "Burger", "Pizza", "Chicken", "Water" }, food => Assert.True(Play.Game.availableFoodItems.ContainsKey(food)));
+			Assert.True(NoException(play));
+
+			play.Do("wait 1");
+			play.Restart();
+			play.Do("wait 4", "frames 3", "wait 1");
+			Assert.Equal("Gymworld1", play.Print("BaseFloor _GameSaveLoad levelName"));
+			Assert.Null(Play.Find("Tutorial(Clone)"));
+			Assert.Equal(1, Play.Game.isTutorialOver);
+		}
+	}
 }
