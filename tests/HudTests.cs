@@ -92,15 +92,14 @@ public class HudTests
 		using (Play play = EnterGym())
 		{
 			EndTutorial(play);
-			GameObject bench = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/BenchPress"));
-			PlayerController player = Play.Find("PlayerObject").GetComponent<PlayerController>();
-			player.currentEquipment = bench;
-			player.isPlayerVisibleFirsttime = false;
-			player.baseFloorObj = Play.Find("BaseFloor");
-			play.Do("frames 1", "trigger enter BenchPress(Clone) PlayerObject", "frames 1");
+			Object.Instantiate(Resources.Load("Models/Equipments/BenchPress"), new Vector3(-8, 0, 0), Quaternion.identity);
+			play.Do("click BenchPress(Clone)", "wait 2", "trigger enter BenchPress(Clone) PlayerObject", "frames 1");
 			GameObject banner = Play.Find("AchievementBanner(Clone)");
-			Assert.Equal("Use Bench Press", play.Print("AchievementBanner(Clone) AchievementBanner achievementName.Text"));
 			float top = banner.transform.position.y;
+			// used again: no second banner
+			play.Do("trigger exit BenchPress(Clone) PlayerObject", "trigger enter BenchPress(Clone) PlayerObject", "frames 1");
+			Assert.Single(Host.All(), o => o.name == "AchievementBanner(Clone)");
+			Assert.Equal("Use Bench Press", play.Print("AchievementBanner(Clone) AchievementBanner achievementName.Text"));
 			play.Do("wait 4");
 			float down = banner.transform.position.y;
 			Assert.InRange(down, top - 180, top - 178);
@@ -234,6 +233,7 @@ public class HudTests
 				play.Do("frames 1");
 			}
 			Assert.Null(Play.Find("Tutorial(Clone)"));
+			Assert.True(Play.Find("infoScreen").activeSelf);
 			Assert.Equal(1, Play.Game.isTutorialOver);
 			Assert.False(Play.Game.isInTutorialMode);
 			Assert.Equal("True", play.Print("EquipScrollableArea tk2dUIScrollableArea allowSwipeScrolling"));

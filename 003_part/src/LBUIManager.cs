@@ -595,6 +595,7 @@ public class LBUIManager : MonoBehaviour
 			isUIOpened = true;
 			
 		foodpopup.animation.Play ("Foodpopup");
+			// Tutorial step 6 waits for the fridge to be opened.
 			if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep==6){
 				gameManagerRef.tutorialStep++;
 				gameManagerRef.loadNextStep = true;

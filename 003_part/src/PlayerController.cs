@@ -81,6 +81,7 @@ public class PlayerController : MonoBehaviour {
 					}
 				}
 				else if(tapped.CompareTag("Player")){
+					// A double tap on the character (tutorial step 10).
 					if(Time.time - lastCharacterTapTime <= doubleTapSeconds){
 						advanceTutorialFrom(10);
 					}
