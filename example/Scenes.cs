@@ -96,6 +96,9 @@ public static class Scenes
 			case "Tutorial":
 				prefab.AddComponent<Tutorial>();
 				break;
+			case "AchievementBanner":
+				prefab.AddComponent<AchievementBanner>();
+				break;
 			case "InboxMessageBox":
 				Popup(prefab, "nameText");
 				break;
@@ -152,7 +155,10 @@ public static class Scenes
 
 	static void ModeSelection()
 	{
-		Camera camera = MainCamera(typeof(SwipeDrag));
+		// OrthoCameraController zooms Camera.main, so it sits on the table's one orthographic main
+		// camera; it keeps its bounds in its parent's space (SwipeDrag only turns the figure)
+		Camera camera = MainCamera(typeof(SwipeDrag), typeof(OrthoCameraController));
+		camera.transform.parent = Obj("CameraRig").transform;
 		Obj("AudioSource", typeof(AudioSource));
 		Obj("BaseFloor", typeof(_GameSaveLoad));
 		Obj("FacebookShare", typeof(FacebookShare));
@@ -171,6 +177,14 @@ public static class Scenes
 		start.point = Obj("point");
 	}
 
+	// A gym camera looks at the gym's centre from above its front edge.
+	static Camera GymCamera(Camera camera, Transform centre)
+	{
+		camera.transform.position = new Vector3(0, 30, -40);
+		camera.transform.LookAt(centre);
+		return camera;
+	}
+
 	static void Loading()
 	{
 		Obj("AudioSource", typeof(AudioSource));
@@ -181,13 +195,37 @@ public static class Scenes
 	{
 		Camera camera = MainCamera(typeof(PerspectiveCameraController1));
 		camera.orthographic = false;
-		camera.transform.position = new Vector3(0, 30, -40);
-		camera.transform.LookAt(Obj("GymCentre").transform);
 		Obj("AudioSource", typeof(AudioSource));
 		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
 		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
+
+		// The cameras, each looking at the gym's centre. PerspectiveCameraController1 asks the
+		// HUD's camera (placed as the select screen's) whether a touch began on the HUD; the floor
+		// is the map both perspective controllers keep in view (below). cameraControll judges the
+		// view by the main camera, so it moves a rig that carries the main camera, with a camera
+		// of its own for its rays only (the main camera's start view). CameraScript and
+		// PerspectiveCameraController would fight PerspectiveCameraController1 over the main
+		// camera, so each has a camera of its own.
+		Transform centre = Obj("GymCentre").transform;
+		PerspectiveCameraController1 main = camera.GetComponent<PerspectiveCameraController1>();
+		Camera rig = GymCamera(Obj("CameraRig", typeof(cameraControll)).AddComponent<Camera>(), centre);
+		rig.enabled = false;
+		rig.fieldOfView = main.maxZoomFileOfView;
+		rig.GetComponent<cameraControll>().anObject = player;
+		camera.transform.parent = rig.transform;
+		GymCamera(camera, centre);
+		main.UICamera = Obj("UICamera", typeof(tk2dCamera)).GetComponent<tk2dCamera>();
+		Camera ui = main.UICamera.gameObject.AddComponent<Camera>();
+		ui.orthographic = true;
+		ui.orthographicSize = 384;
+		ui.transform.position = new Vector3(0, 0, -3500);
+		Camera ortho = GymCamera(Obj("OrthoCamera", typeof(CameraScript)).AddComponent<Camera>(), centre);
+		ortho.orthographic = true;
+		ortho.orthographicSize = 384;
+		ortho.GetComponent<CameraScript>().targetPlayer = player;
+		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = new LayerMask { value = 1 << LayerMask.NameToLayer("CamBoundary") };
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
 		Obj("greenFireExplosion", typeof(ParticleSystem));
@@ -276,6 +314,17 @@ public static class Scenes
 		floor.layer = LayerMask.NameToLayer("CamBoundary");
 		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
 
+		// the popup offering the dropped cakes and ice creams, hidden until there are some
+		code.eatPopUpScreen = Child(code.gameObject, "eatPopUpScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.eatPopUpScreen.transform.localScale = Vector3.zero;
+		// the info screen, shown by the settings panel's info button
+		save.infoScreen = Child(save.gameObject, "infoScreen");
+		save.infoScreen.SetActive(false);
+		// the achievements page's row prefabs: a name and the mark shown once achieved
+		save.achievementsprfb2 = AchievementRow("AchievementRow2");
+		save.achievementsprfb3 = AchievementRow("AchievementRow3");
+		save.achievementsprfb4 = AchievementRow("AchievementRow4");
+
 		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
 		// the HUD's raycast finds by tag, just in front of the camera
 		save.autoScrollableArea = Child(save.gameObject, "autoScrollableArea", typeof(tk2dUIScrollableArea)).GetComponent<tk2dUIScrollableArea>();
@@ -331,6 +380,13 @@ public static class Scenes
 		if (row.GetComponent<ApplyButton>() != null)
 			row.GetComponent<ApplyButton>().prefabObj = row;
 		return row.AddComponent<tk2dUILayout>();
+	}
+
+	static tk2dUILayout AchievementRow(string name)
+	{
+		tk2dUILayout row = Row(name);
+		Child(row.gameObject, "Achieved");
+		return row;
 	}
 
 	static tk2dUIProgressBar Bar(string stat)

@@ -56,6 +56,7 @@ public class PlayerController : MonoBehaviour {
 	bool isWalking;
 	float fallSpeed;
 	float lastTapTime = -1f;
+	float lastCharacterTapTime = -1f;
 	GameObject openMatPopup;
 
 	void Update () {
@@ -70,16 +71,32 @@ public class PlayerController : MonoBehaviour {
 					if(isNewEquipmentFromStore){
 						currentEquipment.transform.position = new Vector3(hit.point.x, currentEquipment.transform.position.y, hit.point.z);
 						isNewEquipmentFromStore = false;
+						advanceTutorialFrom(3);
 					}
 					else{
+						// It also ends the edit mode of the equipment the buttons were up for.
+						hidePopupButtons();
+						advanceTutorialFrom(5);
 						walkTo(hit.point);
 					}
 				}
-				else if(!isNewEquipmentFromStore && !tapped.CompareTag("Untagged") && !tapped.CompareTag("Player")){
+				else if(tapped.CompareTag("Player")){
+					// A double tap on the character (tutorial step 10).
+					if(Time.time - lastCharacterTapTime <= doubleTapSeconds){
+						advanceTutorialFrom(10);
+					}
+					lastCharacterTapTime = Time.time;
+				}
+				else if(!isNewEquipmentFromStore && !tapped.CompareTag("Untagged")){
 					if(tapped == currentEquipment && Time.time - lastTapTime <= doubleTapSeconds && !gameManagerRef.isVisitingOthersGym){
 						GameObject.Find("Code").GetComponent<LBUIManager>().StartCoroutine("showButtons", true);
+						advanceTutorialFrom(4);
 					}
 					else{
+						// A tap on the fridge opens it.
+						if(tapped.CompareTag("Fridge")){
+							GameObject.Find("Code").GetComponent<LBUIManager>().DisplayfoodPage(true);
+						}
 						// The player goes to the equipment's play point, where its exercise starts.
 						currentEquipment = tapped;
 						CollisionDetector[] playPoints = tapped.GetComponentsInChildren<CollisionDetector>();
@@ -107,6 +124,14 @@ public class PlayerController : MonoBehaviour {
 			fallSpeed = 0;
 		}
 		transform.position = pos;
+	}
+
+	// The tutorial step that waits for the action just done moves on to the next.
+	void advanceTutorialFrom(int step){
+		if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == step){
+			gameManagerRef.tutorialStep++;
+			gameManagerRef.loadNextStep = true;
+		}
 	}
 
 	void walkTo(Vector3 point){

@@ -698,11 +698,64 @@ public partial class _GameSaveLoad: MonoBehaviour
 		if (gameManagerRef.isVisitingOthersGym && !isGetRandomUserCalled)
 			getRandomUser();
 	}
-	public void getAchievementData(){
-		// gap: hud
+	// An achievement the list holds and the player lacks becomes achieved, once, and a banner
+	// slides in with its name; an unknown or already achieved name does nothing.
+	void unlockAchievement(string achievementName){
+		if(achievementMainDict.ContainsKey(achievementName)){
+			IDictionary achievement = (IDictionary)achievementMainDict[achievementName];
+			if(((string)achievement["isAchieved"]).CompareTo("0") == 0){
+				achievement["isAchieved"] = "1";
+				GameObject banner = (GameObject)Instantiate(Resources.Load("Models/Prefabs/AchievementBanner"));
+				banner.SendMessage("setAchievementName", achievementName);
+			}
+		}
 	}
+	// How far each row of the achievements page stands below the one before.
+	const float achievementRowSpacing = 100;
+	// The achievements page: a row per achievement in the row layout that fits its images (two or
+	// fewer, three, four or more), with its name and, once achieved, its "Achieved" mark shown.
+	public void getAchievementData(){
+		prefab = AchievementsScrollableArea;
+		yPosition = 0;
+		foreach(KeyValuePair<string,object> entry in achievementMainDict){
+			IDictionary achievement = (IDictionary)entry.Value;
+			int imageCount = ((IList)achievement["Images"]).Count;
+			if(imageCount <= 2){
+				layout = (tk2dUILayout)Instantiate(achievementsprfb2);
+			}else if(imageCount == 3){
+				layout = (tk2dUILayout)Instantiate(achievementsprfb3);
+			}else{
+				layout = (tk2dUILayout)Instantiate(achievementsprfb4);
+			}
+			layout.transform.parent = prefab.transform;
+			layout.transform.localPosition = new Vector3(0, yPosition, 0);
+			layout.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)achievement["AchievementName"];
+			if(((string)achievement["isAchieved"]).CompareTo("1") == 0){
+				layout.transform.FindChild("Achieved").localScale = Vector3.one;
+			}else{
+				layout.transform.FindChild("Achieved").localScale = Vector3.zero;
+			}
+			yPosition -= achievementRowSpacing;
+			destroyArraylist.Add(layout.gameObject);
+		}
+		prefab.SetScrollPercentWithoutEvent(0f);
+	}
+	// The rows of every list go; the next list starts again at the top.
 	public void Reloadallscrolls(){
-		// gap: hud
+		foreach(GameObject row in destroyArraylist){
+			Destroy(row);
+		}
+		destroyArraylist.Clear();
+		yPosition = 0;
+	}
+	// The settings panel's info button: the screen with more about the game, which the player's
+	// closeInfoScreen puts away when another page opens.
+	void showInfoScreen(){
+		infoScreen.SetActive(true);
+		if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 13){
+			gameManagerRef.tutorialStep++;
+			gameManagerRef.loadNextStep = true;
+		}
 	}
 	// What a venue puts away of the own gym: the placed equipment, decorations, bed, pool and
 	// fridge, by the tags the code gives them.
