@@ -99,6 +99,7 @@ public class BattleTests
 			Assert.Equal(35, PlayerPrefs.GetInt("CoinsEarned"));
 			Assert.Equal("35", raider.Print("BaseFloor _GameSaveLoad coinsEarned"));
 			Assert.Equal("Dumbell", Play.Game.battleModeLogString);
+			Assert.Equal("Destroy an equipment item", raider.Print("AchievementBanner(Clone) AchievementBanner achievementName.Text"));
 			Assert.Contains("\"equipmentDumbellLevel\":0", PlayerPrefs.GetString("OpponentConfig"));
 			Assert.Equal(PlayerController.PlayerState.Idle, Play.Find("PlayerObject").GetComponent<PlayerController>().player_state);
 		}
@@ -167,6 +168,8 @@ public class BattleTests
 			rival.Do("wait 4", "frames 3", "wait 1");
 			Assert.Equal(0, Play.Game.equipmentDumbellLevel);
 			Assert.Equal(1, Play.Game.isCakeDropped);
+			Assert.Equal("1", rival.Print("popupCakeCount tk2dTextMesh text"));
+			Assert.Equal(Vector3.one, Play.Find("eatPopUpScreen").transform.localScale);
 			Assert.False(rival.Printed("Exception"));
 			Assert.False(raider.Printed("Exception"));
 		}
