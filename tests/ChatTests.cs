@@ -12,8 +12,7 @@ public class ChatTests
 	// A new player signs in as a guest and reaches the gym.
 	static Play Enter(GameServer server, string name)
 	{
-		return new Play(server).Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText " + name,
-			"send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
+		return new Play(server).SignIn(name);
 	}
 
 	// The device runs again: the game signs in as the same user and reaches the gym.

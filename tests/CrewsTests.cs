@@ -8,9 +8,7 @@ public class CrewsTests
 	// A new player signed in as a guest, in the gym.
 	static Play Player(GameServer server, string name)
 	{
-		Play play = new Play(server);
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText " + name, "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
-		return play;
+		return new Play(server).SignIn(name);
 	}
 
 	// The device started again: it signs in as the same user and reaches the gym.

@@ -4,11 +4,7 @@ using Xunit;
 
 public class LoginTests
 {
-	// From the login options of a first start to the gym, as a guest named Sam.
-	public static void SignInAsGuest(Play play, string name = "Sam")
-	{
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText " + name, "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
-	}
+	public static void SignInAsGuest(Play play, string name = "Sam") => play.SignIn(name);
 
 	[Fact]
 	public void GuestSignsInAndReachesTheGym()

@@ -36,6 +36,12 @@ public sealed class Play : IDisposable
 		host.Start();
 	}
 
+	// From the login options of a first start to the gym, as a guest.
+	public Play SignIn(string name = "Sam")
+	{
+		return Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText " + name, "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
+	}
+
 	// Runs host commands, one a line.
 	public Play Do(params string[] commands)
 	{

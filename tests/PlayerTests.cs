@@ -7,9 +7,7 @@ public class PlayerTests
 {
 	static Play NewGame()
 	{
-		Play play = new Play();
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText Sam", "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
-		return play;
+		return new Play().SignIn();
 	}
 
 	static PlayerController Player => Play.Find("PlayerObject").GetComponent<PlayerController>();

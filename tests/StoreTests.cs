@@ -7,9 +7,7 @@ public class StoreTests
 	// A new player signed in as a guest, in Gymworld1 with the tutorial on.
 	static Play NewPlayer()
 	{
-		Play play = new Play();
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText Sam", "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
-		return play;
+		return new Play().SignIn();
 	}
 
 	// The tutorial finished as its last step finishes it, then the shop opened by its button.
