@@ -43,6 +43,11 @@ public class GymTests
 			Assert.Contains("Cycle", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
 			Assert.Equal("Used", Play.Game.availableEquipments["Cycle"]);
 			Assert.True(Play.Find("Item302").transform.FindChild("BuyLock").gameObject.activeSelf);
+			var achievements = (System.Collections.Generic.Dictionary<string, object>)typeof(_GameSaveLoad)
+				.GetField("achievementMainDict", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.GetValue(Play.Find("BaseFloor").GetComponent<_GameSaveLoad>());
+			Assert.Equal("1", ((System.Collections.Generic.Dictionary<string, object>)achievements["Use squats"])["isAchieved"]);
+			Assert.Equal("0", ((System.Collections.Generic.Dictionary<string, object>)achievements["Use Bench Press"])["isAchieved"]);
 		}
 	}
 
