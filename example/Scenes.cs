@@ -96,6 +96,9 @@ public static class Scenes
 			case "Tutorial":
 				prefab.AddComponent<Tutorial>();
 				break;
+			case "AchievementBanner":
+				prefab.AddComponent<AchievementBanner>();
+				break;
 			case "InboxMessageBox":
 				Popup(prefab, "nameText");
 				break;
@@ -249,6 +252,18 @@ public static class Scenes
 		code.info = Obj("info", typeof(Animation));
 		code.update = Obj("update", typeof(Animation));
 		code.delete = Obj("delete", typeof(Animation));
+		// the rival page, with its close button
+		code.rivalModeObject = Child(code.gameObject, "rivalModeObject");
+		code.rivalModeObject.transform.localScale = Vector3.zero;
+		Child(code.rivalModeObject, "CloseRivalPage", typeof(tk2dUIItem), typeof(CloseRivalPage));
+		// the raid's screen, its result and the drop message, and the timer: hidden until a raid
+		code.Battle = Child(code.gameObject, "Battle");
+		code.Battle.SetActive(false);
+		code.battleResultScreen = Child(code.gameObject, "battleResultScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.battleResultScreen.transform.localScale = Vector3.zero;
+		code.cakeDroppedText = Child(code.gameObject, "cakeDroppedText", typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		code.cakeDroppedText.transform.localScale = Vector3.zero;
+		GameObject.Find("Timer").transform.localScale = Vector3.zero;
 		code.soundButton = Obj("soundButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		code.musicButton = Obj("musicButton", typeof(tk2dUIItem), typeof(tk2dUIToggleButton));
 		foreach (string toggle in new[] { "Chat", "Settings", "Global", "BattleLog", "TopCrew" })
@@ -306,6 +321,17 @@ public static class Scenes
 		player.GetComponent<PlayerController>().baseFloorObj = floor;
 		floor.layer = LayerMask.NameToLayer("CamBoundary");
 		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
+
+		// the popup offering the dropped cakes and ice creams, hidden until there are some
+		code.eatPopUpScreen = Child(code.gameObject, "eatPopUpScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		code.eatPopUpScreen.transform.localScale = Vector3.zero;
+		// the info screen, shown by the settings panel's info button
+		save.infoScreen = Child(save.gameObject, "infoScreen");
+		save.infoScreen.SetActive(false);
+		// the achievements page's row prefabs: a name and the mark shown once achieved
+		save.achievementsprfb2 = AchievementRow("AchievementRow2");
+		save.achievementsprfb3 = AchievementRow("AchievementRow3");
+		save.achievementsprfb4 = AchievementRow("AchievementRow4");
 
 		// the chat: its list area, whose rows (ChatRow) carry ChatPrefabScript, and the send buttons
 		// the HUD's raycast finds by tag, just in front of the camera
@@ -378,6 +404,13 @@ public static class Scenes
 		row.bMax = new Vector3(400, 0, 0);
 		foreach (string text in texts)
 			Child(row.gameObject, text, typeof(tk2dTextMesh));
+		return row;
+	}
+
+	static tk2dUILayout AchievementRow(string name)
+	{
+		tk2dUILayout row = Row(name);
+		Child(row.gameObject, "Achieved");
 		return row;
 	}
 
