@@ -281,13 +281,24 @@ public static class Scenes
 		save.scrollpaneforgroup = Row("ApplicationRow", typeof(ApplyButton));
 		save.crewMemberPanel = Row("MemberRow");
 
-		// lists: the list areas of the inbox and the leaderboards, and their row prefabs
+		// lists: the list areas of the inbox, the leaderboards and the battle log, and their row prefabs
 		save.InboxScrollableArea = ListArea(save, "InboxScrollableArea");
 		save.TopcrewScrollableArea = ListArea(save, "TopcrewScrollableArea");
 		save.TopplayerScrollableArea = ListArea(save, "TopplayerScrollableArea");
 		save.InboxPrefab = ListRow(Row("InboxRow"), "Message");
 		save.topcrewprefab = ListRow(Row("TopCrewRow", typeof(CrewPrefabScript)), "Rank", "Members");
 		save.topplayerprefab = ListRow(Row("TopPlayerRow", typeof(ChatPrefabScript)), "Rank", "Level");
+		// a battle log row lays out the sprites of the destroyed equipment, its children named after
+		// it, hidden until then
+		save.BattlelogScrollableArea = ListArea(save, "BattlelogScrollableArea");
+		save.battlelogprefab = ListRow(Row("BattleLogRow", typeof(BattleLogScript)), "Coins");
+		BattleLogScript log = save.battlelogprefab.GetComponent<BattleLogScript>();
+		foreach (string tag in playPoints.Keys)
+		{
+			tk2dSprite sprite = Child(log.gameObject, tag, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			sprite.transform.localScale = Vector3.zero;
+			typeof(BattleLogScript).GetField(tag == "Dumbell" ? "DumbellTag" : tag).SetValue(log, sprite);
+		}
 
 		// the shop: a button per item id, in the scroll area of its page
 		Store("EquipScrollableArea", 301, 310);

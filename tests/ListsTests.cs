@@ -74,6 +74,39 @@ public class ListsTests
 	}
 
 	[Fact]
+	public void AfterARaidBothPlayersLogsListItWithTheDestroyedEquipmentsSprite()
+	{
+		using (Play ann = Player(null, "Ann"))
+		{
+			ann.Do("send Code Logwindow", "frames 2");
+			Assert.Equal("No battles yet", ann.Print("battleLogMessage EasyFontTextMesh Text"));
+			Assert.Empty(Rows("BattlelogScrollableArea"));
+			// Ann's gym holds a dumbbell rack one hit from its end
+			Object.Instantiate(Resources.Load("Models/Equipments/Dumbell"));
+			Play.Game.equipmentDumbellHealth = 1;
+			ann.Do("send BaseFloor saveDataToServer x", "frames 1");
+			using (Play sam = Player(ann.Server, "Sam"))
+			{
+				sam.Do("send Tutorial(Clone) LoadStepFourteen", "frames 1", "send Code VsButton", "send Code EnterBattle", "frames 3",
+					"trigger enter Dumbell(Clone) PlayerObject", "trigger enter BattlePoint PlayerObject", "frames 1",
+					"wait 2.5", "send Code endbattleButton", "frames 2", "send Code backFromBattleButton", "frames 1");
+				sam.Do("send Code Logwindow", "frames 2");
+				Assert.Equal(new[] { "You raided Ann 35" }, Rows("BattlelogScrollableArea", "Name", "Coins"));
+				Assert.Equal("", sam.Print("battleLogMessage EasyFontTextMesh Text"));
+				Transform row = Play.Find("BattlelogScrollableArea").GetComponentsInChildren<BattleLogScript>().Single().transform;
+				Assert.Equal("(25.0, -67.8, 0.0)", row.FindChild("Dumbell").localPosition.ToString());
+				Assert.Equal("(0.5, 0.5, 1.0)", row.FindChild("Dumbell").localScale.ToString());
+				Assert.Equal("(0.0, 0.0, 0.0)", row.FindChild("Cycle").localScale.ToString());
+
+				Back(ann);
+				ann.Do("send Code Logwindow", "frames 2", "send Code inboxButton", "frames 2", "send Code battlelogButton", "frames 2");
+				Assert.Equal(new[] { "Sam raided you 35" }, Rows("BattlelogScrollableArea", "Name", "Coins"));
+				Assert.False(sam.Printed("Exception") || ann.Printed("Exception"));
+			}
+		}
+	}
+
+	[Fact]
 	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsByMembersWithoutDuplicateRows()
 	{
 		using (Play sam = Player(null, "Sam"))

@@ -1281,8 +1281,32 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}
 		inboxMessage.Text = inboxDetailsArray.Count == 0 ? "No messages" : "";
 	}
+	// The raids the player made and suffered, a row each saying who raided whom and the coins the
+	// raid earned, with the destroyed equipment's sprites laid out in a row (BattleLogScript).
 	public void loadBattleLog(){
-		// gap: lists
+		WWW www = new WWW(gameManagerRef.baseURL + "battlelog?APIKey=" + gameManagerRef.APIKey);
+		StartCoroutine(resultForLoadBattleLog(www));
+	}
+	IEnumerator resultForLoadBattleLog(WWW www){
+		yield return www;
+		if (www.error != null) {
+			print ("battle log not read: "+www.error);
+			yield break;
+		}
+		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
+		gameManagerRef.battleLogList = (List<object>)reply["logs"];
+		Reloadallscrolls();
+		prefab = BattlelogScrollableArea;
+		foreach(IDictionary log in gameManagerRef.battleLogList){
+			addListRow(battlelogprefab);
+			if(Convert.ToInt32(log["raiderId"]) == gameManagerRef.serverUserID)
+				setRowText("Name", "You raided " + log["rivalName"]);
+			else
+				setRowText("Name", log["raiderName"] + " raided you");
+			setRowText("Coins", log["coins"].ToString());
+			layout.SendMessage("setLogDetailString", (string)log["destroyed"]);
+		}
+		battleLogMessage.Text = gameManagerRef.battleLogList.Count == 0 ? "No battles yet" : "";
 	}
 	// The crews as the server ranks them, a row each with the rank, name and member count; the
 	// row opens the crew (CrewPrefabScript).

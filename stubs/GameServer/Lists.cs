@@ -1,5 +1,6 @@
 // Stand-in for the game's server, lists part: the inbox (a crew member's message to the rest of the
-// crew), and the leaderboards of players and crews.
+// crew), a player's battle log (the raids kept by the battle part), and the leaderboards of players
+// and crews.
 using System;
 using System.Collections.Generic;
 
@@ -21,6 +22,7 @@ public partial class GameServer
     {
         routes["sendinboxmessage"] = SendInboxMessage;
         routes["inbox"] = Inbox;
+        routes["battlelog"] = BattleLogOf;
         routes["topplayers"] = TopPlayers;
         routes["topcrews"] = TopCrews;
     }
@@ -74,6 +76,32 @@ public partial class GameServer
         Dictionary<string, object> reply = new Dictionary<string, object>();
         reply["status"] = "success";
         reply["messages"] = messages;
+        return Reply.Ok(reply);
+    }
+
+    /// <summary>battlelog?APIKey= : the raids the key's user made or suffered, in the order made.</summary>
+    private Reply BattleLogOf(Dictionary<string, string> parameters)
+    {
+        User user = UserByAPIKey(Parameter(parameters, "APIKey"));
+        if (user == null)
+        {
+            return Reply.Error(403, "invalid APIKey");
+        }
+        List<object> logs = new List<object>();
+        foreach (BattleLog log in battleLogs.FindAll(raid => raid.RaiderId == user.Id || raid.RivalId == user.Id))
+        {
+            Dictionary<string, object> entry = new Dictionary<string, object>();
+            entry["raiderId"] = log.RaiderId;
+            entry["raiderName"] = log.RaiderName;
+            entry["rivalId"] = log.RivalId;
+            entry["rivalName"] = log.RivalName;
+            entry["destroyed"] = log.Destroyed;
+            entry["coins"] = log.Coins;
+            logs.Add(entry);
+        }
+        Dictionary<string, object> reply = new Dictionary<string, object>();
+        reply["status"] = "success";
+        reply["logs"] = logs;
         return Reply.Ok(reply);
     }
 
