@@ -98,7 +98,7 @@ public class tk2dUIScrollableArea : MonoBehaviour
     }
 
     /// <summary>The scroll position, 0 (top) to 1 (bottom).</summary>
-    public float Value
+    private float Value
     {
         get { return scrollValue; }
         set { scrollValue = Mathf.Clamp01(value); }

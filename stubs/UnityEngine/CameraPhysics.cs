@@ -11,8 +11,8 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
+        public float nearClipPlane { get; } = 0.3f;
+        internal float farClipPlane { get; set; } = 1000f;
         public float aspect { get { return (float)EngineHost.ScreenWidth / EngineHost.ScreenHeight; } }
 
         // The first active, enabled camera tagged "MainCamera".
@@ -74,14 +74,14 @@ namespace UnityEngine
     // Every collider is taken as the axis-aligned box of its world bounds.
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
+        internal bool enabled { get; set; } = true;
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
+        internal Vector3 center { get; set; } = Vector3.zero;
         public Vector3 size { get; set; } = Vector3.one;
 
         // The box through the transform (position, rotation, scale), enclosed axis-aligned.
@@ -117,9 +117,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -162,7 +160,7 @@ namespace UnityEngine
                     if (!Enter(origin, d, col.bounds, out t) || t > maxDistance || t >= best)
                         continue;
                     best = t;
-                    hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = col };
+                    hitInfo = new RaycastHit { point = origin + d * t, collider = col };
                 }
             }
             return hitInfo.collider != null;

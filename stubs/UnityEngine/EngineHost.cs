@@ -133,12 +133,6 @@ namespace UnityEngine
         {
             Scene.Reset();
         }
-
-        // A simulated restart for PlayerPrefs: the next use reads the file again.
-        public static void ResetPlayerPrefs()
-        {
-            PlayerPrefs.Drop();
-        }
     }
 
     // The scene and the frame loop.

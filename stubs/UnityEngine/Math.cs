@@ -142,10 +142,10 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        internal float x;
+        internal float y;
+        internal float z;
+        internal float w;
 
         internal Quaternion(float x, float y, float z, float w)
         {
@@ -163,7 +163,7 @@ namespace UnityEngine
             return AngleAxis(euler.y, new Vector3(0, 1, 0)) * AngleAxis(euler.x, new Vector3(1, 0, 0)) * AngleAxis(euler.z, new Vector3(0, 0, 1));
         }
 
-        public Vector3 eulerAngles
+        internal Vector3 eulerAngles
         {
             get
             {
@@ -351,11 +351,11 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 center { get; private set; }
-        public Vector3 size { get; private set; }
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
+        internal Vector3 center { get; private set; }
+        internal Vector3 size { get; private set; }
+        internal Vector3 extents { get { return size * 0.5f; } }
+        internal Vector3 min { get { return center - extents; } }
+        internal Vector3 max { get { return center + extents; } }
 
         public override string ToString()
         {
@@ -363,18 +363,13 @@ namespace UnityEngine
         }
     }
 
+    // Only the alpha is read back (fades); nothing is drawn, so the colour channels are dropped.
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
         public float a;
 
         public Color(float r, float g, float b, float a)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
             this.a = a;
         }
 
@@ -393,7 +388,6 @@ namespace UnityEngine
 
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 }

@@ -104,10 +104,6 @@ namespace UnityEngine
         internal bool active = true;
         string objectTag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -243,7 +239,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
         // Active objects only. A name with '/' is a path from a root: "A/B" is child B of root A.
@@ -314,22 +309,17 @@ namespace UnityEngine
         public string tag
         {
             get { return go.tag; }
-            set { go.tag = value; }
         }
 
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
         public Animation animation { get { return go.GetComponent<Animation>(); } }
-        public Collider collider { get { return go.GetComponent<Collider>(); } }
-        public ParticleSystem particleSystem { get { return go.GetComponent<ParticleSystem>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
     }
 
@@ -348,7 +338,7 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; }
+        internal Quaternion localRotation { get; set; }
         public Vector3 localScale { get; set; }
 
         // Setting the parent keeps the local values as they are.

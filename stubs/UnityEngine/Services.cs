@@ -120,7 +120,7 @@ namespace UnityEngine
         {
         }
 
-        public bool isDone { get; internal set; }
+        internal bool isDone { get; set; }
     }
 
     public static class Application
@@ -324,7 +324,7 @@ namespace UnityEngine
             task = Task.Run(() => Fetch(url));
         }
 
-        public bool isDone { get { lock (gate) return done; } }
+        internal bool isDone { get { lock (gate) return done; } }
 
         // Null on success; otherwise the network error or the HTTP status.
         public string error { get { lock (gate) return errorText; } }

@@ -11,28 +11,24 @@ namespace UnityEngine
         Loop = 2
     }
 
-    // Records the clip last asked for, and whether it plays until Stop.
+    // Records the clip last asked for.
     public class Animation : Behaviour
     {
         public WrapMode wrapMode { get; set; }
         public string lastPlayed { get; private set; }
-        public bool isPlaying { get; private set; }
 
         public void Play(string animation)
         {
             lastPlayed = animation;
-            isPlaying = true;
         }
 
         public void CrossFade(string animation)
         {
             lastPlayed = animation;
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -42,11 +38,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
