@@ -243,8 +243,12 @@ public class PlayerController : MonoBehaviour {
 		}
 	}
 
+	// A raid starts with the player standing idle at the gym's centre, touching nothing.
 	public void movePlayerToBattlePoint(){
-		// gap: battle
+		transform.position = Vector3.zero;
+		isWalking = false;
+		player_state = PlayerState.Idle;
+		touchedEquipmentTag = "";
 	}
 
 	public void hidePopupButtons(){
