@@ -1231,6 +1231,12 @@ public partial class _GameSaveLoad: MonoBehaviour
 		if(crewDescriptionText)
 			crewDescriptionText.text = "";
 	}
+	// A list filled again: the rows of every list removed (Reloadallscrolls), the area's content empty.
+	void startList(tk2dUIScrollableArea area){
+		Reloadallscrolls();
+		prefab = area;
+		prefab.ContentLength = 0;
+	}
 	// A row from rowPrefab (layout) in the list `prefab`, below the rows before it, the list's
 	// content as long as its rows; Reloadallscrolls removes it with the rows of every list.
 	void addListRow(tk2dUILayout rowPrefab){
@@ -1272,8 +1278,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}
 		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
 		inboxDetailsArray = (List<object>)reply["messages"];
-		Reloadallscrolls();
-		prefab = InboxScrollableArea;
+		startList(InboxScrollableArea);
 		foreach(IDictionary message in inboxDetailsArray){
 			addListRow(InboxPrefab);
 			setRowText("Name", (string)message["name"]);
@@ -1295,8 +1300,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}
 		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
 		gameManagerRef.battleLogList = (List<object>)reply["logs"];
-		Reloadallscrolls();
-		prefab = BattlelogScrollableArea;
+		startList(BattlelogScrollableArea);
 		foreach(IDictionary log in gameManagerRef.battleLogList){
 			addListRow(battlelogprefab);
 			if(Convert.ToInt32(log["raiderId"]) == gameManagerRef.serverUserID)
@@ -1322,8 +1326,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}
 		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
 		List<object> crews = (List<object>)reply["crews"];
-		Reloadallscrolls();
-		prefab = TopcrewScrollableArea;
+		startList(TopcrewScrollableArea);
 		for(int i = 0; i < crews.Count; i++){
 			IDictionary crew = (IDictionary)crews[i];
 			addListRow(topcrewprefab);
@@ -1348,8 +1351,7 @@ public partial class _GameSaveLoad: MonoBehaviour
 		}
 		IDictionary reply = (IDictionary)MiniJSON.Json.Deserialize(www.text);
 		List<object> players = (List<object>)reply["players"];
-		Reloadallscrolls();
-		prefab = TopplayerScrollableArea;
+		startList(TopplayerScrollableArea);
 		for(int i = 0; i < players.Count; i++){
 			IDictionary player = (IDictionary)players[i];
 			addListRow(topplayerprefab);
