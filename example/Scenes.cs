@@ -486,8 +486,9 @@ public static class Scenes
 	{
 		foreach (Component c in Components(root))
 		{
-			// PlayerController's references other than BaseFloor are what it picks up as the game runs
-			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly || c is PlayerController)
+			// PlayerController's references other than BaseFloor are what it picks up as the game runs;
+			// a DestroyGameObject holds texts only on the popups that use them (Popup)
+			if (c.GetType().Assembly != typeof(_GameSaveLoad).Assembly || c is PlayerController || c is DestroyGameObject)
 				continue;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{

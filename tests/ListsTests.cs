@@ -58,8 +58,7 @@ public class ListsTests
 			Crew(sam, kim);
 			sam.Do("send Code sendInboxMessage", "frames 1", "send InboxMessageBox(Clone) sendInboxMessage", "frames 2");
 			Assert.NotNull(Play.Find("InboxMessageBox(Clone)"));
-			// typed into the popup's text (another "nameText", the reload button's, comes first by name)
-			Play.Find("InboxMessageBox(Clone)").GetComponent<DestroyGameObject>().nameText.text = "Train at six & eat";
+			sam.Do("type nameText Train at six & eat");
 			sam.Do("send InboxMessageBox(Clone) sendInboxMessage", "frames 2");
 			Assert.Null(Play.Find("InboxMessageBox(Clone)"));
 			sam.Do("send Code inboxButton", "frames 2");
