@@ -7,7 +7,7 @@ public class BattleTests
 	// A new player signs in as a guest and goes through the tutorial's end.
 	static void SignIn(Play play, string name)
 	{
-		LoginTests.SignInAsGuest(play, name);
+		play.SignIn(name);
 		play.Do("send Tutorial(Clone) LoadStepFourteen", "frames 1");
 	}
 

@@ -9,19 +9,6 @@ using Xunit;
 // users directly (User.CrewId), as the crews' own requests would leave them.
 public class ChatTests
 {
-	// A new player signs in as a guest and reaches the gym.
-	static Play Enter(GameServer server, string name)
-	{
-		return new Play(server).SignIn(name);
-	}
-
-	// The device runs again: the game signs in as the same user and reaches the gym.
-	static void Back(Play play)
-	{
-		play.Restart();
-		play.Do("wait 4", "frames 3", "wait 1");
-	}
-
 	// A returning player, past the tutorial, opens the chat window.
 	static void OpenChat(Play play)
 	{
@@ -60,16 +47,16 @@ public class ChatTests
 	public void OpeningTheChatShowsGlobalChatOfBothPlayersInOrder()
 	{
 		using (GameServer server = Server())
-		using (Play sam = Enter(server, "Sam"))
+		using (Play sam = new Play(server).SignIn("Sam"))
 		{
 			OpenChat(sam);
 			Say(sam, "globalInput", "SendGlobalChat", "Hi all");
-			using (Play ann = Enter(server, "Ann"))
+			using (Play ann = new Play(server).SignIn("Ann"))
 			{
 				OpenChat(ann);
 				Say(ann, "globalInput", "SendGlobalChat", "Hello Sam");
 			}
-			Back(sam);
+			sam.Back();
 			Play.Game.isInTutorialMode = false;
 			sam.Do("send Code windowpopOut");
 			Assert.NotNull(Play.Find("ActivityIndicatorChat"));
@@ -89,7 +76,7 @@ public class ChatTests
 	public async Task ASentMessageReachesTheOtherPlayerMaskedAndAnEmptyOneIsNotSent()
 	{
 		using (GameServer server = Server())
-		using (Play sam = Enter(server, "Sam"))
+		using (Play sam = new Play(server).SignIn("Sam"))
 		{
 			OpenChat(sam);
 			Say(sam, "globalInput", "SendGlobalChat", "You Bitch");
@@ -97,7 +84,7 @@ public class ChatTests
 			Assert.Equal("", sam.Print("globalInput tk2dUITextInput text"));
 			sam.Do("click SendGlobalChat", "wait 1");
 			Assert.Single(Lines());
-			using (Play ann = Enter(server, "Ann"))
+			using (Play ann = new Play(server).SignIn("Ann"))
 			{
 				OpenChat(ann);
 				Assert.Equal(new[] { "Sam: You *****" }, Lines());
@@ -124,7 +111,7 @@ public class ChatTests
 	public void CrewChatShowsAndReachesOnlyTheCrew()
 	{
 		using (GameServer server = Server())
-		using (Play sam = Enter(server, "Sam"))
+		using (Play sam = new Play(server).SignIn("Sam"))
 		{
 			server.UserById(1).CrewId = 5;
 			OpenChat(sam);
@@ -135,7 +122,7 @@ public class ChatTests
 			Say(sam, "chatText", "SendCrewChat", "Crew only");
 			Assert.Equal(new[] { "Sam: Crew only" }, Lines());
 			Assert.Equal("5", Rows()[0].groupID);
-			using (Play ann = Enter(server, "Ann"))
+			using (Play ann = new Play(server).SignIn("Ann"))
 			{
 				server.UserById(2).CrewId = 5;
 				OpenChat(ann);
@@ -143,7 +130,7 @@ public class ChatTests
 				ann.Do("send Code showchatcrewwindow", "wait 1");
 				Assert.Equal(new[] { "Sam: Crew only" }, Lines());
 			}
-			using (Play bob = Enter(server, "Bob"))
+			using (Play bob = new Play(server).SignIn("Bob"))
 			{
 				OpenChat(bob);
 				bob.Do("send Code showchatcrewwindow", "wait 1");
@@ -165,18 +152,18 @@ public class ChatTests
 	{
 		using (GameServer server = Server())
 		{
-			using (Play ann = Enter(server, "Ann"))
+			using (Play ann = new Play(server).SignIn("Ann"))
 			{
 				server.UserById(1).CrewId = 5;
 				OpenChat(ann);
 				Say(ann, "globalInput", "SendGlobalChat", "From a crew");
 			}
-			using (Play bob = Enter(server, "Bob"))
+			using (Play bob = new Play(server).SignIn("Bob"))
 			{
 				OpenChat(bob);
 				Say(bob, "globalInput", "SendGlobalChat", "From nowhere");
 			}
-			using (Play sam = Enter(server, "Sam"))
+			using (Play sam = new Play(server).SignIn("Sam"))
 			{
 				OpenChat(sam);
 				Say(sam, "globalInput", "SendGlobalChat", "Me");
@@ -213,7 +200,7 @@ public class ChatTests
 	public void EachAbusiveWordIsMaskedWholeLongerFormsFirst()
 	{
 		using (GameServer server = Server())
-		using (Play sam = Enter(server, "Sam"))
+		using (Play sam = new Play(server).SignIn("Sam"))
 		{
 			OpenChat(sam);
 			Say(sam, "globalInput", "SendGlobalChat", "Fucking Fuck Motherfucker Asshole Ass class shit");

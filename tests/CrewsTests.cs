@@ -5,19 +5,6 @@ using Xunit;
 // Crews, with two players on one server stand-in: only one device runs at a time.
 public class CrewsTests
 {
-	// A new player signed in as a guest, in the gym.
-	static Play Player(GameServer server, string name)
-	{
-		return new Play(server).SignIn(name);
-	}
-
-	// The device started again: it signs in as the same user and reaches the gym.
-	static void Back(Play play)
-	{
-		play.Restart();
-		play.Do("wait 5");
-	}
-
 	// From the create page at level 10.
 	static void MakeCrew(Play owner, string name)
 	{
@@ -28,9 +15,9 @@ public class CrewsTests
 	// The other player applies from the join list; the owner answers from the rows of the periodic check.
 	static void ApplyAndAnswer(Play owner, Play other, string answer)
 	{
-		Back(other);
+		other.Back();
 		other.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 joinToGroup", "frames 2");
-		Back(owner);
+		owner.Back();
 		owner.Do("wait 6", "send Applicant2 " + answer, "frames 2");
 	}
 
@@ -41,7 +28,7 @@ public class CrewsTests
 	[Fact]
 	public void FromLevelTenTheCreatePageMakesACrewItsMakerOwns()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			Play.Game.PlayerLevel = 9;
 			owner.Do("send Code createGroupWindow", "frames 1");
@@ -64,10 +51,10 @@ public class CrewsTests
 	[Fact]
 	public void TheOtherPlayerFindsTheCrewByPartOfItsNameAndInTheJoinList()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			MakeCrew(owner, "Iron Lifters");
-			using (Play other = Player(owner.Server, "Kim"))
+			using (Play other = new Play(owner.Server).SignIn("Kim"))
 			{
 				other.Do("type searchgroupInput lift", "click SearchGroupButton", "frames 2");
 				CrewPrefabScript found = Play.Find("searchCrewBackground").GetComponentsInChildren<CrewPrefabScript>().Single();
@@ -88,20 +75,20 @@ public class CrewsTests
 	[Fact]
 	public void TheOwnerRejectsOrAcceptsAnApplicationAndItsRowGoes()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			MakeCrew(owner, "Iron Lifters");
-			using (Play other = Player(owner.Server, "Kim"))
+			using (Play other = new Play(owner.Server).SignIn("Kim"))
 			{
 				ApplyAndAnswer(owner, other, "rejectRequest");
 				Assert.Equal(0, User(owner, 2).CrewId);
 				owner.Do("wait 6");
 				Assert.Null(Play.Find("Applicant2"));
 
-				Back(other);
+				other.Back();
 				other.Do("send BaseFloor Invitefrnds 1", "frames 2");
 				Assert.Equal("kInvited", other.Print("BaseFloor _GameSaveLoad groupState"));
-				Back(owner);
+				owner.Back();
 				owner.Do("wait 6");
 				Assert.Equal("Kim", Play.Find("Applicant2").GetComponentsInChildren<tk2dTextMesh>()[0].text);
 				owner.Do("send Applicant2 acceptRequest", "frames 2");
@@ -117,13 +104,13 @@ public class CrewsTests
 	[Fact]
 	public void AMemberLeavesThroughTheLeaveButtonAndIsNoLongerCounted()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			MakeCrew(owner, "Iron Lifters");
-			using (Play other = Player(owner.Server, "Kim"))
+			using (Play other = new Play(owner.Server).SignIn("Kim"))
 			{
 				ApplyAndAnswer(owner, other, "acceptRequest");
-				Back(other);
+				other.Back();
 				other.Do("send Code showJoinCrewWindow", "frames 2");
 				Assert.Equal("3", other.Print("Crew1 ApplyButton joinBtnState"));
 				other.Do("send Crew1 joinToGroup", "frames 1", "send LeavingConfirmation(Clone) leaveGroup", "frames 2");
@@ -139,10 +126,10 @@ public class CrewsTests
 	[Fact]
 	public void ACrewsRowOpensItsDetailsAndClosingClearsThem()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			MakeCrew(owner, "Iron Lifters");
-			using (Play other = Player(owner.Server, "Kim"))
+			using (Play other = new Play(owner.Server).SignIn("Kim"))
 			{
 				ApplyAndAnswer(owner, other, "acceptRequest");
 				owner.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 viewClan", "frames 2");
@@ -165,19 +152,19 @@ public class CrewsTests
 	[Fact]
 	public void OnlyTheOwnerGetsTheApplicationsAndTheMessageControl()
 	{
-		using (Play owner = Player(null, "Sam"))
+		using (Play owner = new Play(null).SignIn("Sam"))
 		{
 			MakeCrew(owner, "Iron Lifters");
-			using (Play member = Player(owner.Server, "Kim"))
-			using (Play third = Player(owner.Server, "Lee"))
+			using (Play member = new Play(owner.Server).SignIn("Kim"))
+			using (Play third = new Play(owner.Server).SignIn("Lee"))
 			{
 				ApplyAndAnswer(owner, member, "acceptRequest");
 				owner.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 viewClan", "frames 2");
 				Assert.Equal("(1.0, 1.0, 1.0)", Scale(owner, "messageObject"));
 
-				Back(third);
+				third.Back();
 				third.Do("send BaseFloor Invitefrnds 1", "frames 2");
-				Back(member);
+				member.Back();
 				member.Do("wait 6");
 				Assert.False(Play.Game.amIGroupOwner);
 				Assert.Equal("kAlreadyInGroup", member.Print("BaseFloor _GameSaveLoad groupState"));
@@ -187,7 +174,7 @@ public class CrewsTests
 				member.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 viewClan", "frames 2");
 				Assert.Equal("(0.0, 0.0, 0.0)", Scale(member, "messageObject"));
 
-				Back(owner);
+				owner.Back();
 				owner.Do("wait 6");
 				Assert.True(Play.Game.amIGroupOwner);
 				Assert.NotNull(Play.Find("Applicant3"));

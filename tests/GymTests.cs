@@ -8,7 +8,7 @@ public class GymTests
 	{
 		using (Play play = new Play())
 		{
-			LoginTests.SignInAsGuest(play);
+			play.SignIn();
 			SingletonClass game = Play.Game;
 			Assert.Equal(1, game.PlayerLevel);
 			Assert.Equal(250, game.PlayerCoins);
@@ -28,7 +28,7 @@ public class GymTests
 	{
 		using (Play play = new Play())
 		{
-			LoginTests.SignInAsGuest(play);
+			play.SignIn();
 			play.Do("send Code ShowGymshopBgPage", "send Item302 Buyitems", "send Item302 useItems", "click BaseFloor", "frames 1");
 			Assert.Equal("Used", Play.Game.availableEquipments["Cycle"]);
 			play.Do("send BaseFloor unlockAchievement Use squats", "send BaseFloor saveDataToServer x", "frames 1");
@@ -71,7 +71,7 @@ public class GymTests
 	{
 		using (Play play = new Play())
 		{
-			LoginTests.SignInAsGuest(play);
+			play.SignIn();
 			SingletonClass game = Play.Game;
 			foreach (string key in new[] { "Dumbell", "Threadmill", "ShoulderPress", "LegPress", "Squats", "BenchPress", "PunchBag" })
 				game.availableEquipments[key] = "Available";

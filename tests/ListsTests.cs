@@ -6,20 +6,6 @@ using Xunit;
 // device runs at a time.
 public class ListsTests
 {
-	static Play Player(GameServer server, string name)
-	{
-		Play play = new Play(server);
-		LoginTests.SignInAsGuest(play, name);
-		return play;
-	}
-
-	// The device started again: it signs in as the same user and reaches the gym.
-	static void Back(Play play)
-	{
-		play.Restart();
-		play.Do("wait 5");
-	}
-
 	// A crew made from the create page at level 10.
 	static void MakeCrew(Play owner, string name)
 	{
@@ -30,11 +16,11 @@ public class ListsTests
 	// Sam makes crew crewId and Kim (user 2) joins it: Kim applies from the join list, Sam accepts.
 	static void Crew(Play sam, Play kim, int crewId = 1)
 	{
-		Back(sam);
+		sam.Back();
 		MakeCrew(sam, "Iron Lifters");
-		Back(kim);
+		kim.Back();
 		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew" + crewId + " joinToGroup", "frames 2");
-		Back(sam);
+		sam.Back();
 		sam.Do("wait 6", "send Applicant2 acceptRequest", "frames 2");
 	}
 
@@ -48,8 +34,8 @@ public class ListsTests
 	[Fact]
 	public void TheCrewOwnersMessageReachesTheMembersInbox()
 	{
-		using (Play sam = Player(null, "Sam"))
-		using (Play kim = Player(sam.Server, "Kim"))
+		using (Play sam = new Play(null).SignIn("Sam"))
+		using (Play kim = new Play(sam.Server).SignIn("Kim"))
 		{
 			kim.Do("send Code inboxButton", "frames 2");
 			Assert.Equal("No messages", kim.Print("inboxMessage EasyFontTextMesh Text"));
@@ -64,7 +50,7 @@ public class ListsTests
 			sam.Do("send Code inboxButton", "frames 2");
 			Assert.Empty(Rows("InboxScrollableArea"));
 
-			Back(kim);
+			kim.Back();
 			kim.Do("send Code inboxButton", "frames 2");
 			Assert.Equal(new[] { "Sam Train at six & eat" }, Rows("InboxScrollableArea", "Name", "Message"));
 			Assert.Equal("", kim.Print("inboxMessage EasyFontTextMesh Text"));
@@ -75,7 +61,7 @@ public class ListsTests
 	[Fact]
 	public void AfterARaidBothPlayersLogsListItWithTheDestroyedEquipmentsSprite()
 	{
-		using (Play ann = Player(null, "Ann"))
+		using (Play ann = new Play(null).SignIn("Ann"))
 		{
 			ann.Do("send Code Logwindow", "frames 2");
 			Assert.Equal("No battles yet", ann.Print("battleLogMessage EasyFontTextMesh Text"));
@@ -84,7 +70,7 @@ public class ListsTests
 			Object.Instantiate(Resources.Load("Models/Equipments/Dumbell"));
 			Play.Game.equipmentDumbellHealth = 1;
 			ann.Do("send BaseFloor saveDataToServer x", "frames 1");
-			using (Play sam = Player(ann.Server, "Sam"))
+			using (Play sam = new Play(ann.Server).SignIn("Sam"))
 			{
 				sam.Do("send Tutorial(Clone) LoadStepFourteen", "frames 1", "send Code VsButton", "send Code EnterBattle", "frames 3",
 					"trigger enter Dumbell(Clone) PlayerObject", "trigger enter BattlePoint PlayerObject", "frames 1",
@@ -97,7 +83,7 @@ public class ListsTests
 				Assert.Equal("(0.5, 0.5, 1.0)", row.FindChild("Dumbell").localScale.ToString());
 				Assert.Equal("(0.0, 0.0, 0.0)", row.FindChild("Cycle").localScale.ToString());
 
-				Back(ann);
+				ann.Back();
 				ann.Do("send Code Logwindow", "frames 2", "send Code inboxButton", "frames 2", "send Code battlelogButton", "frames 2");
 				Assert.Equal(new[] { "Sam raided you 35" }, Rows("BattlelogScrollableArea", "Name", "Coins"));
 				Assert.False(sam.Printed("Exception") || ann.Printed("Exception"));
@@ -108,9 +94,9 @@ public class ListsTests
 	[Fact]
 	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsByMembersWithoutDuplicateRows()
 	{
-		using (Play sam = Player(null, "Sam"))
-		using (Play kim = Player(sam.Server, "Kim"))
-		using (Play ann = Player(sam.Server, "Ann"))
+		using (Play sam = new Play(null).SignIn("Sam"))
+		using (Play kim = new Play(sam.Server).SignIn("Kim"))
+		using (Play ann = new Play(sam.Server).SignIn("Ann"))
 		{
 			// Ann's crew, the older, has one member; Ann has no saved game to rank
 			MakeCrew(ann, "Steel");
@@ -118,7 +104,7 @@ public class ListsTests
 			Play.Game.PlayerLevel = 10;
 			Play.Game.PlayerXP = 900;
 			sam.Do("send BaseFloor saveDataToServer x", "frames 2");
-			Back(kim);
+			kim.Back();
 			Play.Game.PlayerLevel = 12;
 			kim.Do("send BaseFloor saveDataToServer x", "frames 2");
 

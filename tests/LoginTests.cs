@@ -4,8 +4,6 @@ using Xunit;
 
 public class LoginTests
 {
-	public static void SignInAsGuest(Play play, string name = "Sam") => play.SignIn(name);
-
 	[Fact]
 	public void GuestSignsInAndReachesTheGym()
 	{
@@ -89,7 +87,7 @@ public class LoginTests
 	{
 		using (Play guest = new Play())
 		{
-			SignInAsGuest(guest);
+			guest.SignIn();
 			guest.Restart();
 			guest.Do("wait 4", "frames 3", "wait 1");
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
@@ -110,7 +108,7 @@ public class LoginTests
 		{
 			play.Do("wait 4", "send BaseFloor ReceiveDeviceHexToken tok1");
 			Assert.Equal("tok1", PlayerPrefs.GetString("HexToken"));
-			SignInAsGuest(play);
+			play.SignIn();
 			Assert.Equal("tok1", play.Server.UserById(1).PushId);
 			play.Do("send BaseFloor ReceiveDeviceHexToken tok2");
 			Assert.Equal("tok2", play.Server.UserById(1).DeviceId);
@@ -122,7 +120,7 @@ public class LoginTests
 	{
 		using (Play play = new Play())
 		{
-			SignInAsGuest(play);
+			play.SignIn();
 			play.Do("send ReloadButton reloadGame", "send BaseFloor changePlayerState 7");
 			Assert.Equal(7, Play.Game.PlayerState);
 			Assert.True(play.Output.Count(line => line.Contains("calling createplayer")) >= 2);

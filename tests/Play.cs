@@ -42,6 +42,13 @@ public sealed class Play : IDisposable
 		return Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText " + name, "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
 	}
 
+	// The device started again: the game signs in as the same user and reaches the gym.
+	public Play Back()
+	{
+		Restart();
+		return Do("wait 4", "frames 3", "wait 1");
+	}
+
 	// Runs host commands, one a line.
 	public Play Do(params string[] commands)
 	{

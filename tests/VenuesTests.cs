@@ -11,7 +11,7 @@ public class VenuesTests
 	static Play NewPlayerInGym()
 	{
 		Play play = new Play();
-		LoginTests.SignInAsGuest(play);
+		play.SignIn();
 		return play;
 	}
 
