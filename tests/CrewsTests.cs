@@ -6,7 +6,7 @@ using Xunit;
 public class CrewsTests
 {
 	// From the create page at level 10.
-	static void MakeCrew(Play owner, string name)
+	internal static void MakeCrew(Play owner, string name)
 	{
 		Play.Game.PlayerLevel = 10;
 		owner.Do("send Code createGroupWindow", "type groupinput " + name, "type groupDescriptionInput Heavy days", "click CreateGroupButton", "frames 2");

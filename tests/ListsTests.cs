@@ -6,18 +6,11 @@ using Xunit;
 // device runs at a time.
 public class ListsTests
 {
-	// A crew made from the create page at level 10.
-	static void MakeCrew(Play owner, string name)
-	{
-		Play.Game.PlayerLevel = 10;
-		owner.Do("send Code createGroupWindow", "type groupinput " + name, "click CreateGroupButton", "frames 2");
-	}
-
 	// Sam makes crew crewId and Kim (user 2) joins it: Kim applies from the join list, Sam accepts.
 	static void Crew(Play sam, Play kim, int crewId = 1)
 	{
 		sam.Back();
-		MakeCrew(sam, "Iron Lifters");
+		CrewsTests.MakeCrew(sam, "Iron Lifters");
 		kim.Back();
 		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew" + crewId + " joinToGroup", "frames 2");
 		sam.Back();
@@ -99,7 +92,7 @@ public class ListsTests
 		using (Play ann = new Play(sam.Server).SignIn("Ann"))
 		{
 			// Ann's crew, the older, has one member; Ann has no saved game to rank
-			MakeCrew(ann, "Steel");
+			CrewsTests.MakeCrew(ann, "Steel");
 			Crew(sam, kim, 2);
 			Play.Game.PlayerLevel = 10;
 			Play.Game.PlayerXP = 900;
