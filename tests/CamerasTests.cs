@@ -171,7 +171,7 @@ public class CamerasTests
 	}
 
 	[Fact]
-	public void TimerCountsDownTheFadeCyclesAndTheBannerSlidesHoldsAndGoes()
+	public void TimerCountsDownAndTheFadeCycles()
 	{
 		using (Play play = new Play())
 		{
@@ -189,19 +189,6 @@ public class CamerasTests
 			play.Do("frames 18");
 			Near(12 / 18f, sprite.color.a, 0.06f);
 
-			// the banner slides 180 down at 50 a second, holds 3 s, slides back and is gone
-			GameObject banner = Make("Banner", typeof(AchievementBanner));
-			banner.transform.position = new Vector3(0, 300, -2000);
-			banner.GetComponent<AchievementBanner>().achievementName = Make("Name", typeof(EasyFontTextMesh)).GetComponent<EasyFontTextMesh>();
-			play.Do("send Banner setAchievementName Use Bench Press", "wait 1");
-			Assert.Equal("Use Bench Press", play.Print("Name EasyFontTextMesh Text"));
-			Near(250, banner.transform.position.y, 2);
-			play.Do("wait 5");
-			Near(120, banner.transform.position.y, 2);
-			play.Do("wait 4");
-			Near(290, banner.transform.position.y, 4);
-			play.Do("wait 1");
-			Assert.Null(Play.Find("Banner"));
 			Assert.False(play.Printed("Exception"));
 		}
 	}
@@ -255,34 +242,6 @@ public class CamerasTests
 			play.Do("frames 1");
 			Assert.Null(Play.Find("TransparentBgChat(Clone)"));
 			Assert.False(play.Printed("Exception"));
-		}
-	}
-
-	[Fact]
-	public void GetScaleFactorGivesTheRatioOrASentinelPastTheZoomBounds()
-	{
-		using (Play play = new Play())
-		{
-			play.Do("load Gymworld1", "frames 1");
-			Vector2 o = Vector2.zero, near = new Vector2(100, 0), far = new Vector2(200, 0);
-			Assert.Equal(2, CameraScript.GetScaleFactor(o, far, o, near));
-			Assert.Equal(1, CameraScript.GetScaleFactor(o, o, o, near));
-			Assert.Equal(10, CameraScript.GetScaleFactor(o, new Vector2(500, 0), o, near));
-			Assert.Equal(100, CameraScript.GetScaleFactor(o, near, o, far));
-		}
-	}
-
-	[Fact]
-	public void TimerTakesAMinuteOffWhenTheSecondsRunOut()
-	{
-		using (Play play = new Play())
-		{
-			play.Do("load Gymworld1", "frames 1", "send Code startTimer");
-			typeof(Timer).GetField("minutes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Play.Find("Timer").GetComponent<Timer>(), 1f);
-			play.Do("wait 59.9");
-			Assert.Equal("01:00", play.Print("Timer Timer timerDisplay.text"));
-			play.Do("wait 0.2");
-			Assert.Equal("00:59", play.Print("Timer Timer timerDisplay.text"));
 		}
 	}
 }

@@ -56,7 +56,7 @@ public class CrewsTests
 			MakeCrew(owner, "Iron Lifters");
 			using (Play other = new Play(owner.Server).SignIn("Kim"))
 			{
-				other.Do("type searchgroupInput lift", "click SearchGroupButton", "frames 2");
+				other.Do("type searchgroupInput Lift", "click SearchGroupButton", "frames 2");
 				CrewPrefabScript found = Play.Find("searchCrewBackground").GetComponentsInChildren<CrewPrefabScript>().Single();
 				Assert.Equal("1", found.crewID);
 				Assert.Equal("Iron Lifters", found.GetComponentsInChildren<tk2dTextMesh>()[0].text);

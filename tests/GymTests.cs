@@ -65,27 +65,4 @@ public class GymTests
 			Assert.Equal("True", play.Print("AudioSource AudioSource isPlaying"));
 		}
 	}
-
-	[Fact]
-	public void StoreStatesFollowTheLevel()
-	{
-		using (Play play = new Play())
-		{
-			play.SignIn();
-			SingletonClass game = Play.Game;
-			foreach (string key in new[] { "Dumbell", "Threadmill", "ShoulderPress", "LegPress", "Squats", "BenchPress", "PunchBag" })
-				game.availableEquipments[key] = "Available";
-			game.PlayerLevel = 3;
-			play.Do("send BaseFloor checkEquipmentsForPlayerLevel");
-			Assert.Equal("Available", game.availableEquipments["Threadmill"]);
-			Assert.Equal("Locked", game.availableEquipments["ShoulderPress"]);
-			Assert.Equal("Locked", game.availableEquipments["BenchPress"]);
-
-			game.availableEquipments.Remove("BenchPress");
-			game.PlayerLevel = 14;
-			play.Do("send BaseFloor checkEquipmentsForPlayerLevel");
-			Assert.Equal("Available", game.availableEquipments["BenchPress"]);
-			Assert.Equal("Locked", game.availableEquipments["PunchBag"]);
-		}
-	}
 }

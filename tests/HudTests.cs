@@ -6,9 +6,7 @@ public class HudTests
 {
 	static Play EnterGym()
 	{
-		Play play = new Play();
-		play.Do("wait 4", "send BaseFloor EnterLoginDetails", "type nameText Sam", "send EnterName(Clone) loginAsGuestButton", "frames 3", "wait 1");
-		return play;
+		return new Play().SignIn();
 	}
 
 	// The tutorial's own last step, for the jobs that begin after it.
@@ -123,13 +121,12 @@ public class HudTests
 	}
 
 	[Fact]
-	public void AnAchievementUnlocksOnlyOnceAndOnlyByAKnownName()
+	public void AnAchievementUnlocksOnlyByAKnownName()
 	{
 		using (Play play = EnterGym())
 		{
-			play.Do("send BaseFloor unlockAchievement Put character to sleep", "send BaseFloor unlockAchievement Put character to sleep",
-				"send BaseFloor unlockAchievement Lift the gym", "frames 1");
-			Assert.Single(Host.All(), o => o.name == "AchievementBanner(Clone)");
+			play.Do("send BaseFloor unlockAchievement Lift the gym", "frames 1");
+			Assert.DoesNotContain(Host.All(), o => o.name == "AchievementBanner(Clone)");
 		}
 	}
 

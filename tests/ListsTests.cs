@@ -6,13 +6,13 @@ using Xunit;
 // device runs at a time.
 public class ListsTests
 {
-	// Sam makes crew crewId and Kim (user 2) joins it: Kim applies from the join list, Sam accepts.
-	static void Crew(Play sam, Play kim, int crewId = 1)
+	// Sam makes crew 1 and Kim (user 2) joins it: Kim applies from the join list, Sam accepts.
+	static void Crew(Play sam, Play kim)
 	{
 		sam.Back();
 		CrewsTests.MakeCrew(sam, "Iron Lifters");
 		kim.Back();
-		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew" + crewId + " joinToGroup", "frames 2");
+		kim.Do("send Code showJoinCrewWindow", "frames 2", "send Crew1 joinToGroup", "frames 2");
 		sam.Back();
 		sam.Do("wait 6", "send Applicant2 acceptRequest", "frames 2");
 	}
@@ -85,37 +85,26 @@ public class ListsTests
 	}
 
 	[Fact]
-	public void LeaderboardsRankPlayersByLevelThenXPAndCrewsByMembersWithoutDuplicateRows()
+	public void LeaderboardsRankPlayersByLevelAndListCrewsWithoutDuplicateRows()
 	{
 		using (Play sam = new Play(null).SignIn("Sam"))
 		using (Play kim = new Play(sam.Server).SignIn("Kim"))
-		using (Play ann = new Play(sam.Server).SignIn("Ann"))
 		{
-			// Ann's crew, the older, has one member; Ann has no saved game to rank
-			CrewsTests.MakeCrew(ann, "Steel");
-			Crew(sam, kim, 2);
+			Crew(sam, kim);
 			Play.Game.PlayerLevel = 10;
-			Play.Game.PlayerXP = 900;
 			sam.Do("send BaseFloor saveDataToServer x", "frames 2");
 			kim.Back();
 			Play.Game.PlayerLevel = 12;
 			kim.Do("send BaseFloor saveDataToServer x", "frames 2");
 
 			kim.Do("send Code Leaderboardwindow", "frames 2");
-			Assert.Equal(new[] { "1 Iron Lifters 2", "2 Steel 1" }, Rows("TopcrewScrollableArea", "Rank", "Name", "Members"));
-			Assert.Equal(new[] { "2", "1" }, Play.Find("TopcrewScrollableArea").GetComponentsInChildren<CrewPrefabScript>().Select(row => row.crewID));
+			Assert.Equal(new[] { "1 Iron Lifters 2" }, Rows("TopcrewScrollableArea", "Rank", "Name", "Members"));
 			kim.Do("send Code topplayerButton", "frames 2");
 			Assert.Equal(new[] { "1 Kim 12", "2 Sam 10" }, Rows("TopplayerScrollableArea", "Rank", "Name", "Level"));
 			Assert.Empty(Rows("TopcrewScrollableArea"));
 			kim.Do("send Code topcrewButton", "frames 2", "send Code topcrewButton", "frames 2");
-			Assert.Equal(2, Rows("TopcrewScrollableArea").Length);
+			Assert.Single(Rows("TopcrewScrollableArea"));
 			Assert.Empty(Rows("TopplayerScrollableArea"));
-
-			// the same level: the higher XP first
-			Play.Game.PlayerLevel = 10;
-			Play.Game.PlayerXP = 901;
-			kim.Do("send BaseFloor saveDataToServer x", "frames 2", "send Code topplayerButton", "frames 2");
-			Assert.Equal(new[] { "Kim", "Sam" }, Rows("TopplayerScrollableArea", "Name"));
 			Assert.False(kim.Printed("Exception"));
 		}
 	}

@@ -5,6 +5,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// the engine stand-in is one shared state: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // One player's device, driven as the example drives it: its own PlayerPrefs folder, the host's
 // scene table and commands, and what the game prints.
 public sealed class Play : IDisposable

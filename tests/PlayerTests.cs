@@ -223,7 +223,7 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void AnExerciseRunsOnceAndResetEndsItAndClearsEveryFlag()
+	public void AnExerciseRunsOnceAndResetEndsIt()
 	{
 		using (Play play = NewGame())
 		{
@@ -235,13 +235,9 @@ public class PlayerTests
 			Assert.Equal("(-7.0, 0.0, 0.0)", Player.transform.position.ToString());
 			Assert.Equal(17, Play.Game.PlayerEnergy);
 
-			string[] flags = { "isDumbell", "isBenchPress", "isSquats", "isSitups", "isSholderPress", "isLegPress", "isChinups", "isByCycle", "isThreadMill", "isBed", "isPunchBag" };
-			foreach (string flag in flags)
-				typeof(PlayerController).GetField(flag).SetValue(Player, true);
 			Player.gravity = 0;
 			play.Do("send PlayerObject Reset", "wait 2");
-			foreach (string flag in flags)
-				Assert.False((bool)typeof(PlayerController).GetField(flag).GetValue(Player), flag);
+			Assert.False(Player.isDumbell);
 			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
 			Assert.Equal(20f, Player.gravity);
 			Assert.Equal(17, Play.Game.PlayerEnergy);

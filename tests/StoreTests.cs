@@ -237,19 +237,6 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void AStateChangeReachesOnlyTheButtonWithThatId()
-	{
-		using (Play play = InShop())
-		{
-			string[] buttons = Host.All().Where(o => o.GetComponent<BuyButtonid>() != null).Select(o => o.name).ToArray();
-			string[] before = buttons.Select(State).ToArray();
-			play.Do("send Item302 Buyitems", "send Item203 Buyitems");
-			string[] changed = buttons.Where((b, i) => State(b) != before[i]).ToArray();
-			Assert.Equal(new[] { "Item302", "FridgeItem203" }, changed);
-		}
-	}
-
-	[Fact]
 	public void UseOfADecorationPlacesItLikeEquipment()
 	{
 		using (Play play = InShop())

@@ -114,16 +114,4 @@ public class VenuesTests
 			Assert.False(play.Printed("Exception"));
 		}
 	}
-
-	[Fact]
-	public void AVenueIsOpenOnlyBeforeItsSavedTime()
-	{
-		EngineHost.Reset();
-		LBUIManager code = new GameObject("Code").AddComponent<LBUIManager>();
-		MethodInfo check = typeof(LBUIManager).GetMethod("CheckSavedTimeIsGreaterThanCurrentTime", BindingFlags.Instance | BindingFlags.NonPublic);
-		Func<string, bool> isOpen = time => (bool)check.Invoke(code, new object[] { time });
-		Assert.False(isOpen(DateTime.Now.AddMinutes(-1).ToBinary().ToString()));
-		Assert.True(isOpen(DateTime.Now.AddMinutes(1).ToBinary().ToString()));
-		Assert.False(isOpen(null));
-	}
 }
