@@ -47,26 +47,49 @@ public class PlayerTests
 			play.Do("trigger exit Dumbell(Clone) PlayerObject");
 			Assert.False(Player.isDumbell);
 
-			// out of energy and hunger nothing starts
+			// out of hunger nothing starts, whatever the energy; eating fills it
+			game.PlayerEnergy = 20;
 			play.Do("trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject");
 			Assert.False(Player.isDumbell);
 			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
-			play.Do("trigger exit Dumbell(Clone) PlayerObject");
+			play.Do("trigger exit Dumbell(Clone) PlayerObject", "send FridgeItem201 useItems");
+			Assert.Equal(10, game.PlayerHunger);
 
-			game.PlayerEnergy = 20;
-			game.PlayerHunger = 20;
 			GameObject press = Place("ShoulderPress", 8, 0);
 			play.Do("click ShoulderPress(Clone)", "wait 4", "trigger enter ShoulderPress(Clone) PlayerObject", "trigger enter SholderPressPlayPoint PlayerObject");
 			Assert.Equal(PlayerController.PlayerState.doingExercise, Player.player_state);
 			Assert.Equal("ShoulderpressAnim", press.animation.lastPlayed);
 			Assert.Equal(WrapMode.Loop, press.animation.wrapMode);
 			play.Do("wait 2.5");
-			Assert.Equal(18, game.PlayerEnergy);
+			Assert.Equal(28, game.PlayerEnergy);
 			// walking off ends it
 			play.Do("trigger exit ShoulderPress(Clone) PlayerObject", "wait 2");
 			Assert.False(Player.isSholderPress);
 			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
-			Assert.Equal(18, game.PlayerEnergy);
+			Assert.Equal(28, game.PlayerEnergy);
+			NoException(play);
+		}
+	}
+
+	// XP past 100, from food and from the exercise tick alike, raises the level by one and keeps
+	// what is over; the store comes to the new level, with a bought energy drink held.
+	[Fact]
+	public void XPPast100RaisesTheLevelAndTheStore()
+	{
+		using (Play play = NewGame())
+		{
+			SingletonClass game = Play.Game;
+			game.PlayerXP = 97;
+			play.Do("send FridgeItem201 useItems");
+			Assert.Equal(new[] { 2, 2, 2 }, new[] { game.PlayerLevel, game.PlayerMaxLevel, game.PlayerXP });
+			Assert.Equal("Available", game.availableEquipments["Dumbell"]);
+
+			play.Do("send Code ShowGymshopBgPage", "send Item205 Buyitems");
+			game.PlayerXP = 99;
+			Place("Dumbell", -8, 0);
+			play.Do("click Dumbell(Clone)", "wait 2", "trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject", "wait 1.5");
+			Assert.Equal(new[] { 3, 0, 1 }, new[] { game.PlayerLevel, game.PlayerXP, game.energyDrinkCount });
+			Assert.True(Play.Find("Item309").transform.FindChild("Buy").gameObject.activeSelf);
 			NoException(play);
 		}
 	}

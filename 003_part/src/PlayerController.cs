@@ -186,14 +186,11 @@ public class PlayerController : MonoBehaviour {
 			gameManagerRef.PlayerEnergy -= exercisePoints;
 			gameManagerRef.PlayerHunger -= exercisePoints;
 			gameManagerRef.PlayerMuscle += exercisePoints;
-			gameManagerRef.PlayerXP += exercisePoints;
+			baseFloorObj.SendMessage("addXP", exercisePoints);
 			gameManagerRef.PlayerFat -= exercisePoints;
 			// The stats run from 0 to 100.
 			if(gameManagerRef.PlayerMuscle > 100){
 				gameManagerRef.PlayerMuscle = 100;
-			}
-			if(gameManagerRef.PlayerXP > 100){
-				gameManagerRef.PlayerXP = 100;
 			}
 			if(gameManagerRef.PlayerFat < 0){
 				gameManagerRef.PlayerFat = 0;

@@ -942,11 +942,11 @@ using System.Collections;
 		"MuscleBoosterPills", "Pizza", "Steak", "ProteinShake", "Water"};
 	static readonly string[] equipmentKeys = {"BenchPress", "Cycle", "Chinups", "Situps", "Dumbell", "LegPress",
 		"ShoulderPress", "Squats", "Threadmill", "PunchBag"};
-	// What eating one food does to energy, fat, muscle and XP, in the order of foodKeys. Each stat
-	// stays within 0 to 100.
+	// What eating one food does to energy, fat, muscle, XP and hunger, in the order of foodKeys. Each
+	// stat stays within 0 to 100; XP past 100 raises the level (addXP).
 	static readonly int[,] foodEffects = {
-		{10, 5, 0, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {20, 0, 0, 5}, {0, -10, 0, 5},
-		{0, 0, 10, 5}, {10, 5, 0, 5}, {10, 5, 0, 5}, {10, 0, 10, 5}, {5, 0, 0, 0}};
+		{10, 5, 0, 5, 10}, {10, 5, 0, 5, 10}, {10, 5, 0, 5, 10}, {10, 5, 0, 5, 10}, {20, 0, 0, 5, 0}, {0, -10, 0, 5, 0},
+		{0, 0, 10, 5, 0}, {10, 5, 0, 5, 10}, {10, 5, 0, 5, 10}, {10, 0, 10, 5, 10}, {5, 0, 0, 0, 0}};
 
 	// Sends a state to the store button with that tag among the buttons under the scroll area.
 	void changeStateOfStoreButton(string scrollArea, int tag, string state){
@@ -1012,6 +1012,28 @@ using System.Collections;
 		}
 		return stat;
 	}
+	// XP runs from 0 to 100, as the HUD's bar shows it: a gain that reaches 100 raises the level by
+	// one, XP keeps what is over 100, and the store is brought to the new level.
+	void addXP(int change){
+		gameManagerRef.PlayerXP += change;
+		if(gameManagerRef.PlayerXP < 100){
+			return;
+		}
+		gameManagerRef.PlayerXP -= 100;
+		gameManagerRef.PlayerLevel++;
+		gameManagerRef.PlayerMaxLevel = gameManagerRef.PlayerLevel;
+		// checkEquipmentsForPlayerLevel adds the bought foods at its end, where they must be absent,
+		// while its level cases add each food unlocked so far: the held counts wait aside meanwhile.
+		int[] held = new int[foodKeys.Length];
+		for(int i = 0; i < foodKeys.Length; i++){
+			held[i] = changeFoodCount(foodKeys[i], 0);
+			changeFoodCount(foodKeys[i], -held[i]);
+		}
+		checkEquipmentsForPlayerLevel();
+		for(int i = 0; i < foodKeys.Length; i++){
+			changeFoodCount(foodKeys[i], held[i]);
+		}
+	}
 	/// <summary>
 	/// The "Use" of an owned item, by buyItem's tags (tag / 100 is the block). Equipment and
 	/// decorations are placed: the new object becomes the player's current equipment, placed by
@@ -1038,7 +1060,8 @@ using System.Collections;
 				gameManagerRef.PlayerEnergy = addToStat(gameManagerRef.PlayerEnergy, foodEffects[i, 0]);
 				gameManagerRef.PlayerFat = addToStat(gameManagerRef.PlayerFat, foodEffects[i, 1]);
 				gameManagerRef.PlayerMuscle = addToStat(gameManagerRef.PlayerMuscle, foodEffects[i, 2]);
-				gameManagerRef.PlayerXP = addToStat(gameManagerRef.PlayerXP, foodEffects[i, 3]);
+				gameManagerRef.PlayerHunger = addToStat(gameManagerRef.PlayerHunger, foodEffects[i, 4]);
+				addXP(foodEffects[i, 3]);
 				activateFoodItemOnFridge(food);
 				if(gameManagerRef.isInTutorialMode && gameManagerRef.tutorialStep == 7){
 					gameManagerRef.tutorialStep++;
