@@ -33,12 +33,13 @@ public class BattleTests
 		}
 	}
 
-	// The rival Ann (user 1) saves a gym holding a dumbbell rack of that health and level; then the
-	// raider Sam (user 2) signs in on the same server.
+	// The rival Ann (user 1) saves a gym holding a dumbbell rack of that health and level, and a TV;
+	// then the raider Sam (user 2) signs in on the same server.
 	static Play Raider(Play rival, int health = 100, int level = 1, int guard = 0)
 	{
 		SignIn(rival, "Ann");
 		Object.Instantiate(Resources.Load("Models/Equipments/Dumbell"));
+		Object.Instantiate(Resources.Load("Models/Decorations/Decoration_TV"));
 		Play.Game.equipmentDumbellHealth = health;
 		Play.Game.equipmentDumbellLevel = level;
 		Play.Game.isSecurityGuardPresent = guard;
@@ -112,8 +113,11 @@ public class BattleTests
 		using (Play raider = Raider(rival, health: 1))
 		{
 			GameObject ownCycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
+			GameObject ownStatue = (GameObject)Object.Instantiate(Resources.Load("Models/Decorations/Decoration_Statue1"));
 			int coins = Play.Game.PlayerCoins;
 			AttackTheRack(raider);
+			Assert.False(ownStatue.activeSelf);
+			Assert.True(Play.Find("Decoration_TV(Clone)").activeSelf);
 			raider.Do("wait 2.5");
 			Assert.Equal("(0.0, 0.0, 0.0)", raider.Print("battleResultScreen GameObject transform.localScale"));
 			Assert.Equal("(1.0, 1.0, 1.0)", raider.Print("Timer GameObject transform.localScale"));
@@ -127,12 +131,14 @@ public class BattleTests
 
 			raider.Do("send Code backFromBattleButton", "frames 1");
 			Assert.True(ownCycle.activeSelf);
+			Assert.True(ownStatue.activeSelf);
 			Assert.Null(Play.Find("Dumbell(Clone)"));
+			Assert.Null(Play.Find("Decoration_TV(Clone)"));
 			Assert.Equal(coins - 10 + 35, Play.Game.PlayerCoins);
 			Assert.Equal(1, Play.Game.equipmentDumbellLevel);
 			Assert.False(Play.Game.isVisitingOthersGym);
 			Assert.Equal(0, PlayerPrefs.GetInt("BattleStarted"));
-			Assert.Equal("[Cycle]", raider.Print("BaseFloor _GameSaveLoad currentEquipments"));
+			Assert.Equal("[Cycle, Decoration_Statue1]", raider.Print("BaseFloor _GameSaveLoad currentEquipments"));
 
 			// the timer's end ends the next raid by itself
 			raider.Do("send Code EnterBattle", "frames 3", "wait 59");

@@ -52,6 +52,27 @@ public class GymTests
 	}
 
 	[Fact]
+	public void PlacedDecorationAndBoughtGuardComeBackOnTheNextStart()
+	{
+		using (Play play = new Play())
+		{
+			play.SignIn().Do("send Tutorial(Clone) LoadStepFourteen", "frames 1");
+			Play.Game.PlayerCoins = 350;
+			play.Do("send Code ShowGymshopBgPage", "send Item107 Buyitems", "send Item107 useItems", "mouse 300 200 down", "mouse 300 200 up",
+				"send Code ShowGymshopBgPage", "send Item505 Buyitems", "send BaseFloor saveDataToServer x", "frames 1");
+			Vector3 spot = Play.Find("Decoration_Medium_speaker1(Clone)").transform.position;
+			Assert.NotEqual(Vector3.zero, spot);
+
+			play.Back();
+			Assert.Equal(spot, Play.Find("Decoration_Medium_speaker1(Clone)").transform.position);
+			Assert.Equal("[Decoration_Medium_speaker1]", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
+			Assert.Equal(30, Play.Game.isSecurityGuardPresent);
+			Assert.True(Play.Find("securityGuardObject").activeSelf);
+			Assert.False(Play.Find("Item505").activeSelf);
+		}
+	}
+
+	[Fact]
 	public void MusicSettingIsAppliedAtTheStart()
 	{
 		using (Play play = new Play())

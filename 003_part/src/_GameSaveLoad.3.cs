@@ -800,16 +800,16 @@ public partial class _GameSaveLoad: MonoBehaviour
             backFromWorldGymSprite.transform.localScale = Vector3.zero;
             gameManagerRef.isVisitingWorldGym = false;
         }else{
-            // From a rival's gym: its equipment goes and the own comes back as it was, with the raid's coins.
+            // From a rival's gym: its equipment and decorations go and the own come back as they were, with the raid's coins.
             if(isOpponentGymLoaded){
-                foreach(string tag in equipmentKeys){
+                foreach(string tag in placedTags){
                     foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
                         Destroy(equipment);
                 }
                 currentEquipments.Clear();
                 foreach(GameObject equipment in opponentHiddenObjectsList){
                     equipment.SetActive(true);
-                    AddItemToCurrentList(equipment.tag);
+                    AddItemToCurrentList(placedKey(equipment));
                 }
                 opponentHiddenObjectsList.Clear();
                 foreach(KeyValuePair<string, object> value in ownValuesInBattle)
@@ -868,7 +868,7 @@ public partial class _GameSaveLoad: MonoBehaviour
     void loadOpponentGym(string opponentDetails){
         cameraPosition = Camera.main.transform.position;
         cameraRotation = Camera.main.transform.rotation;
-        foreach(string tag in equipmentKeys){
+        foreach(string tag in placedTags){
             foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
                 equipment.SetActive(false);
                 opponentHiddenObjectsList.Add(equipment);

@@ -689,14 +689,15 @@ public partial class _GameSaveLoad : MonoBehaviour
 		"worldGymOpenTime", "boxingGymOpenTime", "swimmingPoolTime", "bananaPurchaseTime"
 	};
 	// Builds the gym from gameManagerRef.userDetailsString, the snapshot saveDataToServer wrote:
-	// first the layout (the equipment placed), then the player's data.
+	// first the layout (the equipment and decorations placed), then the player's data.
 	void prepareEquipments(){
 		IDictionary details = (IDictionary)MiniJSON.Json.Deserialize(gameManagerRef.userDetailsString);
 		if(!_isPlayerDetailsTurn){
 			currentEquipments.Clear();
 			foreach(IDictionary item in (IList)details["gym"]){
 				string tag = (string)item["tag"];
-				GameObject equipment = (GameObject)Instantiate(Resources.Load("Models/Equipments/"+tag));
+				string folder = Array.IndexOf(decorationKeys, tag) >= 0 ? "Models/Decorations/" : "Models/Equipments/";
+				GameObject equipment = (GameObject)Instantiate(Resources.Load(folder+tag));
 				equipment.transform.position = new Vector3(Convert.ToSingle(item["x"]), Convert.ToSingle(item["y"]), Convert.ToSingle(item["z"]));
 				equipment.transform.localEulerAngles = new Vector3(0, Convert.ToSingle(item["rotation"]), 0);
 				AddItemToCurrentList(tag);
@@ -725,6 +726,11 @@ public partial class _GameSaveLoad : MonoBehaviour
 		activateFoodItemsOnFridgeInitially();
 		foreach(string decoration in gameManagerRef.availableDecorations.Keys)
 			changeStateOfDecorationOnStore(decoration);
+		// a bought guard stands, its button hidden, while its counter lasts, as buying leaves them
+		if(gameManagerRef.isSecurityGuardPresent > 0){
+			securityGuardObject.SetActive(true);
+			securityGuardBuyButton.gameObject.SetActive(false);
+		}
 		startTutorial();
 	}
 	// Whole numbers come back from JSON as long; the game keeps them as int.
@@ -732,6 +738,12 @@ public partial class _GameSaveLoad : MonoBehaviour
 		collection.Clear();
 		foreach(string key in saved.Keys)
 			collection[key] = saved[key] is long ? (object)Convert.ToInt32(saved[key]) : saved[key];
+	}
+	// What the player places from the store: the equipment, by its tags, and the decorations.
+	List<string> placedTags { get { return new List<string>(equipmentKeys) { "DecoItem" }; } }
+	// A placed item's store key: an equipment's tag, a decoration's name (its prefab's).
+	static string placedKey(GameObject item){
+		return item.CompareTag("DecoItem") ? item.name.Replace("(Clone)", "") : item.tag;
 	}
 	// The snapshot of the player's own state and gym, as prepareEquipments reads it.
 	string createSnapshot(){
@@ -745,10 +757,10 @@ public partial class _GameSaveLoad : MonoBehaviour
 				achievements.Add(achievement.Key);
 		}
 		List<object> gym = new List<object>();
-		foreach(string tag in equipmentKeys){
+		foreach(string tag in placedTags){
 			foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
 				Dictionary<string, object> item = new Dictionary<string, object>();
-				item["tag"] = tag;
+				item["tag"] = placedKey(equipment);
 				item["x"] = equipment.transform.position.x;
 				item["y"] = equipment.transform.position.y;
 				item["z"] = equipment.transform.position.z;
