@@ -121,6 +121,7 @@ public class LoginTests
 		using (Play play = new Play())
 		{
 			play.SignIn();
+			Play.Game.playerGender = "Female";
 			play.Do("send ReloadButton reloadGame", "send BaseFloor changePlayerState 7");
 			Assert.Equal(7, Play.Game.PlayerState);
 			Assert.True(play.Output.Count(line => line.Contains("calling createplayer")) >= 2);
@@ -129,6 +130,9 @@ public class LoginTests
 			Assert.True(FB.LoggedOut);
 			Assert.Equal("ModeSelectionScene1", Application.loadedLevelName);
 			Assert.Equal("(1.0, 1.0, 1.0)", play.Print("loginToFBSprite GameObject transform.localScale"));
+			// the next new player starts with the new-game figure
+			play.SignIn("Kim");
+			Assert.Equal("Male_1_1(Clone)", play.Print("PlayerObject PlayerController player.name"));
 		}
 	}
 

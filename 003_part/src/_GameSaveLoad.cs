@@ -779,8 +779,9 @@ public partial class _GameSaveLoad : MonoBehaviour
 		return MiniJSON.Json.Serialize(details);
 	}
 	// A fresh gym: nothing owned or placed, every count at zero, each equipment at level 1 with full
-	// health, the venues never bought. The player's figure is made, the store set for the level,
-	// and the tutorial starts for a player who has not finished it.
+	// health, the venues never bought. The player's figure is made (the new game's: male, of the
+	// select screen's type and body), the store set for the level, and the tutorial starts for a
+	// player who has not finished it.
 	void assignInitialValues(){
 		gameManagerRef.availableEquipments.Clear();
 		gameManagerRef.availableFoodItems.Clear();
@@ -796,6 +797,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 		gameManagerRef.boxingGymOpenTime = null;
 		gameManagerRef.swimmingPoolTime = null;
 		gameManagerRef.bananaPurchaseTime = null;
+		gameManagerRef.playerGender = "Male";
 		WaitAndCreatePlayer();
 		checkEquipmentsForPlayerLevel();
 		startTutorial();
