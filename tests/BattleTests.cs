@@ -152,6 +152,43 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARaidFromAVenueSavesTheOwnGymAndComesBackToIt()
+	{
+		using (Play rival = new Play())
+		using (Play raider = Raider(rival))
+		{
+			GameObject ownCycle = (GameObject)Object.Instantiate(Resources.Load("Models/Equipments/Cycle"));
+			raider.Do("send Code worldGym", "send Code buyOneVisit", "send Code worldGym", "wait 1");
+			raider.Do("send Code VsButton", "send Code EnterBattle", "frames 3");
+			Assert.Contains("\"tag\":\"Cycle\"", rival.Server.UserById(2).Snapshot);
+
+			raider.Do("send Code endbattleButton", "frames 2", "send Code backFromBattleButton", "frames 1");
+			Assert.True(ownCycle.activeSelf);
+			Assert.Null(Play.Find("Dumbell(Clone)"));
+			Assert.Equal("OwnGymBase", raider.Print("GymBase Renderer material"));
+			Assert.False(Play.Game.isVisitingOthersGym || Play.Game.isVisitingWorldGym);
+			Assert.Equal("False", raider.Print("BaseFloor _GameSaveLoad isOpponentGymLoaded"));
+			Assert.Equal(0, PlayerPrefs.GetInt("BattleStarted"));
+		}
+	}
+
+	[Fact]
+	public void AnEndedRaidLeftAtItsResultIsDeliveredOnce()
+	{
+		using (Play rival = new Play())
+		using (Play raider = Raider(rival, health: 1))
+		{
+			int coins = Play.Game.PlayerCoins;
+			AttackTheRack(raider);
+			raider.Do("wait 2.5", "send Code endbattleButton", "frames 2");
+			raider.Back();
+			Assert.Single(rival.Server.BattleLogs);
+			Assert.Equal(coins + 35, Play.Game.PlayerCoins);
+			Assert.Equal(0, PlayerPrefs.GetInt("BattleStarted"));
+		}
+	}
+
+	[Fact]
 	public void RivalFindsTheDamageAndDropsAndACutOffRaidIsDeliveredOnTheNextStart()
 	{
 		using (Play rival = new Play())

@@ -680,6 +680,10 @@ public partial class _GameSaveLoad: MonoBehaviour
     }
     // The snapshot is taken at once, since callers switch gyms right after; the upload follows.
     public void saveDataToServer(string data){
+        // A raid from a venue leaves the venue first: the own gym is saved, and comes back after the
+        // raid, as from home.
+        if (gameManagerRef.isVisitingOthersGym && gameManagerRef.isVisitingWorldGym)
+            returnToOwnGymMethod();
         currentUserConfig = createSnapshot();
         StopCoroutine("CallSaveDataToServer");
         StartCoroutine("CallSaveDataToServer", currentUserConfig);
@@ -922,6 +926,8 @@ public partial class _GameSaveLoad: MonoBehaviour
         yield return www;
         if (www.error == null) {
             Debug.Log("WWW battleresult Ok!: " + www.text);
+            // delivered: a next start before the back button only credits the coins
+            PlayerPrefs.SetString("OpponentConfig", "");
         } else {
             Debug.Log ("WWW Error: "+ www.error);
         }

@@ -826,8 +826,13 @@ public partial class _GameSaveLoad : MonoBehaviour
 		prepareEquipments();
 	}
 	// A raid cut off by a restart: what it left is delivered now, and its coins credited once the server
-	// has it.
+	// has it; of a raid that ended, only the coins.
 	void saveOpponentConfigurationIntoServerManually(int opponentUserId){
+		if(PlayerPrefs.GetString("OpponentConfig") == ""){
+			addCoinData(PlayerPrefs.GetInt("CoinsEarned"));
+			clearBattlePrefs();
+			return;
+		}
 		StartCoroutine(resultForSaveOpponentConfigurationManually(sendOpponentConfiguration(opponentUserId)));
 	}
 	IEnumerator resultForSaveOpponentConfigurationManually(WWW www){
