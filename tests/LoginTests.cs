@@ -38,6 +38,10 @@ public class LoginTests
 			second.Restart();
 			second.Do("wait 4", "send BaseFloor loginToFacebook", "send BaseFloor receiveFBDetails Ann,fb77,female,Ann", "frames 3", "wait 1");
 			Assert.Equal(1, Play.Game.serverUserID);
+
+			// the auto sign-in sends no name or gender: the stored ones stay
+			play.Back();
+			Assert.Equal(new[] { "Ann", "female" }, new[] { play.Server.UserById(1).Name, play.Server.UserById(1).Gender });
 		}
 	}
 

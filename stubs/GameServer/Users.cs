@@ -75,7 +75,7 @@ public partial class GameServer
     /// <summary>
     /// signin?userId=&facebookId=&name=&gender=&facebookThumbnail=&androidPushId=
     /// No userId (or "0"): the user with that Facebook id, else a new user. A userId: that user.
-    /// The name, gender, Facebook id and push id sent are stored on the user.
+    /// The name, gender, Facebook id and push id sent are stored on the user; an empty one keeps what is stored.
     /// </summary>
     private Reply SignIn(Dictionary<string, string> parameters)
     {
@@ -106,12 +106,12 @@ public partial class GameServer
             user.FacebookId = facebookId;
         }
         string name = Parameter(parameters, "name");
-        if (name != null)
+        if (!string.IsNullOrEmpty(name))
         {
             user.Name = name;
         }
         string gender = Parameter(parameters, "gender");
-        if (gender != null)
+        if (!string.IsNullOrEmpty(gender))
         {
             user.Gender = gender;
         }
