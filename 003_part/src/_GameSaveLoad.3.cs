@@ -680,6 +680,10 @@ public partial class _GameSaveLoad: MonoBehaviour
     }
     // The snapshot is taken at once, since callers switch gyms right after; the upload follows.
     public void saveDataToServer(string data){
+        // A raid from a venue leaves the venue first: the own gym is saved, and comes back after the
+        // raid, as from home.
+        if (gameManagerRef.isVisitingOthersGym && gameManagerRef.isVisitingWorldGym)
+            returnToOwnGymMethod();
         currentUserConfig = createSnapshot();
         StopCoroutine("CallSaveDataToServer");
         StartCoroutine("CallSaveDataToServer", currentUserConfig);
@@ -800,16 +804,16 @@ public partial class _GameSaveLoad: MonoBehaviour
             backFromWorldGymSprite.transform.localScale = Vector3.zero;
             gameManagerRef.isVisitingWorldGym = false;
         }else{
-            // From a rival's gym: its equipment goes and the own comes back as it was, with the raid's coins.
+            // From a rival's gym: its equipment and decorations go and the own come back as they were, with the raid's coins.
             if(isOpponentGymLoaded){
-                foreach(string tag in equipmentKeys){
+                foreach(string tag in placedTags){
                     foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag))
                         Destroy(equipment);
                 }
                 currentEquipments.Clear();
                 foreach(GameObject equipment in opponentHiddenObjectsList){
                     equipment.SetActive(true);
-                    AddItemToCurrentList(equipment.tag);
+                    AddItemToCurrentList(placedKey(equipment));
                 }
                 opponentHiddenObjectsList.Clear();
                 foreach(KeyValuePair<string, object> value in ownValuesInBattle)
@@ -868,7 +872,7 @@ public partial class _GameSaveLoad: MonoBehaviour
     void loadOpponentGym(string opponentDetails){
         cameraPosition = Camera.main.transform.position;
         cameraRotation = Camera.main.transform.rotation;
-        foreach(string tag in equipmentKeys){
+        foreach(string tag in placedTags){
             foreach(GameObject equipment in GameObject.FindGameObjectsWithTag(tag)){
                 equipment.SetActive(false);
                 opponentHiddenObjectsList.Add(equipment);
@@ -922,6 +926,8 @@ public partial class _GameSaveLoad: MonoBehaviour
         yield return www;
         if (www.error == null) {
             Debug.Log("WWW battleresult Ok!: " + www.text);
+            // delivered: a next start before the back button only credits the coins
+            PlayerPrefs.SetString("OpponentConfig", "");
         } else {
             Debug.Log ("WWW Error: "+ www.error);
         }
