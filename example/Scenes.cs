@@ -17,8 +17,10 @@ public static class Scenes
 		string kind = scene.TrimEnd('1', '2', '3');
 		if (kind == "ModeSelectionScene") ModeSelection();
 		else if (kind == "LoadingScene") Loading();
-		else if (kind == "Gymworld") Gymworld();
+		else if (kind == "Gymworld") Gymworld(scene == "Gymworld2");
 		else throw new ArgumentException("no scene " + scene);
+		// every scene has the Back button; the gym's hides it itself
+		Obj("BackButton", typeof(BackButtonScript));
 		foreach (GameObject root in new List<GameObject>(EngineHost.RootObjects))
 			FillReferences(root);
 	}
@@ -160,7 +162,10 @@ public static class Scenes
 		Camera camera = MainCamera(typeof(SwipeDrag), typeof(OrthoCameraController));
 		camera.transform.parent = Obj("CameraRig").transform;
 		Obj("AudioSource", typeof(AudioSource));
-		Obj("BaseFloor", typeof(_GameSaveLoad));
+		_GameSaveLoad save = Obj("BaseFloor", typeof(_GameSaveLoad)).GetComponent<_GameSaveLoad>();
+		// the login options, hidden (scale 0) until the game shows them
+		save.loginToFBSprite = Child(save.gameObject, "loginToFBSprite", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		save.loginToFBSprite.transform.localScale = Vector3.zero;
 		Obj("FacebookShare", typeof(FacebookShare));
 		// the select screen's UI, hidden (scale 0) until the logo has gone
 		GameObject select = Obj("CharacterSelect");
@@ -191,40 +196,45 @@ public static class Scenes
 		Obj("BaseFloor", typeof(_GameSaveLoad));
 	}
 
-	static void Gymworld()
+	// Gymworld2 is the orthographic variant: its main camera carries CameraScript, where the
+	// others' carries PerspectiveCameraController1.
+	static void Gymworld(bool orthographic)
 	{
-		Camera camera = MainCamera(typeof(PerspectiveCameraController1));
-		camera.orthographic = false;
+		Camera camera = MainCamera(orthographic ? typeof(CameraScript) : typeof(PerspectiveCameraController1), typeof(TouchDetector));
+		camera.orthographic = orthographic;
 		Obj("AudioSource", typeof(AudioSource));
 		GameObject floor = Obj("BaseFloor", typeof(_GameSaveLoad), typeof(BoxCollider));
 		floor.GetComponent<BoxCollider>().size = new Vector3(60, 0.1f, 60);
 		GameObject player = Obj("PlayerObject", typeof(PlayerController), typeof(BoxCollider));
 		player.tag = "Player";
+		// the marker floating over the player, bobbing and turning (Movement)
+		Child(player, "PlayerMarker", typeof(Movement)).transform.localPosition = new Vector3(0, 5, 0);
 
 		// The cameras, each looking at the gym's centre. PerspectiveCameraController1 asks the
 		// HUD's camera (placed as the select screen's) whether a touch began on the HUD; the floor
 		// is the map both perspective controllers keep in view (below). cameraControll judges the
-		// view by the main camera, so it moves a rig that carries the main camera, with a camera
-		// of its own for its rays only (the main camera's start view). CameraScript and
-		// PerspectiveCameraController would fight PerspectiveCameraController1 over the main
-		// camera, so each has a camera of its own.
+		// view by the main camera, so it moves a rig that carries the perspective main camera, with
+		// a camera of its own for its rays only (the main camera's start view). PerspectiveCameraController
+		// would fight the main camera's controller, so it has a camera of its own; so has
+		// PerspectiveCameraController1 in Gymworld2, whose main camera CameraScript moves alone.
 		Transform centre = Obj("GymCentre").transform;
-		PerspectiveCameraController1 main = camera.GetComponent<PerspectiveCameraController1>();
+		PerspectiveCameraController1 main = orthographic
+			? GymCamera(Obj("PerspectiveCamera1", typeof(PerspectiveCameraController1)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController1>()
+			: camera.GetComponent<PerspectiveCameraController1>();
 		Camera rig = GymCamera(Obj("CameraRig", typeof(cameraControll)).AddComponent<Camera>(), centre);
 		rig.enabled = false;
 		rig.fieldOfView = main.maxZoomFileOfView;
 		rig.GetComponent<cameraControll>().anObject = player;
-		camera.transform.parent = rig.transform;
+		if (!orthographic)
+			camera.transform.parent = rig.transform;
 		GymCamera(camera, centre);
+		if (orthographic)
+			camera.GetComponent<CameraScript>().targetPlayer = player;
 		main.UICamera = Obj("UICamera", typeof(tk2dCamera)).GetComponent<tk2dCamera>();
 		Camera ui = main.UICamera.gameObject.AddComponent<Camera>();
 		ui.orthographic = true;
 		ui.orthographicSize = 384;
 		ui.transform.position = new Vector3(0, 0, -3500);
-		Camera ortho = GymCamera(Obj("OrthoCamera", typeof(CameraScript)).AddComponent<Camera>(), centre);
-		ortho.orthographic = true;
-		ortho.orthographicSize = 384;
-		ortho.GetComponent<CameraScript>().targetPlayer = player;
 		GymCamera(Obj("PerspectiveCamera", typeof(PerspectiveCameraController)).AddComponent<Camera>(), centre).GetComponent<PerspectiveCameraController>().CamBoundary = new LayerMask { value = 1 << LayerMask.NameToLayer("CamBoundary") };
 		Obj("SecurityGuard", typeof(RandomMovementController));
 		Obj("CFXM2_Fight_Particle", typeof(ParticleSystem));
@@ -240,12 +250,23 @@ public static class Scenes
 		code.camera = camera;
 		Obj("Progress menu");
 		Obj("BottomR");
-		Obj("BottomL");
+		// the coins, at the HUD's bottom left, where the particle (MoveParticle) flies from its centre
+		code.target = Obj("BottomL");
+		code.target.transform.position = new Vector3(-512, -384, 0);
+		code.particleobj = Child(code.gameObject, "particleobj", typeof(MoveParticle));
+		code.particleobj.GetComponent<MoveParticle>().targettoMove = code.target;
 		Obj("PopupFoodscreen", typeof(Animation));
 		code.energyBar = Bar("Energy");
 		code.fatBar = Bar("Fat");
 		code.muscleBar = Bar("Muscle");
 		code.xpBar = Bar("Xp");
+		// each stat's glow, shown for a while when the stat changes, fades out and in (fadein)
+		foreach (string stat in new[] { "fat", "energy", "xp", "muscle" })
+		{
+			tk2dSprite glow = Child(code.gameObject, stat + "Glow", typeof(tk2dSprite), typeof(fadein)).GetComponent<tk2dSprite>();
+			glow.GetComponent<fadein>().temp = glow;
+			typeof(LBUIManager).GetField(stat + "Glow").SetValue(code, glow.gameObject);
+		}
 		// the edit buttons of placed equipment (LBUIManager.showButtons)
 		code.move = Obj("move", typeof(Animation));
 		code.rotate = Obj("rotate", typeof(Animation));
@@ -331,7 +352,7 @@ public static class Scenes
 		// the player stands and walks on the floor; the floor is the map the main camera keeps in view
 		player.GetComponent<PlayerController>().baseFloorObj = floor;
 		floor.layer = LayerMask.NameToLayer("CamBoundary");
-		camera.GetComponent<PerspectiveCameraController1>().CamBoundary = new LayerMask { value = 1 << floor.layer };
+		main.CamBoundary = new LayerMask { value = 1 << floor.layer };
 
 		// the popup offering the dropped cakes and ice creams, hidden until there are some
 		code.eatPopUpScreen = Child(code.gameObject, "eatPopUpScreen", typeof(tk2dSprite)).GetComponent<tk2dSprite>();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -10,23 +9,18 @@ public class CamerasTests
 
 	static bool InView(Camera camera, GameObject o) => GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(camera), o.collider.bounds);
 
-	static GameObject Make(string name, params Type[] components)
-	{
-		GameObject o = new GameObject(name);
-		foreach (Type t in components)
-			o.AddComponent(t);
-		return o;
-	}
-
 	[Fact]
 	public void CameraScriptPansPinchZoomsAndOrbitsThePlayerInRotationMode()
 	{
-		using (Play play = new Play())
+		// Gymworld2's main camera carries it
+		using (Play play = new Play(sceneType: 2))
 		{
-			play.Do("load Gymworld1", "touch began 300 200", "touch moved 360 200", "touch none");
-			Near(-60, T("OrthoCamera").position.x);
-			// the size it zooms is Camera.main's: the main camera's, 384 at the start
+			play.Do("load Gymworld2", "touch began 300 200", "touch moved 360 200", "touch none");
+			Near(-60, T("Main Camera").position.x);
+			// a slow 3x spread from 384 gives 128; past the floor (384 / 4) it stops just above it
 			Camera main = Camera.main;
+			play.Do("touch began 400 384 600 384", "touch moved 350 384 650 384", "touch moved 300 384 700 384", "touch moved 200 384 800 384", "touch none");
+			Near(128, main.orthographicSize);
 			play.Do("touch began 400 384 600 384", "touch moved 0 384 1000 384", "touch none");
 			Near(96.1f, main.orthographicSize);
 			play.Do("touch began 0 384 1000 384", "touch moved 450 384 550 384", "touch none");
@@ -37,10 +31,10 @@ public class CamerasTests
 			play.Do("gui CameraRotation OFF");
 			Play.Game.isVisitingOthersGym = false;
 			Assert.False(play.Printed("Button Clicked"));
-			Vector3 before = T("OrthoCamera").position;
+			Vector3 before = T("Main Camera").position;
 			play.Do("gui CameraRotation OFF", "touch began 400 384 600 384", "touch moved 400 384 700 384", "touch moved 400 384 800 384", "touch none");
-			Near(2, T("OrthoCamera").eulerAngles.y);
-			Near(before.magnitude, T("OrthoCamera").position.magnitude);
+			Near(2, T("Main Camera").eulerAngles.y);
+			Near(before.magnitude, T("Main Camera").position.magnitude);
 			Near(383.9f, main.orthographicSize);
 			play.Do("gui CameraRotation ON", "touch began 400 384 600 384", "touch moved 300 384 700 384", "touch none");
 			Near(191.95f, main.orthographicSize);
@@ -171,24 +165,22 @@ public class CamerasTests
 	}
 
 	[Fact]
-	public void TimerCountsDownAndTheFadeCycles()
+	public void TimerCountsDownAndTheGlowsFade()
 	{
 		using (Play play = new Play())
 		{
+			// a stat's glow (fadein): alpha falls over 0.6 s (18 frames), then rises over the next 0.6 s
+			play.Do("load Gymworld1", "frames 12");
+			tk2dSprite glow = Play.Find("fatGlow").GetComponent<tk2dSprite>();
+			Near(1 - 12 / 18f, glow.color.a, 0.06f);
+			play.Do("frames 18");
+			Near(12 / 18f, glow.color.a, 0.06f);
+
 			// the battle's timer (LBUIManager.startTimer) counts a minute down and holds at 00:00
-			play.Do("load Gymworld1", "wait 1", "send Code startTimer", "wait 1");
+			play.Do("send Code startTimer", "wait 1");
 			Assert.Equal("00:59", play.Print("Timer Timer timerDisplay.text"));
 			play.Do("wait 61");
 			Assert.Equal("00:00", play.Print("Timer Timer timerDisplay.text"));
-
-			// fadein: alpha falls over 0.6 s (18 frames), then rises over the next 0.6 s
-			tk2dSprite sprite = Make("Glow", typeof(tk2dSprite), typeof(fadein)).GetComponent<tk2dSprite>();
-			sprite.GetComponent<fadein>().temp = sprite;
-			play.Do("frames 12");
-			Near(1 - 12 / 18f, sprite.color.a, 0.06f);
-			play.Do("frames 18");
-			Near(12 / 18f, sprite.color.a, 0.06f);
-
 			Assert.False(play.Printed("Exception"));
 		}
 	}
@@ -198,10 +190,7 @@ public class CamerasTests
 	{
 		using (Play play = new Play())
 		{
-			// a touch logs when it hits a collider: none on the select screen, the floor in the gym
-			Make("Detector", typeof(TouchDetector));
-			play.Do("wait 4", "touch began 512 384", "touch none", "send BaseFloor loginToFacebook", "frames 3");
-			Assert.False(play.Printed("touch detedte"));
+			play.Do("wait 4", "send BaseFloor loginToFacebook", "frames 3");
 			Near(330, T("ActivityIndicator").eulerAngles.z);
 			Near(-2221.024f, T("TransparentBg(Clone)").position.z);
 			play.Do("send BaseFloor isFacebookLoggedIn false", "frames 1");
@@ -209,37 +198,35 @@ public class CamerasTests
 			Assert.Null(Play.Find("TransparentBg(Clone)"));
 
 			// Back: outside the gym it loads Gymworld<n>; in the gym there is no button
-			Make("Back", typeof(BackButtonScript));
 			play.Do("gui Back", "frames 1");
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
-			Make("Back", typeof(BackButtonScript));
-			play.Do("wait 1", "gui Back", "frames 1");
-			Assert.NotNull(Play.Find("Back"));
+			GameObject back = Play.Find("BackButton");
+			play.Do("gui Back", "frames 1");
+			Assert.True(back);
 
-			Make("Detector", typeof(TouchDetector));
+			// the gym's scene objects, 3 frames in: the coin particle flies 800 a second to the
+			// coins at (-512, -384) and goes; the marker 5 over the player sinks 0.8 a second for
+			// 17 frames, then rises for 33, turning 20 degrees a second
+			Transform marker = T("PlayerMarker");
+			Near(-512 * 3 * 800 / 30f / 640, T("particleobj").position.x);
+			play.Do("frames 14");
+			Near(5 - 17 * 0.8f / 30, marker.position.y);
+			play.Do("frames 33");
+			Assert.Null(Play.Find("particleobj"));
+			Near(5 + 16 * 0.8f / 30, marker.position.y);
+			Near(20 * 50 / 30f, marker.eulerAngles.y);
+
+			// a touch logs when it begins on a collider (the floor)
+			play.Do("touch moved 512 384", "touch none");
+			Assert.False(play.Printed("touch detedte"));
 			play.Do("touch began 512 384", "touch none");
 			Assert.True(play.Printed("touch detedte"));
 
-			// the chat spinner turns 10 degrees a frame; the particle flies 800 a second to its
-			// target; Movement sinks 0.8 a second for 17 frames, then rises for 33, turning 20
-			// degrees a second
-			GameObject chat = Make("ChatSpinner", typeof(ActivityIndicatorChat));
-			GameObject bob = Make("Bob", typeof(Movement));
-			GameObject particle = Make("Particle", typeof(MoveParticle));
-			particle.GetComponent<MoveParticle>().targettoMove = Make("Target");
-			T("Target").position = new Vector3(400, 0, 0);
-			play.Do("frames 5");
-			Near(400 / 3f, particle.transform.position.x);
-			Near(310, chat.transform.eulerAngles.z);
+			// the chat spinner turns 10 degrees a frame over its overlay, and takes it along
+			play.Do("send BaseFloor loadChatActivityIndicator", "frames 5");
+			Near(310, T("ActivityIndicatorChat").eulerAngles.z);
 			Near(368.2f, T("TransparentBgChat(Clone)").position.x);
-			play.Do("frames 12");
-			Assert.Null(Play.Find("Particle"));
-			Near(-17 * 0.8f / 30, bob.transform.position.y);
-			play.Do("frames 33");
-			Near(16 * 0.8f / 30, bob.transform.position.y);
-			Near(20 * 50 / 30f, bob.transform.eulerAngles.y);
-			UnityEngine.Object.Destroy(chat);
-			play.Do("frames 1");
+			play.Do("send BaseFloor stopChatActivityIndicator", "frames 1");
 			Assert.Null(Play.Find("TransparentBgChat(Clone)"));
 			Assert.False(play.Printed("Exception"));
 		}

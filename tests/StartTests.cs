@@ -11,6 +11,7 @@ public class StartTests
 			play.Do("frames 1");
 			Assert.NotNull(Play.Find("ByteBackgrounds/Logo.png1"));
 			Assert.Equal("(0.0, 0.0, 0.0)", play.Print("CharacterSelect GameObject transform.localScale"));
+			Assert.Equal("(0.0, 0.0, 0.0)", play.Print("loginToFBSprite GameObject transform.localScale"));
 
 			play.Do("wait 3.5");
 			Assert.Null(Play.Find("ByteBackgrounds/Logo.png1"));
@@ -31,6 +32,7 @@ public class StartTests
 			play.Do("wait 3.5");
 			Assert.NotNull(Play.Find("NetworkError(Clone)"));
 			Assert.Equal("Internet connection failed!", play.Print("BaseFloor _GameSaveLoad gameStatusString"));
+			Assert.Equal("(0.0, 0.0, 0.0)", play.Print("loginToFBSprite GameObject transform.localScale"));
 		}
 	}
 }

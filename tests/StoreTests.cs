@@ -139,6 +139,9 @@ public class StoreTests
 			Assert.Equal("" + (bananas + 5), Count(201));
 			Assert.False(Shown("Item201"));
 			Assert.True(Shown("BananaDisabled"));
+			// the hidden button gets no message
+			play.Do("send Item201 Buyitems");
+			Assert.Equal(bananas + 5, Play.Game.bananaCount);
 
 			WaitLong(play, 1790);
 			Assert.False(Shown("Item201"));

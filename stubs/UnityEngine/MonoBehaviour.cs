@@ -197,9 +197,10 @@ namespace UnityEngine
             return received;
         }
 
+        // An inactive object gets no message, as in the engine.
         internal static void Send(GameObject go, string name, object value, bool hasValue)
         {
-            if (!Broadcast(go, name, value, hasValue))
+            if (!go.activeInHierarchy || !Broadcast(go, name, value, hasValue))
                 Debug.Log("SendMessage " + name + " has no receiver!");
         }
     }
