@@ -92,6 +92,7 @@ public static class Scenes
 			case "NetworkError":
 			case "CrewError":
 			case "LeavingConfirmation":
+			case "DeleteConfirmation":
 			case "NotEnoughCoins":
 				Popup(prefab);
 				break;

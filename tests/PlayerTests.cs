@@ -98,48 +98,63 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void TheMatPopupOpensAtTheSitUpsPlayPointAndClosesOnLeaving()
+	public void TheMatPopupsButtonStartsTheSitUpsAndLeavingTheMatEndsThem()
 	{
 		using (Play play = NewGame())
 		{
-			GameObject mat = Place("Situps", -8, 0);
-			GameObject popup = mat.GetComponent<EquipmentCollision>().matPopup;
-			play.Do("click Situps(Clone)", "wait 2", "trigger enter Situps(Clone) PlayerObject");
+			SingletonClass game = Play.Game;
+			FromTheStore(play, 304, 400, 300);
+			GameObject popup = Play.Find("Situps(Clone)").GetComponent<EquipmentCollision>().matPopup;
+			play.Do("click Situps(Clone)", "wait 3", "trigger enter Situps(Clone) PlayerObject");
 			Assert.Equal(0.3f, Player.player.transform.localPosition.y);
 			play.Do("trigger enter SitUpsPlayPoint PlayerObject");
 			Assert.True(popup.activeSelf);
 			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
-			play.Do("trigger exit Situps(Clone) PlayerObject");
+			play.Do("send PlayerObject startSitups");
 			Assert.False(popup.activeSelf);
+			Assert.Equal(PlayerController.PlayerState.doingExercise, Player.player_state);
+			Assert.Equal(7, PlayerPrefs.GetInt("CurrentStateID"));
+			play.Do("wait 2.5");
+			Assert.Equal(new[] { 18, 12 }, new[] { game.PlayerEnergy, game.PlayerMuscle });
+			play.Do("trigger exit Situps(Clone) PlayerObject", "wait 2");
 			Assert.Equal(0f, Player.player.transform.localPosition.y);
 			Assert.False(Player.isSitups);
+			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			Assert.Equal(18, game.PlayerEnergy);
 			NoException(play);
 		}
 	}
 
+	// What the store's buttons do: buy, use, and a tap on the floor at that screen point.
+	static void FromTheStore(Play play, int id, int x, int y)
+	{
+		play.Do("send Code ShowGymshopBgPage", "send Item" + id + " Buyitems", "send Item" + id + " useItems", "mouse " + x + " " + y + " down", "mouse " + x + " " + y + " up");
+	}
+
+	static void UnderThePoint(GameObject item, float x, float y)
+	{
+		Vector3 point = Camera.main.WorldToScreenPoint(item.transform.position);
+		Assert.InRange(point.x, x - 2, x + 2);
+		Assert.InRange(point.y, y - 2, y + 2);
+	}
+
+	static bool Shown(string button, string child) => Play.Find(button).transform.FindChild(child).gameObject.activeSelf;
+
 	[Fact]
-	public void ADoubleTapShowsTheEditButtonsAndDeleteGivesTheEquipmentBackToTheStore()
+	public void ADoubleTapShowsTheEditButtonsAndTheDeleteConfirmationsGiveTheCycleAndADecorationBackToTheStore()
 	{
 		using (Play play = NewGame())
 		{
-			// what the store's useItem leaves: the rack in the gym, selected, being placed
-			GameObject rack = Place("Dumbell", 0, 10);
-			Player.currentEquipment = rack;
-			Player.isNewEquipmentFromStore = true;
-			Play.Find("BaseFloor").SendMessage("AddItemToCurrentList", "Dumbell");
-			Play.Game.availableEquipments["Dumbell"] = "Used";
-			new GameObject("Spot").transform.position = new Vector3(-8, 0.05f, 0);
-			play.Do("click Spot");
+			// the store's Use leaves the item selected and being placed; a tap on the floor puts it there
+			Play.Game.PlayerCoins = 1000;
+			FromTheStore(play, 302, 400, 300);
 			Assert.False(Player.isNewEquipmentFromStore);
-			Assert.True(Vector3.Distance(new Vector3(-8, 0, 0), rack.transform.position) < 0.01f);
+			UnderThePoint(Play.Find("Cycle(Clone)"), 400, 300);
+			FromTheStore(play, 107, 650, 300);
 
-			GameObject statue = new GameObject("Statue");
-			statue.AddComponent<BoxCollider>();
-			statue.tag = "DecoItem";
-			statue.transform.position = new Vector3(8, 0, 0);
-			play.Do("click Statue", "wait 1");
+			play.Do("click Decoration_Medium_speaker1(Clone)", "wait 1");
 			Assert.Equal("0", play.Print("Code LBUIManager currentPopupItem"));
-			play.Do("click Statue", "click Statue", "wait 1");
+			play.Do("click Decoration_Medium_speaker1(Clone)", "click Decoration_Medium_speaker1(Clone)", "wait 1");
 			Assert.Equal("2", play.Print("Code LBUIManager currentPopupItem"));
 			Assert.Equal("updatepopout", play.Print("delete Animation lastPlayed"));
 			Assert.Equal("null", play.Print("info Animation lastPlayed"));
@@ -148,19 +163,52 @@ public class PlayerTests
 				play.Do("click " + furniture, "click " + furniture, "wait 1");
 				Assert.Equal("3", play.Print("Code LBUIManager currentPopupItem"));
 			}
-			play.Do("click Dumbell(Clone)", "click Dumbell(Clone)", "wait 1");
+			play.Do("click Cycle(Clone)", "click Cycle(Clone)", "wait 1");
 			Assert.Equal("1", play.Print("Code LBUIManager currentPopupItem"));
 			Assert.Equal("DeletePopout", play.Print("update Animation lastPlayed"));
 
-			new GameObject("DeleteConfirmation").AddComponent<DestroyGameObject>();
-			play.Do("send DeleteConfirmation destroyEquipment", "wait 1");
-			Assert.Null(Play.Find("Dumbell(Clone)"));
-			Assert.Null(Play.Find("DeleteConfirmation"));
+			// the delete button's confirmation deletes the selected item, then itself
+			play.Do("send PlayerObject confirmDeleteEquipment", "send DeleteConfirmation(Clone) destroyEquipment", "wait 1");
+			Assert.Null(Play.Find("Cycle(Clone)"));
+			Assert.Null(Play.Find("DeleteConfirmation(Clone)"));
 			Assert.Null(Player.currentEquipment);
-			Assert.Equal("[]", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
-			Assert.Equal("Available", Play.Game.availableEquipments["Dumbell"]);
 			Assert.Equal("0", play.Print("Code LBUIManager currentPopupItem"));
 			Assert.Equal("DeletePopin", play.Print("update Animation lastPlayed"));
+			Assert.Equal("Available", Play.Game.availableEquipments["Cycle"]);
+			Assert.True(Shown("Item302", "Buy"));
+
+			// a decoration goes back to bought and unused: the store offers its Use again
+			play.Do("click Decoration_Medium_speaker1(Clone)", "click Decoration_Medium_speaker1(Clone)", "wait 1");
+			play.Do("send PlayerObject confirmDeleteEquipment", "send DeleteConfirmation(Clone) destroyEquipment", "wait 1");
+			Assert.Null(Play.Find("Decoration_Medium_speaker1(Clone)"));
+			Assert.Null(Play.Find("DeleteConfirmation(Clone)"));
+			Assert.Equal("[]", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
+			Assert.Equal("Purchased", Play.Game.availableDecorations["Decoration_Medium_speaker1"]);
+			Assert.True(Shown("Item107", "Use"));
+			NoException(play);
+		}
+	}
+
+	// In Gymworld2, whose main camera carries CameraScript: a drag moves the equipment, not the camera.
+	[Fact]
+	public void TheMoveButtonLetsADragMoveTheEquipmentUntilTheFingerLifts()
+	{
+		using (Play play = new Play(sceneType: 2).SignIn())
+		{
+			FromTheStore(play, 303, 497, 384);
+			play.Do("wait 1", "click Chinups(Clone)", "click Chinups(Clone)", "wait 1", "send PlayerObject changeEquipmentPosition");
+			Vector3 camera = Camera.main.transform.position;
+			play.Do("touch began 497 384", "touch moved 510 384", "touch moved 527 390");
+			Transform chinups = Play.Find("Chinups(Clone)").transform;
+			UnderThePoint(chinups.gameObject, 527, 390);
+			Assert.Equal(camera, Camera.main.transform.position);
+			play.Do("touch none");
+			Assert.False(Player.isChangeEquipmentPosition);
+			// then a drag pans the camera again
+			Vector3 moved = chinups.position;
+			play.Do("touch began 527 390", "touch moved 497 390", "touch none");
+			Assert.Equal(moved, chinups.position);
+			Assert.NotEqual(camera, Camera.main.transform.position);
 			NoException(play);
 		}
 	}

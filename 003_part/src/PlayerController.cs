@@ -58,8 +58,12 @@ public class PlayerController : MonoBehaviour {
 	float lastTapTime = -1f;
 	float lastCharacterTapTime = -1f;
 	GameObject openMatPopup;
+	bool isDraggingEquipment;
 
 	void Update () {
+		if(isChangeEquipmentPosition && currentEquipment){
+			dragEquipment();
+		}
 		if(Input.GetMouseButtonDown(0)){
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
@@ -208,6 +212,17 @@ public class PlayerController : MonoBehaviour {
 		openMatPopup.SetActive(true);
 	}
 
+	// The mat popup's button: the sit-ups start (exercise 7) as the other play points start theirs.
+	public void startSitups(){
+		if(!openMatPopup){
+			return;
+		}
+		player_state = PlayerState.doingExercise;
+		enableWaitAndUpdateMethod(7);
+		baseFloorObj.SendMessage("createExternNotification", 7);
+		closePopupForMat();
+	}
+
 	public void closePopupForMat(){
 		if(openMatPopup){
 			openMatPopup.SetActive(false);
@@ -255,16 +270,49 @@ public class PlayerController : MonoBehaviour {
 		GameObject.Find("Code").GetComponent<LBUIManager>().StartCoroutine("showButtons", false);
 	}
 
-	// The selected equipment leaves the gym and the store offers it again.
+	// The edit popup's delete button: the confirmation, whose destroyEquipment deletes the selected equipment.
+	public void confirmDeleteEquipment(){
+		Instantiate(Resources.Load("Models/Prefabs/DeleteConfirmation"));
+	}
+
+	// The selected equipment leaves the gym and the store offers it again; a decoration (all are
+	// tagged DecoItem) goes by its store key, its prefab's name, back to bought and unused.
 	public void deleteEquipment(){
-		string key = currentEquipment.tag;
+		string key = currentEquipment.CompareTag("DecoItem") ? currentEquipment.name.Replace("(Clone)", "") : currentEquipment.tag;
 		baseFloorObj.SendMessage("removeItemFromCurrentList", key);
 		if(gameManagerRef.availableEquipments.ContainsKey(key)){
 			gameManagerRef.availableEquipments[key] = "Available";
 			baseFloorObj.SendMessage("callBuyButtonInEquipmentToChangeState", key);
 		}
+		if(gameManagerRef.availableDecorations.ContainsKey(key)){
+			gameManagerRef.availableDecorations[key] = "Purchased";
+			baseFloorObj.SendMessage("changeStateOfDecorationOnStore", key);
+		}
 		Destroy(currentEquipment);
 		currentEquipment = null;
+	}
+
+	// The edit popup's move button: a one-finger drag moves the selected equipment.
+	public void changeEquipmentPosition(){
+		isChangeEquipmentPosition = currentEquipment != null;
+		isDraggingEquipment = false;
+	}
+
+	// While a finger is down the equipment stands on the floor point under it; lifting the finger
+	// ends the move.
+	void dragEquipment(){
+		if(Input.touchCount == 1 && Input.GetTouch(0).phase != TouchPhase.Ended && Input.GetTouch(0).phase != TouchPhase.Canceled){
+			isDraggingEquipment = true;
+			Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+			RaycastHit hit;
+			if(Physics.Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, 1 << baseFloorObj.layer)){
+				currentEquipment.transform.position = new Vector3(hit.point.x, currentEquipment.transform.position.y, hit.point.z);
+			}
+		}
+		else if(isDraggingEquipment){
+			isDraggingEquipment = false;
+			isChangeEquipmentPosition = false;
+		}
 	}
 
 	public void closeInfoScreen(){
