@@ -19,8 +19,6 @@ public static class Scenes
 		else if (kind == "LoadingScene") Loading();
 		else if (kind == "Gymworld") Gymworld(scene == "Gymworld2");
 		else throw new ArgumentException("no scene " + scene);
-		// every scene has the Back button; the gym's hides it itself
-		Obj("BackButton", typeof(BackButtonScript));
 		foreach (GameObject root in new List<GameObject>(EngineHost.RootObjects))
 			FillReferences(root);
 	}
@@ -195,6 +193,8 @@ public static class Scenes
 	{
 		Obj("AudioSource", typeof(AudioSource));
 		Obj("BaseFloor", typeof(_GameSaveLoad));
+		// the way on to the gym, as the scene's own loading takes it (BackButtonScript); the gym has none
+		Obj("BackButton", typeof(BackButtonScript));
 	}
 
 	// Gymworld2 is the orthographic variant: its main camera carries CameraScript, where the

@@ -197,16 +197,14 @@ public class CamerasTests
 			Assert.Null(Play.Find("ActivityIndicator"));
 			Assert.Null(Play.Find("TransparentBg(Clone)"));
 
-			// Back: outside the gym it loads Gymworld<n>; in the gym there is no button
-			play.Do("gui Back", "frames 1");
+			// Back, in the loading scene, loads Gymworld<n>
+			play.Do("load LoadingScene", "gui Back", "frames 1");
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
-			GameObject back = Play.Find("BackButton");
-			play.Do("gui Back", "frames 1");
-			Assert.True(back);
 
 			// the gym's scene objects, 3 frames in: the coin particle flies 800 a second to the
 			// coins at (-512, -384) and goes; the marker 5 over the player sinks 0.8 a second for
 			// 17 frames, then rises for 33, turning 20 degrees a second
+			play.Do("frames 2");
 			Transform marker = T("PlayerMarker");
 			Near(-512 * 3 * 800 / 30f / 640, T("particleobj").position.x);
 			play.Do("frames 14");

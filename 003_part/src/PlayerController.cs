@@ -272,10 +272,10 @@ public class PlayerController : MonoBehaviour {
 		Instantiate(Resources.Load("Models/Prefabs/DeleteConfirmation"));
 	}
 
-	// The selected equipment leaves the gym and the store offers it again; a decoration (all are
-	// tagged DecoItem) goes by its store key, its prefab's name, back to bought and unused.
+	// The selected equipment leaves the gym and the store offers it again; a decoration goes by its
+	// store key back to bought and unused.
 	public void deleteEquipment(){
-		string key = currentEquipment.CompareTag("DecoItem") ? currentEquipment.name.Replace("(Clone)", "") : currentEquipment.tag;
+		string key = _GameSaveLoad.placedKey(currentEquipment);
 		baseFloorObj.SendMessage("removeItemFromCurrentList", key);
 		if(gameManagerRef.availableEquipments.ContainsKey(key)){
 			gameManagerRef.availableEquipments[key] = "Available";

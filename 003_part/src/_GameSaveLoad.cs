@@ -742,7 +742,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 	// What the player places from the store: the equipment, by its tags, and the decorations.
 	List<string> placedTags { get { return new List<string>(equipmentKeys) { "DecoItem" }; } }
 	// A placed item's store key: an equipment's tag, a decoration's name (its prefab's).
-	static string placedKey(GameObject item){
+	public static string placedKey(GameObject item){
 		return item.CompareTag("DecoItem") ? item.name.Replace("(Clone)", "") : item.tag;
 	}
 	// The snapshot of the player's own state and gym, as prepareEquipments reads it.
