@@ -8,14 +8,13 @@ public partial class GameServer
     /// <summary>One raid as its result was sent: who raided whom, what was destroyed, the coins earned, when.</summary>
     public sealed class BattleLog
     {
-        public int RaiderId;
+        internal int RaiderId;
         public string RaiderName = "";
-        public int RivalId;
+        internal int RivalId;
         public string RivalName = "";
         // the destroyed equipment's names, comma-joined as the client keeps them ("Dumbell,Cycle")
         public string Destroyed = "";
         public int Coins;
-        public DateTime Time;
     }
 
     private readonly List<BattleLog> battleLogs = new List<BattleLog>();
@@ -51,7 +50,6 @@ public partial class GameServer
         }
         User rival = rivals[rivalPicker.Next(rivals.Count)];
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["userId"] = rival.Id;
         reply["name"] = rival.Name;
         reply["userDetails"] = rival.Snapshot;
@@ -98,11 +96,8 @@ public partial class GameServer
         log.RivalName = rival.Name;
         log.Destroyed = Parameter(parameters, "log") ?? "";
         log.Coins = coins;
-        log.Time = DateTime.UtcNow;
         battleLogs.Add(log);
 
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 }

@@ -51,7 +51,6 @@ public partial class GameServer
             }
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["messages"] = messages;
         return Reply.Ok(reply);
     }
@@ -76,8 +75,6 @@ public partial class GameServer
         }
         message.Text = Parameter(parameters, "message") ?? "";
         chatMessages.Add(message);
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 }

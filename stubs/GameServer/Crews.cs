@@ -9,7 +9,7 @@ public partial class GameServer
     /// <summary>A crew: its maker owns it; the members in the order they joined, the owner among them.</summary>
     public sealed class Crew
     {
-        public int Id;
+        internal int Id;
         public string Name = "";
         public string Description = "";
         public int OwnerId;
@@ -81,10 +81,7 @@ public partial class GameServer
         user.CrewId = crew.Id;
         applications.RemoveAll(application => application.UserId == user.Id);
 
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        reply["crewId"] = crew.Id;
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     /// <summary>
@@ -107,14 +104,10 @@ public partial class GameServer
                 Dictionary<string, object> entry = new Dictionary<string, object>();
                 entry["crewId"] = crew.Id;
                 entry["name"] = crew.Name;
-                entry["description"] = crew.Description;
-                entry["ownerId"] = crew.OwnerId;
-                entry["memberCount"] = crew.MemberIds.Count;
                 found.Add(entry);
             }
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["userCrewId"] = user.CrewId;
         reply["crews"] = found;
         return Reply.Ok(reply);
@@ -143,9 +136,7 @@ public partial class GameServer
         made.CrewId = crew.Id;
         applications.Add(made);
 
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     private Application ApplicationTo(Crew crew, string userId)
@@ -181,9 +172,7 @@ public partial class GameServer
         member.CrewId = crew.Id;
         crew.MemberIds.Add(member.Id);
 
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     /// <summary>
@@ -199,8 +188,6 @@ public partial class GameServer
             return Reply.Error(403, "invalid APIKey");
         }
         string userId = Parameter(parameters, "userId");
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         if (userId == user.Id.ToString())
         {
             Crew own = crews.Find(crew => crew.Id == user.CrewId);
@@ -217,11 +204,11 @@ public partial class GameServer
                 {
                     own.OwnerId = own.MemberIds[0];
                 }
-                return Reply.Ok(reply);
+                return Reply.Empty;
             }
             if (applications.RemoveAll(application => application.UserId == user.Id) > 0)
             {
-                return Reply.Ok(reply);
+                return Reply.Empty;
             }
             return Reply.Error(404, "not in a crew");
         }
@@ -236,7 +223,7 @@ public partial class GameServer
             return Reply.Error(404, "no such application");
         }
         applications.Remove(application);
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     /// <summary>crew?APIKey=&crewId= : a crew's name, description, owner and members.</summary>
@@ -257,8 +244,6 @@ public partial class GameServer
             members.Add(Person(UserById(id)));
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        reply["crewId"] = crew.Id;
         reply["name"] = crew.Name;
         reply["description"] = crew.Description;
         reply["ownerId"] = crew.OwnerId;
@@ -288,7 +273,6 @@ public partial class GameServer
             }
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["crewId"] = user.CrewId;
         reply["isOwner"] = owned != null;
         reply["appliedCrewId"] = applied == null ? 0 : applied.CrewId;

@@ -10,7 +10,6 @@ public partial class GameServer
     private sealed class InboxMessage
     {
         public int RecipientId;
-        public int SenderId;
         public string SenderName = "";
         public string Text = "";
     }
@@ -46,14 +45,11 @@ public partial class GameServer
         {
             InboxMessage message = new InboxMessage();
             message.RecipientId = member.Id;
-            message.SenderId = sender.Id;
             message.SenderName = sender.Name;
             message.Text = Parameter(parameters, "message") ?? "";
             inboxMessages.Add(message);
         }
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     /// <summary>inbox?APIKey= : the key's user's messages, in the order sent.</summary>
@@ -68,13 +64,11 @@ public partial class GameServer
         foreach (InboxMessage message in inboxMessages.FindAll(sent => sent.RecipientId == user.Id))
         {
             Dictionary<string, object> entry = new Dictionary<string, object>();
-            entry["userId"] = message.SenderId;
             entry["name"] = message.SenderName;
             entry["message"] = message.Text;
             messages.Add(entry);
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["messages"] = messages;
         return Reply.Ok(reply);
     }
@@ -93,14 +87,12 @@ public partial class GameServer
             Dictionary<string, object> entry = new Dictionary<string, object>();
             entry["raiderId"] = log.RaiderId;
             entry["raiderName"] = log.RaiderName;
-            entry["rivalId"] = log.RivalId;
             entry["rivalName"] = log.RivalName;
             entry["destroyed"] = log.Destroyed;
             entry["coins"] = log.Coins;
             logs.Add(entry);
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["logs"] = logs;
         return Reply.Ok(reply);
     }
@@ -137,11 +129,9 @@ public partial class GameServer
             entry["name"] = user.Name;
             entry["crewId"] = user.CrewId;
             entry["level"] = SavedValue(user, "PlayerLevel");
-            entry["xp"] = SavedValue(user, "PlayerXP");
             players.Add(entry);
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["players"] = players;
         return Reply.Ok(reply);
     }
@@ -165,7 +155,6 @@ public partial class GameServer
             found.Add(entry);
         }
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["crews"] = found;
         return Reply.Ok(reply);
     }

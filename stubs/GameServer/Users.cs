@@ -7,16 +7,15 @@ public partial class GameServer
     /// <summary>A player account. Snapshot is the user's last saved game data ("" until something saves it).</summary>
     public sealed class User
     {
-        public int Id;
+        internal int Id;
         public string FacebookId = "";
         public string Name = "";
-        public string Gender = "";
         public string PushId = "";
         public string DeviceId = "";
         public string APIKey = "";
         public string Snapshot = "";
-        public string Email = "";
-        public string Password = "";
+        internal string Email = "";
+        internal string Password = "";
         // the crew the user belongs to, 0 for none
         public int CrewId;
     }
@@ -43,7 +42,7 @@ public partial class GameServer
     }
 
     /// <summary>The user this API key belongs to, or null (also for an empty key).</summary>
-    public User UserByAPIKey(string apiKey)
+    private User UserByAPIKey(string apiKey)
     {
         if (string.IsNullOrEmpty(apiKey))
         {
@@ -75,7 +74,7 @@ public partial class GameServer
     /// <summary>
     /// signin?userId=&facebookId=&name=&gender=&facebookThumbnail=&androidPushId=
     /// No userId (or "0"): the user with that Facebook id, else a new user. A userId: that user.
-    /// The name, gender, Facebook id and push id sent are stored on the user.
+    /// The name, Facebook id and push id sent are stored on the user.
     /// </summary>
     private Reply SignIn(Dictionary<string, string> parameters)
     {
@@ -109,11 +108,6 @@ public partial class GameServer
         if (name != null)
         {
             user.Name = name;
-        }
-        string gender = Parameter(parameters, "gender");
-        if (gender != null)
-        {
-            user.Gender = gender;
         }
         return SignedIn(user, parameters);
     }
@@ -169,10 +163,8 @@ public partial class GameServer
         }
 
         Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
         reply["userId"] = user.Id;
         reply["APIKey"] = user.APIKey;
-        reply["name"] = user.Name;
         reply["isDataAvailable"] = string.IsNullOrEmpty(user.Snapshot) ? 0 : 1;
         reply["userDetails"] = user.Snapshot ?? "";
         return Reply.Ok(reply);
@@ -187,9 +179,7 @@ public partial class GameServer
             return Reply.Error(403, "invalid APIKey");
         }
         user.Snapshot = Parameter(parameters, "data") ?? "";
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 
     /// <summary>updateuserdevice?APIKey=&deviceId= : stores the push device id of the key's user.</summary>
@@ -201,8 +191,6 @@ public partial class GameServer
             return Reply.Error(403, "invalid APIKey");
         }
         user.DeviceId = Parameter(parameters, "deviceId") ?? "";
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["status"] = "success";
-        return Reply.Ok(reply);
+        return Reply.Empty;
     }
 }
