@@ -25,9 +25,8 @@ namespace UnityEngine
         public static string PlayerPrefsPath;
         public static string DataPath;
 
-        public static RuntimePlatform Platform = RuntimePlatform.Android;
-        public static int ScreenWidth = 1024;
-        public static int ScreenHeight = 768;
+        internal static int ScreenWidth = 1024;
+        internal static int ScreenHeight = 768;
 
         // Game time per frame.
         public static float DeltaTime = 1f / 30;

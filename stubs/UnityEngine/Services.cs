@@ -126,7 +126,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get { return Scene.levelName; } }
-        public static RuntimePlatform platform { get { return EngineHost.Platform; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static string dataPath { get { return EngineHost.DataPath; } }
 
