@@ -89,7 +89,7 @@ public class PlayerTests
 			Place("Dumbell", -8, 0);
 			play.Do("click Dumbell(Clone)", "wait 2", "trigger enter Dumbell(Clone) PlayerObject", "trigger enter DumbellPlayPoint PlayerObject", "wait 1.5");
 			Assert.Equal(new[] { 3, 0, 1 }, new[] { game.PlayerLevel, game.PlayerXP, game.energyDrinkCount });
-			Assert.True(Play.Find("Item309").transform.FindChild("Buy").gameObject.activeSelf);
+			Assert.Equal("Buy", StoreTests.State("Item309"));
 			NoException(play);
 		}
 	}
@@ -161,8 +161,6 @@ public class PlayerTests
 		Assert.InRange(point.y, y - 2, y + 2);
 	}
 
-	static bool Shown(string button, string child) => Play.Find(button).transform.FindChild(child).gameObject.activeSelf;
-
 	[Fact]
 	public void ADoubleTapShowsTheEditButtonsAndTheDeleteConfirmationsGiveTheCycleAndADecorationBackToTheStore()
 	{
@@ -198,7 +196,7 @@ public class PlayerTests
 			Assert.Equal("0", play.Print("Code LBUIManager currentPopupItem"));
 			Assert.Equal("DeletePopin", play.Print("update Animation lastPlayed"));
 			Assert.Equal("Available", Play.Game.availableEquipments["Cycle"]);
-			Assert.True(Shown("Item302", "Buy"));
+			Assert.Equal("Buy", StoreTests.State("Item302"));
 
 			// a decoration goes back to bought and unused: the store offers its Use again
 			play.Do("click Decoration_Medium_speaker1(Clone)", "click Decoration_Medium_speaker1(Clone)", "wait 1");
@@ -207,7 +205,7 @@ public class PlayerTests
 			Assert.Null(Play.Find("DeleteConfirmation(Clone)"));
 			Assert.Equal("[]", play.Print("BaseFloor _GameSaveLoad currentEquipments"));
 			Assert.Equal("Purchased", Play.Game.availableDecorations["Decoration_Medium_speaker1"]);
-			Assert.True(Shown("Item107", "Use"));
+			Assert.Equal("Use", StoreTests.State("Item107"));
 			NoException(play);
 		}
 	}

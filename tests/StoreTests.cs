@@ -22,7 +22,7 @@ public class StoreTests
 	}
 
 	// Which of a store button's children show: Buy, BuyLock, Use.
-	static string State(string button)
+	internal static string State(string button)
 	{
 		Transform t = Play.Find(button).transform;
 		return string.Join("+", new[] { "Buy", "BuyLock", "Use" }.Where(c => t.FindChild(c).gameObject.activeSelf));
