@@ -235,6 +235,9 @@ public class BattleTests
 			raider.Do("wait 1");
 			Assert.Equal("(0.0, 0.0, 0.0)", raider.Print("Dumbell(Clone) GameObject transform.localScale"));
 			Assert.Equal(0, Play.Game.equipmentDumbellLevel);
+			// the fight's end calls the guard off, though its counter is down to 0
+			raider.Do("wait 1");
+			Assert.False(Play.Find("SecurityGuard").GetComponent<RandomMovementController>().isPlayerHittingEquipment);
 		}
 	}
 
@@ -242,11 +245,12 @@ public class BattleTests
 	public void WalkingOffStopsTheFight()
 	{
 		using (Play rival = new Play())
-		using (Play raider = Raider(rival))
+		using (Play raider = Raider(rival, guard: 10))
 		{
 			AttackTheRack(raider);
 			raider.Do("wait 2.5", "trigger exit BattlePoint PlayerObject", "wait 3");
-			Assert.Equal(98, Play.Game.equipmentDumbellHealth);
+			Assert.Equal(99, Play.Game.equipmentDumbellHealth);
+			Assert.False(Play.Find("SecurityGuard").GetComponent<RandomMovementController>().isPlayerHittingEquipment);
 		}
 	}
 }

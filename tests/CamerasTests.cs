@@ -77,6 +77,11 @@ public class CamerasTests
 			play.Do("wheel -0.05", "wheel -0.05");
 			Near(384, Camera.main.orthographicSize);
 			Near(0, T("Main Camera").position.x);
+			// each wheel gesture zooms from where the one before left off
+			play.Do("frames 1", "wheel 0.01", "wheel 0.01");
+			Near(320, Camera.main.orthographicSize);
+			play.Do("frames 1", "wheel 0.01", "wheel 0.01");
+			Near(320 / 1.2f, Camera.main.orthographicSize);
 		}
 	}
 
@@ -149,6 +154,21 @@ public class CamerasTests
 			Assert.NotInRange(own.eulerAngles.y, -0.1f, 0.1f);
 			Near(radius, own.position.magnitude);
 			Near(30, own.position.y);
+			// the same twist across the fingers' 360/0 degree line turns as far, a second after it
+			float[] turned = new float[2];
+			for (int k = 0; k < 2; k++)
+			{
+				float before = own.eulerAngles.y;
+				for (int i = 0; i <= 12; i++)
+				{
+					float angle = (k == 0 ? 5 + 3 * i : -18 + 3 * i) * Mathf.Deg2Rad;
+					play.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "touch {0} 400 300 {1} {2}", i == 0 ? "began" : "moved", 400 + 200 * Mathf.Cos(angle), 300 + 200 * Mathf.Sin(angle)));
+				}
+				play.Do("touch none", "wait 1");
+				turned[k] = own.eulerAngles.y - before;
+				play.Do("wait 3");
+			}
+			Near(0, Mathf.DeltaAngle(turned[0], turned[1]), 0.5f);
 
 			// cameraControll drags the rig carrying the main camera by the floor point under the
 			// mouse, and glides it back when the player leaves the main camera's view
@@ -160,6 +180,11 @@ public class CamerasTests
 			play.Do("mouse 100 300 up", "wait 1");
 			Assert.True(InView(main, Play.Find("PlayerObject")));
 			Assert.InRange(T("CameraRig").position.x, 2.4f, away - 5);
+			// over no collider the rig stays where the last hit left it
+			play.Do("mouse 512 384 down", "mouse 0 767", "mouse 0 767 up", "wait 2", "mouse 512 384 down", "mouse 500 384");
+			Vector3 held = T("CameraRig").position;
+			play.Do("mouse 1023 767", "frames 3", "mouse 1023 767 up");
+			Assert.Equal(held, T("CameraRig").position);
 			Assert.False(play.Printed("Exception"));
 		}
 	}
@@ -207,7 +232,11 @@ public class CamerasTests
 			play.Do("frames 2");
 			Transform marker = T("PlayerMarker");
 			Near(-512 * 3 * 800 / 30f / 640, T("particleobj").position.x);
+			// as far from the coins, but beyond them, farther from the world's origin: it flies on
+			Vector3 coins = Play.Find("particleobj").GetComponent<MoveParticle>().targettoMove.transform.position;
+			T("particleobj").position = coins * 2 - T("particleobj").position;
 			play.Do("frames 14");
+			Assert.NotNull(Play.Find("particleobj"));
 			Near(5 - 17 * 0.8f / 30, marker.position.y);
 			play.Do("frames 33");
 			Assert.Null(Play.Find("particleobj"));

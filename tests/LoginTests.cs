@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,11 @@ public class LoginTests
 			play.Do("type reEnterPasswordTextInput pw1", "send Registration1x(Clone) registerUser", "frames 3", "wait 1");
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
 			Assert.Equal("Custom", PlayerPrefs.GetString("IsGuest"));
+			// no password on the device: the next start signs in with the server's key
+			Assert.DoesNotContain("pw1", File.ReadAllText(Path.Combine(play.DataDir, "PlayerPrefs.txt")));
+			play.Back();
+			Assert.Equal("Gymworld1", Application.loadedLevelName);
+			Assert.Equal(1, Play.Game.serverUserID);
 
 			PlayerPrefs.SetString("IsGuest", "");
 			play.Restart();

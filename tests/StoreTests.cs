@@ -197,8 +197,12 @@ public class StoreTests
 			Assert.Equal("BuyLock", State("Item209"));
 			Assert.Equal("Buy", State("Item203"));
 
+			// bought foods held: the level's own energy drink and a pill of a later level
 			Play.Game.PlayerLevel = 3;
+			Play.Game.energyDrinkCount = 1;
+			Play.Game.fatBurnerPillCount = 2;
 			play.Do("send BaseFloor checkEquipmentsForPlayerLevel");
+			Assert.Equal(new object[] { 1, 2 }, new[] { Play.Game.availableFoodItems["EnergyDrink"], Play.Game.availableFoodItems["FatBurnerPills"] });
 			Assert.Equal("Buy", State("Item309"));
 			Assert.Equal("Buy", State("Item305"));
 			Assert.Equal("BuyLock", State("Item307"));

@@ -150,8 +150,9 @@ public class BattlePoint : MonoBehaviour {
 		fightParticle.transform.position = new Vector3(0,-40.4f,0);
 		shouldStartSteal = false;
 		// Stopping by name only reaches coroutines started by name, which is how startStealing is
-		// always started here.
+		// always started here. Its end is not reached then, so the guard is called off here.
 		StopCoroutine("startStealing");
+		randomMovementScript.isPlayerHittingEquipment = false;
 		
 	}
 	// Update is called once per frame
@@ -210,7 +211,8 @@ public class BattlePoint : MonoBehaviour {
 
 		else{
 
-			if(gameManagerRef.isSecurityGuardPresent >  0){
+			// The guard sent here goes back to wandering, also when the hits have brought its counter to 0.
+			if(randomMovementScript.isPlayerHittingEquipment){
 				randomMovementScript.isPlayerHittingEquipment = false;
 			}
 			StopCoroutine("startStealing");

@@ -14,9 +14,8 @@ public class MoveParticle:MonoBehaviour {
 		transform.rotation=Quaternion.identity;
 		transform.rotation=tempRot;
 		transform.position=Vector3.MoveTowards(transform.position, targettoMove.transform.position, speed*Time.deltaTime);
-		// Compares distances from the world origin rather than the gap to the target; removal
-		// happens once the particle is as far out as the target.
-		if (transform.position.magnitude >=targettoMove.transform.position.magnitude) {
+		// MoveTowards lands exactly on the target; the particle goes once it is there.
+		if (Vector3.Distance(transform.position, targettoMove.transform.position) == 0) {
 			Destroy(gameObject);
 		}
 

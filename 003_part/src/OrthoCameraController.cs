@@ -297,7 +297,8 @@ public class OrthoCameraController : MonoBehaviour {
 						initialCameraPosition = transform.position;
 						initialOrthographicSize = Camera.main.orthographicSize;
 						initialMidPointScreen = Input.mousePosition;
-						
+						// A new wheel gesture zooms from this size, so the factor starts again at 1.
+						mouseWheelFactor = 1;
 						
 						isZooming = true;
 						

@@ -252,7 +252,7 @@ public class PerspectiveCameraController : MonoBehaviour
 				}
 				else
 				{
-					angleToRotate = currentAngle - startRotationAngle;
+					angleToRotate = Mathf.DeltaAngle(startRotationAngle, currentAngle);
 					print(" ------- angleToRotate :  "+angleToRotate);
 				}
 				Debug.DrawLine(updateTransfromPosition, _camCenterPos,Color.green,5);
@@ -311,8 +311,8 @@ public class PerspectiveCameraController : MonoBehaviour
 		// convert to degrees
 		angle *= Mathf.Rad2Deg;
 		
-		// Angle is mapped to 0–360. A pair rotating across the 0/360 line gives a jump of nearly
-		// 360.
+		// Angle is mapped to 0–360; callers take differences through Mathf.DeltaAngle, so a pair
+		// rotating across the 0/360 line turns by the small angle, not by nearly 360.
 		if (angle < 0) {
 			angle = 360 + angle;
 		}
@@ -332,7 +332,7 @@ public class PerspectiveCameraController : MonoBehaviour
 		{
 			currentAngle = getTouchAngle(Input.GetTouch(0).position, Input.GetTouch(1).position); // initial angle at pan 
 		}
-		float angle = currentAngle - initialAngle;
+		float angle = Mathf.DeltaAngle(initialAngle, currentAngle);
 		print("angle"+ angle);
         if (angle == 0)
         {

@@ -84,7 +84,7 @@ public class StartCode : MonoBehaviour {
 		// isopen is true while a thin figure is shown; pressing thin again only re-asserts the
 		// toggle.
 		if(!isopen){
-			gameManagerRef.PlayerType = 1; //1 = thin 2= fat
+			gameManagerRef.PlayerType = 1; // the first character; thin or fat is PlayerState, 1 or 7
 			_GameSaveLoad gScript   = (GameObject.Find("BaseFloor").GetComponent("_GameSaveLoad") as _GameSaveLoad);
 			gScript.ThinCharacter();
 			// Removing the previous figure keeps a single figure in the scene.
@@ -117,7 +117,7 @@ public class StartCode : MonoBehaviour {
 	void OpenFatCharacter(){
         gameManagerRef.PlayerState = 7;
 		if(isopen){
-			gameManagerRef.PlayerType = 1; //1 = thin 2= fat
+			gameManagerRef.PlayerType = 1; // the first character; thin or fat is PlayerState, 1 or 7
 			_GameSaveLoad gScript   = (GameObject.Find("BaseFloor").GetComponent("_GameSaveLoad") as _GameSaveLoad);
 			gScript.FatCharacter();
 			if(currentObjectsArr.Count >= 1){

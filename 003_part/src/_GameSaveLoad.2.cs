@@ -1022,17 +1022,7 @@ using System.Collections;
 		gameManagerRef.PlayerXP -= 100;
 		gameManagerRef.PlayerLevel++;
 		gameManagerRef.PlayerMaxLevel = gameManagerRef.PlayerLevel;
-		// checkEquipmentsForPlayerLevel adds the bought foods at its end, where they must be absent,
-		// while its level cases add each food unlocked so far: the held counts wait aside meanwhile.
-		int[] held = new int[foodKeys.Length];
-		for(int i = 0; i < foodKeys.Length; i++){
-			held[i] = changeFoodCount(foodKeys[i], 0);
-			changeFoodCount(foodKeys[i], -held[i]);
-		}
 		checkEquipmentsForPlayerLevel();
-		for(int i = 0; i < foodKeys.Length; i++){
-			changeFoodCount(foodKeys[i], held[i]);
-		}
 	}
 	/// <summary>
 	/// The "Use" of an owned item, by buyItem's tags (tag / 100 is the block). Equipment and

@@ -523,25 +523,24 @@ public partial class _GameSaveLoad: MonoBehaviour
         /// *********************************** Assigning purchased Items
 
         if (gameManagerRef.energyDrinkCount>0) {
-            // Add throws if the key is already present, so each of these items must be absent from
-            // availableFoodItems by this point. Only positive counts are added, and they are
-            // stored as numbers, not strings.
-            gameManagerRef.availableFoodItems.Add("EnergyDrink",gameManagerRef.energyDrinkCount);
+            // The level cases above may already hold these keys, so each is set, not added. Only
+            // positive counts are set, and they are stored as numbers, not strings.
+            gameManagerRef.availableFoodItems["EnergyDrink"] = gameManagerRef.energyDrinkCount;
         }
         if (gameManagerRef.proteinShakeCount>0) {
-            gameManagerRef.availableFoodItems.Add("ProteinShake",gameManagerRef.proteinShakeCount);
+            gameManagerRef.availableFoodItems["ProteinShake"] = gameManagerRef.proteinShakeCount;
         }
         if (gameManagerRef.steakCount>0) {
-            gameManagerRef.availableFoodItems.Add("Steak",gameManagerRef.steakCount);
+            gameManagerRef.availableFoodItems["Steak"] = gameManagerRef.steakCount;
         }
         if (gameManagerRef.broccoliCount>0) {
-            gameManagerRef.availableFoodItems.Add("Broccoli",gameManagerRef.broccoliCount);
+            gameManagerRef.availableFoodItems["Broccoli"] = gameManagerRef.broccoliCount;
         }
         if (gameManagerRef.muscleBoosterPillCount>0) {
-            gameManagerRef.availableFoodItems.Add("MuscleBoosterPills",gameManagerRef.muscleBoosterPillCount);
+            gameManagerRef.availableFoodItems["MuscleBoosterPills"] = gameManagerRef.muscleBoosterPillCount;
         }
         if (gameManagerRef.fatBurnerPillCount>0) {
-            gameManagerRef.availableFoodItems.Add("FatBurnerPills",gameManagerRef.fatBurnerPillCount);
+            gameManagerRef.availableFoodItems["FatBurnerPills"] = gameManagerRef.fatBurnerPillCount;
         }
 
     }

@@ -424,7 +424,8 @@ public partial class _GameSaveLoad : MonoBehaviour
 			}else if(isGuestString.CompareTo("Custom")==0){
 				userNameStr = PlayerPrefs.GetString("UserName");
 				emailIDStr = PlayerPrefs.GetString("Email");						
-				passwordStr = PlayerPrefs.GetString("Password");
+				// No password is kept on the device: the key the server gave at the last sign-in stands for it.
+				gameManagerRef.APIKey = PlayerPrefs.GetString("APIKey");
 				signingInAsCustomUser(userNameStr,emailIDStr,passwordStr,false);
 			}
 		} else {
@@ -617,6 +618,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 		url += "name=" + name;
 		url += "&email=" + email;
 		url += "&password=" + password;
+		url += "&APIKey=" + gameManagerRef.APIKey;
 		url += "&androidPushId=" + this.hexToken;
 		WWW www = new WWW(url);
 		StartCoroutine(resultForSignIntoServer(www));
@@ -645,7 +647,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 		if(isLoggingAsCustomUser){
 			PlayerPrefs.SetString("UserName", userNameStr);
 			PlayerPrefs.SetString("Email", emailIDStr);
-			PlayerPrefs.SetString("Password", passwordStr);
+			PlayerPrefs.SetString("APIKey", gameManagerRef.APIKey);
 			PlayerPrefs.SetString("IsGuest", "Custom");
 		}
 		print ("signed in as server user "+gameManagerRef.serverUserID);

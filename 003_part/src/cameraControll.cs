@@ -79,15 +79,16 @@ public class cameraControll : MonoBehaviour
 					{ 
 						Debug.DrawRay (ray.origin, ray.direction * 10, Color.red);
 						currentPos = hitInfo.point;
-					}					
 					
-					// The anchor stays fixed for the whole drag, and moving the camera by anchor
-					// minus current hit keeps the grabbed point under the pointer. Example:
-					// grabbed at x=5, pointer now hits x=3, so the camera moves +2 in x.
-					diff.x = initialPos.x - currentPos.x;
-					// Height is never changed, so panning stays level.
-					diff.y = 0;
-					diff.z = initialPos.z - currentPos.z;
+						// The anchor stays fixed for the whole drag, and moving the camera by anchor
+						// minus current hit keeps the grabbed point under the pointer. Example:
+						// grabbed at x=5, pointer now hits x=3, so the camera moves +2 in x. Over no
+						// collider there is no current hit, and the camera stays.
+						diff.x = initialPos.x - currentPos.x;
+						// Height is never changed, so panning stays level.
+						diff.y = 0;
+						diff.z = initialPos.z - currentPos.z;
+					}
 				}	
 				
 				transform.position += diff;
@@ -125,11 +126,11 @@ public class cameraControll : MonoBehaviour
 				{ 
 					Debug.DrawRay (ray.origin, ray.direction * 10, Color.red);
 					currentPos = hitInfo.point;
-				}					
 				
-				diff.x = initialPos.x - currentPos.x;
-				diff.y = 0;
-				diff.z = initialPos.z - currentPos.z;
+					diff.x = initialPos.x - currentPos.x;
+					diff.y = 0;
+					diff.z = initialPos.z - currentPos.z;
+				}
 			}	
 			
 			transform.position += diff;

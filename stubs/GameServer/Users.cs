@@ -132,12 +132,15 @@ public partial class GameServer
         return SignedIn(user, parameters);
     }
 
-    /// <summary>login?name=&email=&password=&androidPushId= : the user of that own account.</summary>
+    /// <summary>
+    /// login?name=&email=&password=&APIKey=&androidPushId= : the user of that own account, by its
+    /// password or by the key of an earlier sign-in (the next start's, which keeps no password).
+    /// </summary>
     private Reply LogIn(Dictionary<string, string> parameters)
     {
         string email = Parameter(parameters, "email");
         User user = string.IsNullOrEmpty(email) ? null : users.Find(other => other.Email == email);
-        if (user == null || user.Password != Parameter(parameters, "password"))
+        if (user == null || (user.Password != Parameter(parameters, "password") && user.APIKey != Parameter(parameters, "APIKey")))
         {
             return Reply.Error(403, "wrong email or password");
         }

@@ -292,6 +292,17 @@ namespace UnityEngine
 
         public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 
+        // The shorter turn from one angle to another, in degrees within [-180, 180].
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360f;
+            if (delta > 180f)
+                delta -= 360f;
+            else if (delta < -180f)
+                delta += 360f;
+            return delta;
+        }
+
         public static float SmoothStep(float from, float to, float t)
         {
             t = Clamp01(t);
