@@ -212,9 +212,7 @@ public class BattlePoint : MonoBehaviour {
 		else{
 
 			// The guard sent here goes back to wandering, also when the hits have brought its counter to 0.
-			if(randomMovementScript.isPlayerHittingEquipment){
-				randomMovementScript.isPlayerHittingEquipment = false;
-			}
+			randomMovementScript.isPlayerHittingEquipment = false;
 			StopCoroutine("startStealing");
 		}
 	
