@@ -248,7 +248,8 @@ public class BattleTests
 		using (Play raider = Raider(rival, guard: 10))
 		{
 			AttackTheRack(raider);
-			raider.Do("wait 2.5", "trigger exit BattlePoint PlayerObject", "wait 3");
+			// another collider leaving the point leaves the fight on
+			raider.Do("wait 1.5", "trigger exit BattlePoint SecurityGuard", "wait 1", "trigger exit BattlePoint PlayerObject", "wait 3");
 			Assert.Equal(99, Play.Game.equipmentDumbellHealth);
 			Assert.False(Play.Find("SecurityGuard").GetComponent<RandomMovementController>().isPlayerHittingEquipment);
 		}

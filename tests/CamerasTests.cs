@@ -115,6 +115,15 @@ public class CamerasTests
 			play.Do("send \"Main Camera\" rotateRight", "frames 10", "send \"Main Camera\" stopRotation", "wait 2");
 			Near(10, main.transform.eulerAngles.y);
 			Near(radius, Vector3.Distance(main.transform.position, centre));
+			// at 32 frames a second each one-second turn ends with its step exactly at 1; a finger
+			// pans after it
+			float frame = EngineHost.DeltaTime;
+			EngineHost.DeltaTime = 1 / 32f;
+			try { play.Do("send \"Main Camera\" rotateRight", "frames 10", "send \"Main Camera\" stopRotation", "wait 2"); }
+			finally { EngineHost.DeltaTime = frame; }
+			float x = main.transform.position.x;
+			play.Do("touch began 600 300", "touch moved 580 300", "touch moved 560 300", "touch none");
+			Assert.NotEqual(x, main.transform.position.x);
 
 			// it zooms in on the player (0.1 a frame down to 7, then out past 23) looking at him
 			play.Do("send \"Main Camera\" startZoomToPlayer", "wait 1");
@@ -169,6 +178,10 @@ public class CamerasTests
 				play.Do("wait 3");
 			}
 			Near(0, Mathf.DeltaAngle(turned[0], turned[1]), 0.5f);
+			// a finger lifted within the 0.2 s probe leaves the other one panning
+			Vector3 start = own.position;
+			play.Do("touch began 400 300 400 500", "touch moved 400 300 400 510", "touch stationary 400 300", "wait 0.3", "touch moved 380 300", "touch moved 360 300", "touch none");
+			Near(2, Vector3.Distance(start, own.position));
 
 			// cameraControll drags the rig carrying the main camera by the floor point under the
 			// mouse, and glides it back when the player leaves the main camera's view

@@ -161,6 +161,12 @@ public class LoginTests
 			Play.Game.isLoggedIntoServer = true;
 			play.Do("touch began 100 100", "touch moved 120 100");
 			Assert.Equal("True", play.Print("FatMale(Clone) ObjectTransition ismoveRight"));
+			// the gender buttons show that gender's thin figure
+			play.Do("touch none", "send StartCode OpencharactertypePageFemale", "frames 1");
+			Assert.NotNull(Play.Find("ThinFemale(Clone)"));
+			play.Do("send StartCode OpencharactertypeMale", "frames 1");
+			Assert.Null(Play.Find("ThinFemale(Clone)"));
+			Assert.NotNull(Play.Find("ThinMale(Clone)"));
 		}
 	}
 }

@@ -116,6 +116,9 @@ public class PlayerTests
 			Assert.Equal(14, PlayerPrefs.GetInt("CurrentStateID"));
 			play.Do("trigger exit Waterpool PlayerObject");
 			Assert.Equal(PlayerController.PlayerState.Idle, Player.player_state);
+			// the next swim starts at the pool again
+			play.Do("click Waterpool", "wait 7", "trigger enter Waterpool PlayerObject");
+			Assert.Equal("(15.0, 0.0, 15.0)", Player.transform.position.ToString());
 			NoException(play);
 		}
 	}

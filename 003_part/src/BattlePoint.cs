@@ -142,6 +142,8 @@ public class BattlePoint : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other){
+		if (!other.gameObject.CompareTag("Player"))
+			return;
 		GameObject equipmentObj = GameObject.FindGameObjectWithTag(equipmentName);
 		EquipmentCollision equipment = equipmentObj.GetComponent<EquipmentCollision>();
 		equipment.DisableHealthBar();

@@ -370,13 +370,15 @@ public class EquipmentCollision : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Leaving any equipment undoes the entry changes: the navmesh cut is re-enabled, the bar is
-	/// shown, the local height is reset to 0, and the mat popup is closed before PlayerController
-	/// resets.
+	/// The player leaving any equipment undoes the entry changes: the navmesh cut is re-enabled,
+	/// the bar is shown, the local height is reset to 0, and the mat popup is closed before
+	/// PlayerController resets.
 	/// </summary>
 	void OnTriggerExit(Collider other) 
 	{
 		collidedwithOtherEquipment = false;
+		if(!other.gameObject.CompareTag("Player"))
+			return;
 
 		// Turns the navmesh cut back on if something disabled it, so pathfinding avoids this
 		// equipment again.
@@ -407,9 +409,9 @@ public class EquipmentCollision : MonoBehaviour
 		
 		if(gameObject.gameObject.name=="Waterpool")
 		{
-			// Moves the StartPoint marker to a fixed world position. The next pool entry places
-			// the player there.
-			transform.FindChild("StartPoint").position = new Vector3(0,0.01f,0);
+			// Puts the StartPoint marker back at (0, 0.01, 0) in the pool's own space. The next
+			// pool entry places the player there.
+			transform.FindChild("StartPoint").localPosition = new Vector3(0,0.01f,0);
 		}
 		
 		Vector3 mypos = scriptObj.player.transform.localPosition;

@@ -290,7 +290,7 @@ public class PerspectiveCameraController : MonoBehaviour
 		}
 		// The final step tops up the remainder to exactly rotateAmount. Rotation mode ends only
 		// when no other RotateObject is still running.
-		if(step > 1)
+		if(step >= 1)
 		{
 			transform.RotateAround (point, axis, rotateAmount * (1 - lastStep));
 			coroutineCount--;
@@ -323,11 +323,11 @@ public class PerspectiveCameraController : MonoBehaviour
 	private IEnumerator checkRoatationOrZoom(float initialAngle)
 	{
 		// Waits 0.2 s and compares finger angles. A turn above 3 degrees either way means
-		// rotation, a smaller nonzero turn means zoom, and exactly zero (or the fingers gone,
-		// which reads as angle 0) means neither.
+		// rotation, a smaller nonzero turn means zoom, and exactly zero (or a finger gone, which
+		// reads as no turn) means neither.
 		yield return new WaitForSeconds(0.2f);
 
-        float currentAngle = 0;
+        float currentAngle = initialAngle;
 		if(Input.touchCount == 2)
 		{
 			currentAngle = getTouchAngle(Input.GetTouch(0).position, Input.GetTouch(1).position); // initial angle at pan 

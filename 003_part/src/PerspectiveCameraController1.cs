@@ -376,9 +376,8 @@ public class PerspectiveCameraController1 : MonoBehaviour {
 			yield return null;
 		}
 		
-		// The counter is decremented only when step ended above 1. If step lands exactly on 1.0,
-		// the count stays raised.
-		if(step > 1.0f) { 
+		// The loop ends with step at or above 1, so each finished rotation lowers the counter.
+		if(step >= 1.0f) { 
 			transform.transform.RotateAround(point, axis, rotateAmount * (1f - lastStep));
 			coroutineCount--;
 		}

@@ -71,11 +71,14 @@ public class StartCode : MonoBehaviour {
 	}
 	
 	void OpencharactertypeMale(){
+		isFemale = false;
+		isopen = false;
 		OpenThinCharacter();
 	}
 	void OpencharactertypePageFemale(){
-		OpenThinCharacter();
 		isFemale = true;
+		isopen = false;
+		OpenThinCharacter();
 	}
 	
 	//-------------------------------------------------------- ButtonCallback

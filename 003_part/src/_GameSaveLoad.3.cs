@@ -457,7 +457,7 @@ public partial class _GameSaveLoad: MonoBehaviour
                             gameManagerRef.availableEquipments ["Squats"] = "Used";
                         }
                     }
-                    if (gameManagerRef.PlayerLevel == 9)
+                    if (gameManagerRef.PlayerLevel == 11)
                     {
                         if(gameManagerRef.availableEquipments.ContainsKey("BenchPress")){
                             gameManagerRef.availableEquipments["BenchPress"] = "Locked";

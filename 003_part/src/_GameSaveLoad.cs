@@ -220,7 +220,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 				PlayerPrefs.SetString ("HexToken","NoPush");
 				deviceIdRegistered = false;
 			}
-			if(hexToken.CompareTo("NoPush")==0){
+			else if(hexToken.CompareTo("NoPush")==0){
 				deviceIdRegistered = false;
 			}else{
 				deviceIdRegistered = true;
