@@ -66,9 +66,9 @@ public class LoginTests
 			Assert.Equal("Gymworld1", Application.loadedLevelName);
 			Assert.Equal(1, Play.Game.serverUserID);
 
-			PlayerPrefs.SetString("IsGuest", "");
-			play.Restart();
-			play.Do("wait 4", "send BaseFloor LoadSigningOptions", "send SigningPage(Clone) EnterSignInDetails", "frames 1",
+			// after a reset the key of the account signed out no longer stands for its password
+			play.Do("send BaseFloor logoutFromGame", "send ResetGame(Clone) resetTheGame", "frames 3", "wait 4");
+			play.Do("send BaseFloor LoadSigningOptions", "send SigningPage(Clone) EnterSignInDetails", "frames 1",
 				"type emailIdText kim@gym", "type passwordTextInput wrong", "send Login(Clone) loginAsCustomUser", "frames 2");
 			Assert.NotNull(Play.Find("LoginError(Clone)"));
 			Assert.Equal("ModeSelectionScene1", Application.loadedLevelName);

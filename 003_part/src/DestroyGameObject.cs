@@ -98,7 +98,9 @@ public class DestroyGameObject : MonoBehaviour
                 PlayerPrefs.SetString ("OpponentConfig", string.Empty);
                 PlayerPrefs.SetInt ("CoinsEarned", 0);
                 PlayerPrefs.SetInt ("OpponentUserId", 0);
+				PlayerPrefs.SetString ("APIKey", string.Empty);
 				gameManagerRef.playerFBID = string.Empty;
+				gameManagerRef.APIKey = string.Empty;
 				// Set before loading LoadingScene, which then moves on to this mode-selection
 				// scene for the current scene type.
 				gameManagerRef.nextLevelName = "ModeSelectionScene" + gameManagerRef.scenetypeNumber;
