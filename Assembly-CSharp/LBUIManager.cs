@@ -128,12 +128,12 @@ public class LBUIManager : MonoBehaviour
 	public GameObject delete;
 	
 	
-	float _val1;
-	float _val2;
-	float _val3;
-	float _val4;
+	float lastFatBarValue;
+	float lastEnergyBarValue;
+	float lastMuscleBarValue;
+	float lastXpBarValue;
 	
-	int _coinVal;
+	int lastCoinValue;
 	public GameObject fatGlow;
 	public GameObject energyGlow;
 	public GameObject xpGlow;
@@ -221,7 +221,7 @@ public class LBUIManager : MonoBehaviour
 		}
 		
 		//Muscle and Coin Balance.
-		_coinVal = gameManagerRef.PlayerCoins;
+		lastCoinValue = gameManagerRef.PlayerCoins;
 		
 		// The progress bars get the raw stat values here. Update afterwards rescales them to the 0
 		// to 1 range.
@@ -266,11 +266,11 @@ public class LBUIManager : MonoBehaviour
 		
 	coinValue = gameManagerRef.PlayerCoins;
 		// The particle runs only when coins fall below the last seen value. A rise just updates
-		// the text and leaves _coinVal at its lower value.
-		if(_coinVal>coinValue)
+		// the text and leaves lastCoinValue at its lower value.
+		if(lastCoinValue>coinValue)
 		{
 		StartCoroutine(moveParticle(coinObj));
-			_coinVal = coinValue;
+			lastCoinValue = coinValue;
 		}
 		coinPoint.text = coinValue.ToString();
 		coinPoint.Commit();
@@ -278,18 +278,18 @@ public class LBUIManager : MonoBehaviour
 		fat =gameManagerRef.PlayerFat;
 			// Stats run from 0 to 100 and the bars from 0 to 1. For example, fat 45 gives 0.45.
 			float fatBarVal = fat/100;
-		// This fires on any change. Because _val1 starts at 0, the first frame with non-zero fat
+		// This fires on any change. Because lastFatBarValue starts at 0, the first frame with non-zero fat
 		// also animates and glows.
-		if(fatBarVal>_val1||fatBarVal<_val1)
+		if(fatBarVal>lastFatBarValue||fatBarVal<lastFatBarValue)
 		{
 		ProgressMenu prog = fatBar.GetComponent<ProgressMenu> ();
 				prog.barSprite = fatBar;
 				// The bar animates from the last seen value to the new one, and the new value is
 				// stored only after the hand-off.
-				prog.currentValue = _val1;
+				prog.currentValue = lastFatBarValue;
 				prog.destinationValue = fatBarVal;
 			StartCoroutine(moveParticle(fatObj));
-			_val1 = fatBarVal;
+			lastFatBarValue = fatBarVal;
 			fatGlow.SetActive(true);
 			// The glow turns off after four seconds. A change within that time starts another
 			// timer, and the first timer to finish turns it off.
@@ -298,46 +298,46 @@ public class LBUIManager : MonoBehaviour
 		}
 		
 		energy = gameManagerRef.PlayerEnergy;
-			// Same 0 to 100 to 0 to 1 mapping as fat, tracked in _val2.
+			// Same 0 to 100 to 0 to 1 mapping as fat, tracked in lastEnergyBarValue.
 			float energyBarVal = energy/100;
-		if(energyBarVal>_val2||energyBarVal<_val2){
+		if(energyBarVal>lastEnergyBarValue||energyBarVal<lastEnergyBarValue){
 			
 				ProgressMenu prog = energyBar.GetComponent<ProgressMenu> ();
 				prog.barSprite = energyBar;
-				prog.currentValue = _val2;
+				prog.currentValue = lastEnergyBarValue;
 				prog.destinationValue = energyBarVal;
 			StartCoroutine(moveParticle(energyObj));
-			_val2 = energyBarVal;
+			lastEnergyBarValue = energyBarVal;
 			energyGlow.SetActive(true);
 			StartCoroutine(Forsometime(energyGlow));
 		}
 		
 		muscle = gameManagerRef.PlayerMuscle;
-			// Same mapping, tracked in _val3.
+			// Same mapping, tracked in lastMuscleBarValue.
 			float muscleBarVal = muscle/100;
-		if(muscleBarVal>_val3||muscleBarVal<_val3)
+		if(muscleBarVal>lastMuscleBarValue||muscleBarVal<lastMuscleBarValue)
 			{
 				
 				ProgressMenu prog = muscleBar.GetComponent<ProgressMenu> ();
 				prog.barSprite = muscleBar;
-				prog.currentValue = _val3;
+				prog.currentValue = lastMuscleBarValue;
 				prog.destinationValue = muscleBarVal;
 				StartCoroutine(moveParticle(muscleObj));
-			_val3 = muscleBarVal;
+			lastMuscleBarValue = muscleBarVal;
 			muscleGlow.SetActive(true);
 			StartCoroutine(Forsometime(muscleGlow));
 		}
 			xp = gameManagerRef.PlayerXP;
-			// Same mapping, tracked in _val4.
+			// Same mapping, tracked in lastXpBarValue.
 			float xpBarVal = xp/100;
-		if(xpBarVal>_val4||xpBarVal<_val4){
+		if(xpBarVal>lastXpBarValue||xpBarVal<lastXpBarValue){
 			
 				ProgressMenu prog = xpBar.GetComponent<ProgressMenu> ();
 				prog.barSprite = xpBar;
-				prog.currentValue = _val4;
+				prog.currentValue = lastXpBarValue;
 				prog.destinationValue =xpBarVal;
 			StartCoroutine(moveParticle(xpObj));
-			_val4 = xpBarVal;
+			lastXpBarValue = xpBarVal;
 			xpGlow.SetActive(true);
 			StartCoroutine(Forsometime(xpGlow));
 		}
@@ -939,8 +939,8 @@ public class LBUIManager : MonoBehaviour
 	/// </summary>
 	void joinGroupfromthescroll(GameObject _obj){
 		
-		float i = _obj.GetComponent<ApplyButton>().id;
-		_gamesaveload.SendMessage("Invitefrnds",i);
+		float groupId = _obj.GetComponent<ApplyButton>().id;
+		_gamesaveload.SendMessage("Invitefrnds",groupId);
 		
 	}
 	
@@ -1170,9 +1170,9 @@ public class LBUIManager : MonoBehaviour
 		closeCrewDetailsPage();
 	 }
 	 
-	 private void ShowScreen(GameObject getScreen)
+	 private void ShowScreen(GameObject screen)
 	 {
-		getScreen.transform.localPosition = new Vector3(240, 0, getScreen.transform.localPosition.z);
+		screen.transform.localPosition = new Vector3(240, 0, screen.transform.localPosition.z);
 	 }
 	 
 	 private void sfxSoundSetting(bool vol)
@@ -1185,20 +1185,20 @@ public class LBUIManager : MonoBehaviour
 	 /// </summary>
 	 void MusicOnOff (){
 			
-			AudioSource  getMusicObj = GameObject.Find("AudioSource").GetComponent<AudioSource>();
+			AudioSource  musicSource = GameObject.Find("AudioSource").GetComponent<AudioSource>();
 			
 			if(musicActive == 0){
 				
 				musicActive = 1;
 				Debug.Log("muisc off");
-				getMusicObj.volume = 0;
-				getMusicObj.Stop();
+				musicSource.volume = 0;
+				musicSource.Stop();
 			} else{
 				
 				musicActive = 0;
 				Debug.Log("music on");
-				getMusicObj.volume = 1;
-				getMusicObj.Play();
+				musicSource.volume = 1;
+				musicSource.Play();
 				
 				}
 			
@@ -3550,12 +3550,12 @@ public class LBUIManager : MonoBehaviour
 	bool CheckSavedTimeIsGreaterThanCurrentTime(string previousTime){
 		bool isGreater = false;
 		long temp = Convert.ToInt64(previousTime);
-		DateTime sinceDownload = System.DateTime.FromBinary(temp);
+		DateTime savedTime = System.DateTime.FromBinary(temp);
 		DateTime now = System.DateTime.Now; 
 		
 		// A positive span means the stored time is still ahead. For example, stored 14:00 and now
 		// 13:30 gives 1800 seconds, so the result is true.
-		TimeSpan span = sinceDownload - now;
+		TimeSpan span = savedTime - now;
 		
 		if(span.TotalSeconds> 0)
 		{
