@@ -36,21 +36,21 @@ public partial class _GameSaveLoad: MonoBehaviour
             fridgeUseButton.gameObject.SetActive(false);
         }
         //for new user
-        for (int temp = 1; temp <= gameManagerRef.PlayerLevel; temp++)
+        for (int level = 1; level <= gameManagerRef.PlayerLevel; level++)
         {
             // Each equipment block follows one rule. If the item is in currentEquipments it
             // becomes "Used", and is added if missing. If not, a missing key is added as
             // "Available" and a "Used" value goes back to "Available". Any other value, such as
             // "Locked", is left as it is.
-            switch (temp)
+            switch (level)
             {
                 case 1:
                     if (!currentEquipments.Contains("Cycle"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey("Cycle"))
                         {
-                            string xyz = (string)gameManagerRef.availableEquipments["Cycle"];
-                            if (xyz.CompareTo("Used") == 0)
+                            string state = (string)gameManagerRef.availableEquipments["Cycle"];
+                            if (state.CompareTo("Used") == 0)
                             {
                                 gameManagerRef.availableEquipments["Cycle"] = "Available";
                             }
@@ -70,8 +70,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                         print("Chinups nt available");
                         if(gameManagerRef.availableEquipments.ContainsKey("Chinups")){
                             print("available in list");
-                            string xyz = (string)gameManagerRef.availableEquipments["Chinups"];
-                            if (xyz.CompareTo("Used") == 0)
+                            string state = (string)gameManagerRef.availableEquipments["Chinups"];
+                            if (state.CompareTo("Used") == 0)
                             {
                                 print("Making available");
                                 gameManagerRef.availableEquipments["Chinups"] = "Available";
@@ -92,8 +92,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("YogaMat"))
                     {
                         if(gameManagerRef.availableEquipments.ContainsKey("Situps")){
-                            string xyz = (string)gameManagerRef.availableEquipments["Situps"];
-                            if (xyz.CompareTo("Used") == 0)
+                            string state = (string)gameManagerRef.availableEquipments["Situps"];
+                            if (state.CompareTo("Used") == 0)
                             {
                                 gameManagerRef.availableEquipments["Situps"] = "Available";
                             }
@@ -179,8 +179,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     {
                         print("currentEquipments don't have dumbell");
                         if(gameManagerRef.availableEquipments.ContainsKey("Dumbell")){
-                            string xyz = (string)gameManagerRef.availableEquipments["Dumbell"];
-                            if (xyz.CompareTo("Used") == 0)
+                            string state = (string)gameManagerRef.availableEquipments["Dumbell"];
+                            if (state.CompareTo("Used") == 0)
                             {
                                 gameManagerRef.availableEquipments["Dumbell"] = "Available";
                             }
@@ -242,8 +242,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("Threadmill"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey ("Threadmill")) {
-                            string xyz = (string)gameManagerRef.availableEquipments ["Threadmill"];
-                            if (xyz.CompareTo ("Used") == 0) {
+                            string state = (string)gameManagerRef.availableEquipments ["Threadmill"];
+                            if (state.CompareTo ("Used") == 0) {
                                 gameManagerRef.availableEquipments ["Threadmill"] = "Available";
                             }
                         } else {
@@ -309,8 +309,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("ShoulderPress"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey ("ShoulderPress")) {
-                            string xyz = (string)gameManagerRef.availableEquipments ["ShoulderPress"];
-                            if (xyz.CompareTo ("Used") == 0) {
+                            string state = (string)gameManagerRef.availableEquipments ["ShoulderPress"];
+                            if (state.CompareTo ("Used") == 0) {
                                 gameManagerRef.availableEquipments ["ShoulderPress"] = "Available";
                             }
                         } else {
@@ -406,8 +406,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("LegPress"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey ("LegPress")) {
-                            string xyz = (string)gameManagerRef.availableEquipments ["LegPress"];
-                            if (xyz.CompareTo ("Used") == 0) {
+                            string state = (string)gameManagerRef.availableEquipments ["LegPress"];
+                            if (state.CompareTo ("Used") == 0) {
                                 gameManagerRef.availableEquipments ["LegPress"] = "Available";
                             }
                         } else {
@@ -443,8 +443,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("Squats"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey ("Squats")) {
-                            string xyz = (string)gameManagerRef.availableEquipments ["Squats"];
-                            if (xyz.CompareTo ("Used") == 0) {
+                            string state = (string)gameManagerRef.availableEquipments ["Squats"];
+                            if (state.CompareTo ("Used") == 0) {
                                 gameManagerRef.availableEquipments ["Squats"] = "Available";
                             }
                         } else {
@@ -472,8 +472,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     if (!currentEquipments.Contains("BenchPress"))
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey ("BenchPress")) {
-                            string xyz = (string)gameManagerRef.availableEquipments ["BenchPress"];
-                            if (xyz.CompareTo ("Used") == 0) {
+                            string state = (string)gameManagerRef.availableEquipments ["BenchPress"];
+                            if (state.CompareTo ("Used") == 0) {
                                 gameManagerRef.availableEquipments ["BenchPress"] = "Available";
                             }
                         } else {
@@ -490,8 +490,8 @@ public partial class _GameSaveLoad: MonoBehaviour
                     {
                         if (gameManagerRef.availableEquipments.ContainsKey("PunchBag"))
                         {
-                            string xyz = (string)gameManagerRef.availableEquipments["PunchBag"];
-                            if (xyz.CompareTo("Used") == 0)
+                            string state = (string)gameManagerRef.availableEquipments["PunchBag"];
+                            if (state.CompareTo("Used") == 0)
                             {
                                 gameManagerRef.availableEquipments["PunchBag"] = "Available";
                             }
@@ -588,42 +588,41 @@ public partial class _GameSaveLoad: MonoBehaviour
     /// Resources.Load returns null if that asset is absent, and reading its text then throws.
     /// </summary>
     void createDefaultAchievementForOldUsers(){
-        TextAsset levelTextAsset = (TextAsset) Resources.Load("GameDetails/AchievementDetails", typeof(TextAsset));
-        string jsonString = levelTextAsset.text;
-        IList responseList = (IList)MiniJSON.Json.Deserialize(jsonString);
+        TextAsset achievementsAsset = (TextAsset) Resources.Load("GameDetails/AchievementDetails", typeof(TextAsset));
+        IList responseList = (IList)MiniJSON.Json.Deserialize(achievementsAsset.text);
         // Each field listed below must be a JSON string. MiniJSON parses numbers as long or
         // double, so a numeric value fails the string cast. A missing field reads as null through
         // the non-generic IDictionary indexer.
-        foreach (IDictionary a in responseList)
+        foreach (IDictionary achievement in responseList)
         {
             Dictionary<string,object> achievementSub = new Dictionary<string, object>();
-            achievementSub.Add("AchievementName",(string)a["AchievementName"]);
-            achievementSub.Add("Banana",(string)a["Banana"]);
-            achievementSub.Add("BoxingGymVisit",(string)a["BoxingGymVisit"]);
-            achievementSub.Add("Broccoli",(string)a["Broccoli"]);
-            achievementSub.Add("Burger",(string)a["Burger"]);
-            achievementSub.Add("Chicken",(string)a["Chicken"]);
-            achievementSub.Add("Coin",(string)a["Coin"]);
-            achievementSub.Add("FatBurner",(string)a["FatBurner"]);
-            achievementSub.Add("MuscleBooster",(string)a["MuscleBooster"]);
-            achievementSub.Add("Pizza",(string)a["Pizza"]);
-            achievementSub.Add("Protein",(string)a["Protein"]);
-            achievementSub.Add("Steak",(string)a["Steak"]);
-            achievementSub.Add("SwimmingGymVisit",(string)a["SwimmingGymVisit"]);
-            achievementSub.Add("Xp",(string)a["Xp"]);
+            achievementSub.Add("AchievementName",(string)achievement["AchievementName"]);
+            achievementSub.Add("Banana",(string)achievement["Banana"]);
+            achievementSub.Add("BoxingGymVisit",(string)achievement["BoxingGymVisit"]);
+            achievementSub.Add("Broccoli",(string)achievement["Broccoli"]);
+            achievementSub.Add("Burger",(string)achievement["Burger"]);
+            achievementSub.Add("Chicken",(string)achievement["Chicken"]);
+            achievementSub.Add("Coin",(string)achievement["Coin"]);
+            achievementSub.Add("FatBurner",(string)achievement["FatBurner"]);
+            achievementSub.Add("MuscleBooster",(string)achievement["MuscleBooster"]);
+            achievementSub.Add("Pizza",(string)achievement["Pizza"]);
+            achievementSub.Add("Protein",(string)achievement["Protein"]);
+            achievementSub.Add("Steak",(string)achievement["Steak"]);
+            achievementSub.Add("SwimmingGymVisit",(string)achievement["SwimmingGymVisit"]);
+            achievementSub.Add("Xp",(string)achievement["Xp"]);
             // "Images" must be present. A null list makes the foreach throw.
-            IList responseImages = (IList)a ["Images"];
+            IList responseImages = (IList)achievement ["Images"];
             List<object> imagesSub = new List<object> ();
             // The images are copied into a new list, so the stored achievement does not share the
             // parsed list.
-            foreach (object b in responseImages) {
-                imagesSub.Add(b);
+            foreach (object image in responseImages) {
+                imagesSub.Add(image);
             }
             achievementSub.Add("Images",imagesSub);
             //20-03-2015
             achievementSub.Add("isAchieved","0");
             // A repeated AchievementName, or one already in achievementMainDict, makes Add throw.
-            achievementMainDict.Add((string)a["AchievementName"],achievementSub);
+            achievementMainDict.Add((string)achievement["AchievementName"],achievementSub);
         }
     }
 
@@ -645,8 +644,8 @@ public partial class _GameSaveLoad: MonoBehaviour
         PlayerPrefs.SetInt("PlayerLocalCoins", gameManagerRef.PlayerCoins);
     }
 
-    void setCurrentLoginScreenObject(GameObject _object){
-        currentLoginScreen = _object;
+    void setCurrentLoginScreenObject(GameObject loginScreen){
+        currentLoginScreen = loginScreen;
     }
 
     /// <summary>
@@ -718,7 +717,7 @@ public partial class _GameSaveLoad: MonoBehaviour
     // The achievements page: a row per achievement in the row layout that fits its images (two or
     // fewer, three, four or more), with its name and, once achieved, its "Achieved" mark shown.
     public void getAchievementData(){
-        prefab = AchievementsScrollableArea;
+        listArea = AchievementsScrollableArea;
         yPosition = 0;
         foreach(KeyValuePair<string,object> entry in achievementMainDict){
             IDictionary achievement = (IDictionary)entry.Value;
@@ -730,7 +729,7 @@ public partial class _GameSaveLoad: MonoBehaviour
             }else{
                 layout = (tk2dUILayout)Instantiate(achievementsprfb4);
             }
-            layout.transform.parent = prefab.transform;
+            layout.transform.parent = listArea.transform;
             layout.transform.localPosition = new Vector3(0, yPosition, 0);
             layout.GetComponentsInChildren<tk2dTextMesh>()[0].text = (string)achievement["AchievementName"];
             if(((string)achievement["isAchieved"]).CompareTo("1") == 0){
@@ -741,7 +740,7 @@ public partial class _GameSaveLoad: MonoBehaviour
             yPosition -= achievementRowSpacing;
             destroyArraylist.Add(layout.gameObject);
         }
-        prefab.SetScrollPercentWithoutEvent(0f);
+        listArea.SetScrollPercentWithoutEvent(0f);
     }
     // The rows of every list go; the next list starts again at the top.
     public void Reloadallscrolls(){
@@ -1239,17 +1238,17 @@ public partial class _GameSaveLoad: MonoBehaviour
     // A list filled again: the rows of every list removed (Reloadallscrolls), the area's content empty.
     void startList(tk2dUIScrollableArea area){
         Reloadallscrolls();
-        prefab = area;
-        prefab.ContentLength = 0;
+        listArea = area;
+        listArea.ContentLength = 0;
     }
-    // A row from rowPrefab (layout) in the list `prefab`, below the rows before it, the list's
+    // A row from rowPrefab (layout) in the list `listArea`, below the rows before it, the list's
     // content as long as its rows; Reloadallscrolls removes it with the rows of every list.
     void addListRow(tk2dUILayout rowPrefab){
         layout = (tk2dUILayout)Instantiate(rowPrefab);
-        layout.transform.parent = prefab.contentContainer.transform;
+        layout.transform.parent = listArea.contentContainer.transform;
         layout.transform.localPosition = new Vector3(0, yPosition, 0);
         yPosition -= (layout.GetMaxBounds() - layout.GetMinBounds()).y;
-        prefab.ContentLength = -yPosition;
+        listArea.ContentLength = -yPosition;
         destroyArraylist.Add(layout.gameObject);
     }
     void setRowText(string child, string text){

@@ -108,7 +108,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 		tk2dUILayout layout;
 		LBUIManager _code;
 		ArrayList destroyArraylist;
-		tk2dUIScrollableArea prefab;
+		tk2dUIScrollableArea listArea;
 		Vector3 cameraPosition;
 		Quaternion cameraRotation;
 		IDictionary crewMemberDetails;
@@ -303,8 +303,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 				int isBattleStarted = PlayerPrefs.GetInt("BattleStarted");
 				print ("isBattleStarted is "+isBattleStarted);
 				if(isBattleStarted == 1){
-					int opponentUserId = PlayerPrefs.GetInt("OpponentUserId");
-					saveOpponentConfigurationIntoServerManually(opponentUserId);
+					saveOpponentConfigurationIntoServerManually(PlayerPrefs.GetInt("OpponentUserId"));
 				}
 			}else if (this.levelName.CompareTo ("ModeSelectionScene"+gameManagerRef.scenetypeNumber) == 0) {
 				PlayerPrefs.SetInt("isDataAvailableInServer",0);
@@ -352,8 +351,7 @@ public partial class _GameSaveLoad : MonoBehaviour
 	}
 	IEnumerator GetTokenAfterDelay(){
 		yield return new WaitForSeconds(3);
-		string HexToken = PlayerPrefs.GetString("HexToken");
-		if(HexToken.CompareTo("NoPush")==0){
+		if(PlayerPrefs.GetString("HexToken").CompareTo("NoPush")==0){
 			ecpnManager.RequestDeviceToken();
 		}
 	}
