@@ -219,13 +219,13 @@ public class CameraScript: MonoBehaviour
 		{
 				// Find the magnitude of the vector (the distance) between the touches in each frame.
 				float distance = Vector2.Distance (position1, position2);
-				float magnitude = Vector2.Distance (oldPosition1, oldPosition2);
-				if (magnitude == 0f || distance == 0f) {
+				float oldDistance = Vector2.Distance (oldPosition1, oldPosition2);
+				if (oldDistance == 0f || distance == 0f) {
 						return 1f;
 				}
 		
 				// Find the ratio between the two distances.
-				float distanceFactor = distance / magnitude;
+				float distanceFactor = distance / oldDistance;
 
 				// Uses the camera size current at call time; in Update that is the size just reset
 				// to the gesture start.

@@ -522,8 +522,7 @@ public class OrthoCameraController : MonoBehaviour {
             currentSpeed.x = 0;
         }
 
-        Vector3 temp = this.gameObject.transform.localPosition;
-        this.gameObject.transform.localPosition = new Vector3(currentPos.x, temp.y, currentPos.z);
+        this.gameObject.transform.localPosition = new Vector3(currentPos.x, this.gameObject.transform.localPosition.y, currentPos.z);
     }
 
 	void UpdateInput(){

@@ -11,7 +11,7 @@ public class PerspectiveCameraController : MonoBehaviour
     
     private float startTime;
 	private bool isCamMoving;
-	private bool whatToDo;
+	private bool isGestureClassified;
 
 	private bool isCamOutofbounds;
     private bool isCanMove;
@@ -97,21 +97,21 @@ public class PerspectiveCameraController : MonoBehaviour
 
 			if(Input.touchCount == 1 && !isDoRotation){
 				PAN();
-				whatToDo = false;
+				isGestureClassified = false;
 			}
 			else if(Input.touchCount == 2)
             {
 
                 isCanMove = false;
-                // A two-finger gesture is classified only once, when it first moves. whatToDo
+                // A two-finger gesture is classified only once, when it first moves. isGestureClassified
                 // stays true until all fingers lift or a single-finger pan runs.
-                if (!whatToDo)
+                if (!isGestureClassified)
 				{
 				   if( Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved )
 					{
                         float angle = getTouchAngle(Input.GetTouch(0).position, Input.GetTouch(1).position);
                         StartCoroutine(checkRoatationOrZoom(angle));
-						whatToDo = true;
+						isGestureClassified = true;
 					}
                 }
                 if (isDoRotation)
@@ -127,7 +127,7 @@ public class PerspectiveCameraController : MonoBehaviour
 		}
             else if(Input.touchCount == 0)
             {
-				whatToDo = false;
+				isGestureClassified = false;
 				isCanMove = true;
 
 				// Mode flags clear on release only if isSmoothPanBackOver is false. LateUpdate
@@ -359,9 +359,9 @@ public class PerspectiveCameraController : MonoBehaviour
 
 		// Finds where the view centre meets the world y=0 plane. This is the pivot for rotation.
 		Plane tempPlane = new Plane(Vector3.up, Vector3.zero);
-		Ray H =  Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
-		tempPlane.Raycast(H, out distance);
-		camCenterpos = H.GetPoint(distance);
+		Ray centerRay =  Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
+		tempPlane.Raycast(centerRay, out distance);
+		camCenterpos = centerRay.GetPoint(distance);
 
 		  getBoundsOfCenter(camCenterpos);
 	}

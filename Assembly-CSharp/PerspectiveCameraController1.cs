@@ -14,7 +14,7 @@ public class PerspectiveCameraController1 : MonoBehaviour {
 	private bool isCamProperOnMAP = true;
 	public LayerMask CamBoundary;
 	
-	private bool whatToDo = false;
+	private bool isGestureClassified = false;
 	private float distanceToStopOFB = 20f;
 	private bool isCamOutofbounds = false;
 	private bool isCanMove = false;
@@ -150,7 +150,7 @@ public class PerspectiveCameraController1 : MonoBehaviour {
 					print("Input.touchCount: "+Input.touchCount);
 				}
 			}else if(Input.touchCount == 0){
-				whatToDo = false;
+				isGestureClassified = false;
 				isCanMove = true;
 				if(isCorotineFinish) {
 					isDoRotation = false;
@@ -387,8 +387,8 @@ public class PerspectiveCameraController1 : MonoBehaviour {
 	}
 	
 	float getTouchAngle (Vector2 point1, Vector2 point2){
-		Vector3 targetPointAngle = point2 - point1;
-		float dirFacing = Mathf.Atan2(targetPointAngle.y, targetPointAngle.x);
+		Vector3 direction = point2 - point1;
+		float dirFacing = Mathf.Atan2(direction.y, direction.x);
 		dirFacing *= Mathf.Rad2Deg;
 		// Maps Atan2's (-180, 180] result onto [0, 360).
 		if(dirFacing<0)
