@@ -11,7 +11,7 @@ public class ApplyButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The scene needs an object named "BaseFloor" carrying _GameSaveLoad.
-		_manager = GameObject.Find ("BaseFloor").GetComponent<_GameSaveLoad> () as _GameSaveLoad;
+		_manager = GameObject.Find ("BaseFloor").GetComponent<_GameSaveLoad> ();
 	}
 	
 	// Update is called once per frame

@@ -23,8 +23,8 @@ public class BattleLogScript : MonoBehaviour {
 	void setLogDetailString (string detailString) {
 		int count = 0;
 		tk2dSprite[] tkSpriteArray = this.gameObject.GetComponentsInChildren<tk2dSprite>();
-		string[] upperArray = detailString.Split(',');
-		foreach (string item in upperArray)
+		string[] names = detailString.Split(',');
+		foreach (string item in names)
 		{
 			foreach(tk2dSprite spriteObj in tkSpriteArray){
 				if(spriteObj.name.CompareTo(item) == 0){

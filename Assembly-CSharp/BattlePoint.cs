@@ -11,7 +11,7 @@ public class BattlePoint : MonoBehaviour {
 	public string equipmentName;
 	GameObject playerObj ;
 	PlayerController scriptObj;
-	GameObject obj;
+	GameObject targetEquipment;
 	GameObject fightParticle;
 	bool shouldStartSteal = false;
 	int itemId = 0;
@@ -165,11 +165,11 @@ public class BattlePoint : MonoBehaviour {
 			print("Start stealing dumbell");
 			// Cleared at once so that one entry starts only one fight.
 			shouldStartSteal = false;
-			obj = GameObject.FindWithTag(scriptObj.touchedEquipmentTag);
-			scriptObj.parentEquipmentTransform = obj.transform;
+			targetEquipment = GameObject.FindWithTag(scriptObj.touchedEquipmentTag);
+			scriptObj.parentEquipmentTransform = targetEquipment.transform;
 			// The player turns to face the way this battle point faces.
 			scriptObj.player.transform.rotation = this.gameObject.transform.rotation;
-			fightParticle.transform.position = new Vector3(obj.transform.position.x,1.8f,obj.transform.position.z);
+			fightParticle.transform.position = new Vector3(targetEquipment.transform.position.x,1.8f,targetEquipment.transform.position.z);
 			scriptObj.player_state  = PlayerController.PlayerState.Fight;
 		    // Started by name so OnTriggerExit and completeDestroy can stop it.
 		    StartCoroutine("startStealing",itemId);
@@ -205,7 +205,7 @@ public class BattlePoint : MonoBehaviour {
 				// equipment stops cutting the navmesh.
 				randomMovementScript.setGameObjectPosition(transform.parent.gameObject);
 				randomMovementScript.isPlayerHittingEquipment = true;
-				obj.GetComponent<Pathfinding.NavmeshCut>().enabled = false;
+				targetEquipment.GetComponent<Pathfinding.NavmeshCut>().enabled = false;
 			}
 			reduceHealthOfEquipment(type);
 			StartCoroutine("startStealing",type);
@@ -354,7 +354,7 @@ public class BattlePoint : MonoBehaviour {
 
 		int level = reduceCurrentEquipmentLevelByOne();
 		// Scaled to zero rather than destroyed, so the object can still be found by tag.
-		obj.transform.localScale = Vector3.zero;
+		targetEquipment.transform.localScale = Vector3.zero;
 		scriptObj.baseFloorObj.SendMessage ("unlockAchievement", "Destroy an equipment item");
 		scriptObj.isEquipmentPoint = false;
 		scriptObj.currentEquipment = null;

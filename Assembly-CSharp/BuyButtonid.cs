@@ -40,7 +40,7 @@ public class BuyButtonid : MonoBehaviour {
     /// canbuy is false, and only then applies the named state. A string that matches no branch
     /// stops after this step and leaves the item buyable.
     /// </summary>
-    void changeState(string shouldEnable) {
+    void changeState(string state) {
         if (canbuy != true) {
             canbuy = true;
             foreach (Transform childObject in this.gameObject.transform) {
@@ -55,7 +55,7 @@ public class BuyButtonid : MonoBehaviour {
 	    
         // The state names are matched exactly, and each check is a separate if. Exactly one branch
         // should match, and it overrides the visibility set above.
-        if (shouldEnable.CompareTo("Unused") == 0) {
+        if (state.CompareTo("Unused") == 0) {
             print("display unused button");
            
             foreach (Transform childObject in this.gameObject.transform) {
@@ -75,7 +75,7 @@ public class BuyButtonid : MonoBehaviour {
 
         // Children are found by exact name. A child renamed away from "Buy", "BuyLock" or "Use" is
         // silently never toggled.
-        if (shouldEnable.CompareTo("Used") == 0) {
+        if (state.CompareTo("Used") == 0) {
 		canbuy = false;
             print("changing equipment " + this.gameObject.name);
 		
@@ -103,7 +103,7 @@ public class BuyButtonid : MonoBehaviour {
 	       
         }
 	    
-        if (shouldEnable.CompareTo("Available") == 0) {
+        if (state.CompareTo("Available") == 0) {
             canbuy = false;
             print("changing equipment Available" + this.gameObject.name);
 		
@@ -123,7 +123,7 @@ public class BuyButtonid : MonoBehaviour {
 	       
         }
 
-        if (shouldEnable.CompareTo("Purchased") == 0) {
+        if (state.CompareTo("Purchased") == 0) {
             canbuy = false;
             print("changing equipment " + this.gameObject.name);
 		
@@ -143,7 +143,7 @@ public class BuyButtonid : MonoBehaviour {
 	       
         }
 
-        if (shouldEnable.CompareTo("Locked") == 0) {
+        if (state.CompareTo("Locked") == 0) {
             canbuy = false;
             print("changing equipment " + this.gameObject.name);
 		
@@ -166,7 +166,7 @@ public class BuyButtonid : MonoBehaviour {
         }
        
         // "Lock" and "Unlock" change only Buy and BuyLock and leave Use as it was.
-        if (shouldEnable.CompareTo("Lock") == 0) {
+        if (state.CompareTo("Lock") == 0) {
             canbuy = false;
             print("changing equipment " + this.gameObject.name);
 		
@@ -181,7 +181,7 @@ public class BuyButtonid : MonoBehaviour {
 	       
         }
 
-        if (shouldEnable.CompareTo("Unlock") == 0) {
+        if (state.CompareTo("Unlock") == 0) {
             canbuy = true;
             print("changing equipment " + this.gameObject.name);
 

@@ -179,8 +179,7 @@ public class DestroyGameObject : MonoBehaviour
 				}
 		}
 		void reloadGame(){
-			int temp = 1;
-			gameSaveLoadScript.changePlayerState (temp.ToString ());
+			gameSaveLoadScript.changePlayerState ("1");
 		}
 
 		void destroyObjectAndCreateLoginOptions ()

@@ -140,11 +140,11 @@ public class EquipmentCollision : MonoBehaviour
 					Transform[]animtransform = gameObject.GetComponentsInChildren<Transform>(); 
 					GameObject squat = null;
 					// If more than one child is named "Bar", the last one found is kept.
-					foreach(Transform temp in animtransform)
+					foreach(Transform child in animtransform)
 					{
-						if(temp.gameObject.name=="Bar")
+						if(child.gameObject.name=="Bar")
 						{ 
-							scriptObj.squat = temp.gameObject;
+							scriptObj.squat = child.gameObject;
 							print("found hand position");
 						}
 					}

@@ -97,7 +97,7 @@ public class StartCode : MonoBehaviour {
 			if(isFemale){
 				clone = Instantiate(charactertypeThinFemale,point.transform.position,point.transform.rotation) as GameObject;
 				currentObjectsArr.Add(clone);
-				SwipeDrag swipeDrag = (camera as Camera).GetComponent<SwipeDrag>();
+				SwipeDrag swipeDrag = camera.GetComponent<SwipeDrag>();
 				swipeDrag.target = clone;
 			}else{
 				clone = Instantiate(charactertypeThinMale,point.transform.position,point.transform.rotation) as GameObject;
@@ -105,12 +105,12 @@ public class StartCode : MonoBehaviour {
 				// spawn point.
 				clone.transform.position = new Vector3(0,clone.transform.position.y,-1491.057f);
 				currentObjectsArr.Add(clone);
-				SwipeDrag swipeDrag = (camera as Camera).GetComponent<SwipeDrag>();
+				SwipeDrag swipeDrag = camera.GetComponent<SwipeDrag>();
 				swipeDrag.target = clone;
 			}
 			// Switch off the other toggle so that only one of the two is on.
-			tk2dUIToggleButton test = fatButton.GetComponent<tk2dUIToggleButton>();
-			test.IsOn = false;
+			tk2dUIToggleButton fatToggle = fatButton.GetComponent<tk2dUIToggleButton>();
+			fatToggle.IsOn = false;
 			isopen = true;
 		}
 		tk2dUIToggleButton toggleButton = thinButton.GetComponent<tk2dUIToggleButton>();
@@ -129,17 +129,17 @@ public class StartCode : MonoBehaviour {
 			if(isFemale){
 				clone = Instantiate(charactertypeFatFemale,point.transform.position,point.transform.rotation) as GameObject;
 				currentObjectsArr.Add(clone);
-				SwipeDrag swipeDrag = (camera as Camera).GetComponent<SwipeDrag>();
+				SwipeDrag swipeDrag = camera.GetComponent<SwipeDrag>();
 				swipeDrag.target = clone;
 			}else{
 				clone = Instantiate(charactertypeFatMale,point.transform.position,point.transform.rotation) as GameObject;
 				currentObjectsArr.Add(clone);
 				clone.transform.position = new Vector3(0,clone.transform.position.y,-1469.359f);
-				SwipeDrag swipeDrag = (camera as Camera).GetComponent<SwipeDrag>();
+				SwipeDrag swipeDrag = camera.GetComponent<SwipeDrag>();
 				swipeDrag.target = clone;
 			}
-			tk2dUIToggleButton test = thinButton.GetComponent<tk2dUIToggleButton>();
-			test.IsOn = false;
+			tk2dUIToggleButton thinToggle = thinButton.GetComponent<tk2dUIToggleButton>();
+			thinToggle.IsOn = false;
 			isopen = false;
 		}
 		tk2dUIToggleButton toggleButton = fatButton.GetComponent<tk2dUIToggleButton>();

@@ -20,19 +20,19 @@ public class WorldGymsTimerScript : MonoBehaviour {
 	IEnumerator CountSecond() {
 		yield return new WaitForSeconds (1);
 
-		long temp = 0;
+		long openTime = 0;
 		
 		if (worldType == 1) {
-			temp = System.Convert.ToInt64 (gameManagerRef.worldGymOpenTime);
+			openTime = System.Convert.ToInt64 (gameManagerRef.worldGymOpenTime);
 		} else if (worldType == 2) {
-			temp = System.Convert.ToInt64 (gameManagerRef.boxingGymOpenTime);
+			openTime = System.Convert.ToInt64 (gameManagerRef.boxingGymOpenTime);
 		} else if (worldType == 3) {
-			temp = System.Convert.ToInt64 (gameManagerRef.swimmingPoolTime);
+			openTime = System.Convert.ToInt64 (gameManagerRef.swimmingPoolTime);
 		}
 
-		// The open time is stored as a DateTime.ToBinary value; temp stays 0 for an unknown
+		// The open time is stored as a DateTime.ToBinary value; openTime stays 0 for an unknown
 		// worldType.
-		System.DateTime finishTime = System.DateTime.FromBinary (temp);
+		System.DateTime finishTime = System.DateTime.FromBinary (openTime);
 		System.TimeSpan difference = finishTime - System.DateTime.Now;
 		// Hours is the hours component only, not total hours, so with 1 day 2 h left this shows
 		// 02; after the open time passes both parts go negative.
