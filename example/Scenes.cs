@@ -334,15 +334,14 @@ public static class Scenes
 			Child(food, "Count", typeof(tk2dTextMesh));
 		// the buttons a purchase swaps (banana and its disabled copy, the shields, the guard) and
 		// the guard, hidden until bought
-		_GameSaveLoad store = GameObject.Find("BaseFloor").GetComponent<_GameSaveLoad>();
-		store.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
-		store.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
-		store.bananaBuyDsbBtn.SetActive(false);
-		store.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
-		store.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
-		store.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
-		store.securityGuardObject = Child(store.gameObject, "securityGuardObject");
-		store.securityGuardObject.SetActive(false);
+		save.bananaBuyBtn = GameObject.Find("Item201").GetComponent<tk2dUIItem>();
+		save.bananaBuyDsbBtn = Child(GameObject.Find("FoodScrollableArea"), "BananaDisabled");
+		save.bananaBuyDsbBtn.SetActive(false);
+		save.shield1BuyButton = GameObject.Find("Item503").GetComponent<tk2dUIItem>();
+		save.shield2BuyButton = GameObject.Find("Item504").GetComponent<tk2dUIItem>();
+		save.securityGuardBuyButton = GameObject.Find("Item505").GetComponent<tk2dUIItem>();
+		save.securityGuardObject = Child(save.gameObject, "securityGuardObject");
+		save.securityGuardObject.SetActive(false);
 
 		// the gym's own furniture; store equipment comes from Models/Equipments/<tag>
 		Equipment("Bed", "Bed", "BedPlayPoint").transform.position = new Vector3(-15, 0, 15);
@@ -449,8 +448,7 @@ public static class Scenes
 
 	static tk2dUIProgressBar Bar(string stat)
 	{
-		GameObject bar = Child(Obj(stat), stat + "Bar", typeof(tk2dUIProgressBar), typeof(ProgressMenu));
-		return bar.GetComponent<tk2dUIProgressBar>();
+		return Child(Obj(stat), stat + "Bar", typeof(tk2dUIProgressBar), typeof(ProgressMenu)).GetComponent<tk2dUIProgressBar>();
 	}
 
 	static List<GameObject> Store(string area, int firstId, int lastId, string name = "Item")

@@ -64,8 +64,7 @@ public class CrewsTests
 				Assert.Empty(Play.Find("searchCrewBackground").GetComponentsInChildren<CrewPrefabScript>());
 
 				other.Do("send Code showJoinCrewWindow", "frames 2");
-				GameObject row = Play.Find("scrollableAreaForJoinCrew").GetComponentsInChildren<CrewPrefabScript>().Single().gameObject;
-				Assert.Equal("1", row.GetComponent<CrewPrefabScript>().crewID);
+				Assert.Equal("1", Play.Find("scrollableAreaForJoinCrew").GetComponentsInChildren<CrewPrefabScript>().Single().crewID);
 				Assert.Equal("1", other.Print("Crew1 ApplyButton joinBtnState"));
 				Assert.False(other.Printed("Exception"));
 			}

@@ -9,7 +9,7 @@ public class HudTests
 		return new Play().SignIn();
 	}
 
-	// The tutorial's own last step, for the jobs that begin after it.
+	// The tutorial's own last step, for what begins after it.
 	static void EndTutorial(Play play)
 	{
 		Play.Game.tutorialStep = 14;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The player in the gym (issue 7): exercising, the bed and the pool, the mat, editing placed
+// The player in the gym: exercising, the bed and the pool, the mat, editing placed
 // equipment, and the figure.
 public class PlayerTests
 {

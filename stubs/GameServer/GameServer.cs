@@ -33,7 +33,7 @@ public partial class GameServer : IDisposable
         RegisterLists();
     }
 
-    // Each group of requests that later parts of the client send registers its routes in a file of its own.
+    // Each other group of requests registers its routes in a file of its own.
     partial void RegisterBattle();
     partial void RegisterChat();
     partial void RegisterCrews();
